@@ -1,0 +1,408 @@
+namespace BELDENOR
+{
+    using System;
+    using System.Linq;
+    using System.Threading.Tasks;
+    using BELDENOR.Models;
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ReportingPage : ContentPage
+    {
+        public string deptid = string.Empty;
+        public ReportingPage()
+        {
+            InitializeComponent();
+
+            this.stack1.GestureRecognizers.Add(
+                new TapGestureRecognizer
+                {
+                    Command = new Command(() =>
+                    {
+                        this.VeiwReportplant_Clicked();
+                    }),
+                });
+            this.stack2.GestureRecognizers.Add(
+                new TapGestureRecognizer
+                {
+                    Command = new Command(() =>
+                    {
+                        this.VeiwReportdept_Clicked();
+                    }),
+                });
+        }
+
+        protected override async void OnAppearing()
+        {
+            this.Activityind.IsVisible = true;
+
+            try
+            {
+                var incidentListviewcount =
+                    await GetINCTotals.GetJsonData("CURRENT", App.Role, App.Priority);
+
+                this.incidenttotalview.ItemsSource = incidentListviewcount;
+            }
+#pragma warning disable 168
+            catch (Exception ex)
+#pragma warning restore 168
+            {
+            }
+
+            base.OnAppearing();
+            this.Activityind.IsVisible = false;
+        }
+
+        public async Task LoadPlantwise()
+        {
+            if (App.EMPID != null && App.Role != null)
+            {
+                this.StackDeptwise.IsVisible = false;
+                this.StackPlantwise.IsVisible = false;
+                int heightRowsList = 14;
+                
+                var incidentListview =
+                    await GetINCPlantwise.GetJsonData("CURRENT", App.Role, "1", App.Priority);
+
+                if (incidentListview.Count() > 0)
+                {
+                    this.Labelincnearmiss.IsVisible = true;
+                    this.incidentListview.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListview.ItemsSource = incidentListview;
+                
+                    var heightRequest = ((incidentListview.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListview.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // Nearmiss Month
+                var incidentListviewmonth =
+                    await GetINCPlantwise.GetJsonData("MONTH", App.Role, "1", App.Priority);
+
+                if (incidentListviewmonth.Count() > 0)
+                {
+                    this.Labelincnearmiss.IsVisible = true;
+                    this.incidentListviewmonth.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewmonth.ItemsSource = incidentListviewmonth;
+
+                    var heightRequest = ((incidentListviewmonth.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewmonth.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // Nearmiss year
+                var incidentListviewyear =
+                    await GetINCPlantwise.GetJsonData("YEAR", App.Role, "1", App.Priority);
+
+                if (incidentListviewyear.Count() > 0)
+                {
+                    this.Labelincnearmiss.IsVisible = true;
+                    this.incidentListviewyear.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewyear.ItemsSource = incidentListviewyear;
+
+                    var heightRequest = ((incidentListviewyear.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewyear.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // Unsafeact Current
+
+                var incidentListviewua =
+                    await GetINCPlantwise.GetJsonData("CURRENT", App.Role, "2", App.Priority);
+
+                if (incidentListviewua.Count() > 0)
+                {
+                    this.Labelincua.IsVisible = true;
+                    this.incidentListviewua.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewua.ItemsSource = incidentListviewua;
+
+                    var heightRequest = ((incidentListviewua.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewua.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UAct Month
+                var incidentListviewmonthcountua =
+                    await GetINCPlantwise.GetJsonData("MONTH", App.Role, "2", App.Priority);
+
+                if (incidentListviewmonthcountua.Count() > 0)
+                {
+                    this.Labelincua.IsVisible = true;
+                    this.incidentListviewmonthua.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewmonthua.ItemsSource = incidentListviewmonthcountua;
+
+                    var heightRequest = ((incidentListviewmonthcountua.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewmonthua.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UAct year
+                var incidentListviewyearcountua =
+                    await GetINCPlantwise.GetJsonData("YEAR", App.Role, "2", App.Priority);
+
+                if (incidentListviewyearcountua.Count() > 0)
+                {
+                    this.Labelincua.IsVisible = true;
+                    this.incidentListviewyearua.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewyearua.ItemsSource = incidentListviewyearcountua;
+
+                    var heightRequest = ((incidentListviewyearcountua.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewyearua.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // Unsaf Current
+
+                var incidentListviewuc =
+                    await GetINCPlantwise.GetJsonData("CURRENT", App.Role, "3", App.Priority);
+
+                if (incidentListviewuc.Count() > 0)
+                {
+                    this.Labelincuc.IsVisible = true;
+                    this.incidentListviewuc.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewuc.ItemsSource = incidentListviewuc;
+
+                    var heightRequest = ((incidentListviewuc.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewuc.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UC Month
+                var incidentListviewmonthuc =
+                    await GetINCPlantwise.GetJsonData("MONTH", App.Role, "3", App.Priority);
+
+                if (incidentListviewmonthuc.Count() > 0)
+                {
+                    this.Labelincuc.IsVisible = true;
+                    this.incidentListviewmonthuc.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewmonthuc.ItemsSource = incidentListviewmonthuc;
+
+                    var heightRequest = ((incidentListviewmonthuc.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewmonthuc.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UC year
+                var incidentListviewyearuc =
+                    await GetINCPlantwise.GetJsonData("YEAR", App.Role, "3", App.Priority);
+
+                if (incidentListviewyearuc.Count() > 0)
+                {
+                    this.Labelincuc.IsVisible = true;
+                    this.incidentListviewyearuc.IsVisible = true;
+                    this.StackPlantwise.IsVisible = true;
+                    this.incidentListviewyearuc.ItemsSource = incidentListviewyearuc;
+
+                    var heightRequest = ((incidentListviewyearuc.Count() * heightRowsList) + 60).ToString();
+                    this.incidentListviewyearuc.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+            }
+            else
+            {
+                await this.DisplayAlert("Error", "Not able to retrive Data from Server Now !", "Okay");
+            }
+        }
+
+        public async Task LoadDeptwise()
+        {
+            if (App.EMPID != null && App.Role != null)
+            {
+                this.StackDeptwise.IsVisible = false;
+                this.StackPlantwise.IsVisible = false;
+                int heightRowsList = 14;
+
+                // NearMiss CURRENT
+                
+                var incidentListview =
+                    await GetINCDeptwise.GetJsonData("CURRENT", this.deptid, App.Role, "1", App.Priority);
+
+                if (incidentListview.Count() > 0)
+                {
+                    this.Labelincdeptnm.IsVisible = true;
+                    this.incidentDeptview.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptview.ItemsSource = incidentListview;
+                
+                    var heightRequest = ((incidentListview.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptview.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // NearMiss Month
+                var incidentListviewmonth =
+                    await GetINCDeptwise.GetJsonData("MONTH", this.deptid, App.Role, "1", App.Priority);
+
+                if (incidentListviewmonth.Count() > 0)
+                {
+                    this.Labelincdeptnm.IsVisible = true;
+                    this.incidentDeptviewmonth.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewmonth.ItemsSource = incidentListviewmonth;
+
+                    var heightRequest = ((incidentListviewmonth.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewmonth.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // NearMiss year
+                var incidentListviewyear =
+                    await GetINCDeptwise.GetJsonData("YEAR", this.deptid, App.Role, "1", App.Priority);
+
+                if (incidentListviewyear.Count() > 0)
+                {
+                    this.Labelincdeptnm.IsVisible = true;
+                    this.incidentDeptviewyear.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewyear.ItemsSource = incidentListviewyear;
+
+                    var heightRequest = ((incidentListviewyear.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewyear.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // Unsafeact Current
+                
+                var incidentListviewua =
+                    await GetINCDeptwise.GetJsonData("CURRENT", this.deptid, App.Role, "2", App.Priority);
+
+                if (incidentListviewua.Count() > 0)
+                {
+                    this.Labelincdeptua.IsVisible = true;
+                    this.incidentDeptviewua.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewua.ItemsSource = incidentListviewua;
+
+                    var heightRequest = ((incidentListviewua.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewua.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UAct Month
+                var incidentListviewmonthua =
+                    await GetINCDeptwise.GetJsonData("MONTH", this.deptid, App.Role, "2", App.Priority);
+
+                if (incidentListviewmonthua.Count() > 0)
+                {
+                    this.Labelincdeptua.IsVisible = true;
+                    this.incidentDeptviewmonthua.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewmonthua.ItemsSource = incidentListviewmonthua;
+
+                    var heightRequest = ((incidentListviewmonthua.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewmonthua.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UAct year
+                var incidentListviewyearua =
+                    await GetINCDeptwise.GetJsonData("YEAR", this.deptid, App.Role, "2", App.Priority);
+
+                if (incidentListviewyearua.Count() > 0)
+                {
+                    this.Labelincdeptua.IsVisible = true;
+                    this.incidentDeptviewyearua.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewyearua.ItemsSource = incidentListviewyearua;
+
+                    var heightRequest = ((incidentListviewyearua.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewyearua.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // Unsaf Current
+                
+                var incidentListviewuc =
+                    await GetINCDeptwise.GetJsonData("CURRENT", this.deptid, App.Role, "3", App.Priority);
+
+                if (incidentListviewuc.Count() > 0)
+                {
+                    this.Labelincdeptuc.IsVisible = true;
+                    this.incidentDeptviewuc.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewuc.ItemsSource = incidentListviewuc;
+
+                    var heightRequest = ((incidentListviewuc.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewuc.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UC Month
+                var incidentListviewmonthuc =
+                    await GetINCDeptwise.GetJsonData("MONTH", this.deptid, App.Role, "3", App.Priority);
+
+                if (incidentListviewmonthuc.Count() > 0)
+                {
+                    this.Labelincdeptuc.IsVisible = true;
+                    this.incidentDeptviewmonthuc.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewmonthuc.ItemsSource = incidentListviewmonthuc;
+
+                    var heightRequest = ((incidentListviewmonthuc.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewmonthuc.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+
+                // UC year
+                var incidentListviewyearuc =
+                    await GetINCDeptwise.GetJsonData("YEAR", this.deptid, App.Role, "3", App.Priority);
+
+                if (incidentListviewyearuc.Count() > 0)
+                {
+                    this.Labelincdeptuc.IsVisible = true;
+                    this.incidentDeptviewyearuc.IsVisible = true;
+                    this.StackDeptwise.IsVisible = true;
+                    this.incidentDeptviewyearuc.ItemsSource = incidentListviewyearuc;
+
+                    var heightRequest = ((incidentListviewyearuc.Count() * heightRowsList) + 60).ToString();
+                    this.incidentDeptviewyearuc.HeightRequest = Convert.ToDouble(heightRequest);
+                }
+            }
+            else
+            {
+                await this.DisplayAlert("Error", "Not able to retrive Data from Server Now !", "Okay");
+            }
+        }
+
+        private async void VeiwReportplant_Clicked()
+        {
+            this.stack2.IsEnabled = false;
+            this.Activityind.IsVisible = true;
+            try
+            {
+                await this.LoadPlantwise();
+            }
+#pragma warning disable 168
+            catch (Exception ex)
+#pragma warning restore 168
+            {
+                await this.DisplayAlert("Error", "Not able to retrive Data from Server Now !", "Okay");
+            }
+
+            this.Activityind.IsVisible = false;
+
+            this.stack2.IsEnabled = true;
+        }
+
+        private async void VeiwReportdept_Clicked()
+        {
+            this.stack1.IsEnabled = false;
+
+            var dialoglist = await VeiwReportdeptdialog();
+            this.Activityind.IsVisible = true;
+
+            if (dialoglist.VALUE != null)
+            {
+                try
+                {
+                    this.deptid = dialoglist.VALUE.ToString();
+                    await this.LoadDeptwise();
+                }
+                catch
+                {
+                    await this.DisplayAlert("Error", "Not able to retrive Data from Server Now !", "Okay");
+                }
+            }
+            else
+            {
+                await this.DisplayAlert("Error", "Not able to retrive Data from Server Now !", "Okay");
+            }
+
+            this.Activityind.IsVisible = false;
+
+            this.stack1.IsEnabled = true;
+        }
+    }
+}

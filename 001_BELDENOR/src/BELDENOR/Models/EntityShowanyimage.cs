@@ -1,0 +1,8 @@
+namespace BELDENOR.Models
+{
+    public class EntityShowanyimage
+    {
+        public string INC_IMAGE { get; set; }
+
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+namespace BELDENOR.Models
+{
+    public class GETMAPCoordinates
+    {
+        public static async Task<List<EntityGetMAPCoordinates>> GetJsonData(string Username,string Role)
+        {
+
+            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCCoordinates/" + Username + "/" + Role;
+            var FaultList = new List<EntityGetMAPCoordinates>();
+            using (HttpClient client = new HttpClient())
+            {
+                HttpResponseMessage response = await client.GetAsync(URL);
+                HttpContent content = response.Content;
+                string data = await content.ReadAsStringAsync();
+
+                FaultList = JsonConvert.DeserializeObject<List<EntityGetMAPCoordinates>>(data);
+            }
+
+            return FaultList;
+        }
+    }
+}

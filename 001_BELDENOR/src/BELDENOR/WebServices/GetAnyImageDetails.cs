@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace BELDENOR.Models
+{
+    public class GetAnyImageDetails
+    {
+        public static async Task<List<EntityShowanyimage>> GetJsonData(string Incidentid, string Imagetype)
+        {
+
+            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCAnyImage/" + Incidentid +"/"+Imagetype;
+            var FaultList = new List<EntityShowanyimage>();
+            using (HttpClient client = new HttpClient())
+            {
+                HttpResponseMessage response = await client.GetAsync(URL);
+                HttpContent content = response.Content;
+                string data = await content.ReadAsStringAsync();
+
+                FaultList = JsonConvert.DeserializeObject<List<EntityShowanyimage>>(data);
+            }
+
+            return FaultList;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace BELDENOR.Models
+{
+    public class GetINCDept
+    {
+
+       
+        public static async Task<List<DeptDetails>> GetJsonData(string location)
+        {
+
+            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCDept/" + location;
+            var FaultList = new List<DeptDetails>();
+            using (HttpClient client = new HttpClient())
+            {
+                HttpResponseMessage response = await client.GetAsync(URL);
+                HttpContent content = response.Content;
+                string data = await content.ReadAsStringAsync();
+
+                FaultList = JsonConvert.DeserializeObject<List<DeptDetails>>(data);
+            }
+
+            return FaultList;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace BELDENOR.Models
+{
+    public class GetINCHeader
+    {
+
+       
+        public static async Task<List<INCHeader>> GetJsonData(string location)
+        {
+
+            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCHeader/" + location;
+            var FaultList = new List<INCHeader>();
+            using (HttpClient client = new HttpClient())
+            {
+                HttpResponseMessage response = await client.GetAsync(URL);
+                HttpContent content = response.Content;
+                string data = await content.ReadAsStringAsync();
+
+                FaultList = JsonConvert.DeserializeObject<List<INCHeader>>(data);
+            }
+
+            return FaultList;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace BELDENOR.Models
+{
+    public class GetINCPlantwise
+    {
+
+       
+        public static async Task<List<EntityGetINCPlantwise>> GetJsonData(string Empid,string Role,string Inctype,string Priority)
+        {
+
+            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCPlantwise/" + Empid + "/" + Role+ "/" + Inctype + "/" + Priority;
+            var FaultList = new List<EntityGetINCPlantwise>();
+            using (HttpClient client = new HttpClient())
+            {
+                HttpResponseMessage response = await client.GetAsync(URL);
+                HttpContent content = response.Content;
+                string data = await content.ReadAsStringAsync();
+
+                FaultList = JsonConvert.DeserializeObject<List<EntityGetINCPlantwise>>(data);
+            }
+
+            return FaultList;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace BELDENOR.Models
+{
+    public class GetSClosed
+    {
+
+       
+        public static async Task<List<EntityActioned>> GetJsonData(string Empid, string Role, string Plant, string Dept , string Location, string Priority)
+        {
+
+            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCSClosed/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location + "/" + Priority;
+            var FaultList = new List<EntityActioned>();
+            using (HttpClient client = new HttpClient())
+            {
+                HttpResponseMessage response = await client.GetAsync(URL);
+                HttpContent content = response.Content;
+                string data = await content.ReadAsStringAsync();
+
+                FaultList = JsonConvert.DeserializeObject<List<EntityActioned>>(data);
+            }
+
+            return FaultList;
+        }
+    }
+}

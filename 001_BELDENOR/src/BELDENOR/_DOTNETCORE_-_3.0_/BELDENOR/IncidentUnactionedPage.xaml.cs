@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using BELDENOR.Models;
+using BELDENOR.Assets.CustomViews;
+using Rg.Plugins.Popup.Pages;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Services;
+using Plugin.Media;
+using Plugin.Media.Abstractions;
+using Plugin.Geolocator;
+using BELDENOR.Models.Parameters;
+using TestProjectAPI;
+
+namespace BELDENOR
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class IncidentUnactionedPage : ContentPage
+    {
+
+        public String testingimg;
+        
+        EntityUnactioned_Reopened newincidentmodels = new EntityUnactioned_Reopened();
+        public IncidentUnactionedPage()
+        {
+            InitializeComponent();
+        }
+
+        protected override async void OnAppearing()
+        {
+            Activityind.IsVisible = true;
+            await LoadIncidents();
+            base.OnAppearing();
+            Activityind.IsVisible = false;
+        }
+
+        public async Task LoadIncidents()
+        {
+            if (App.EMPID != null && App.Role != null)
+            {
+                try
+                {
+                    incidentListview.ItemsSource = await GetUnactioned_Reopened.GetJsonData(App.EMPID, App.Role, App.Plant, App.Dept, App.Location);
+                }
+                catch
+                {
+                    await DisplayAlert("Error", "Unable to Retrive Data from Server!", "Okay");                                 
+                }
+            }
+            else
+            {
+                incidentListview.ItemsSource = "";
+            }
+        }
+
+        async void eventing(object sender, EventArgs e)
+        {
+            try
+            {
+                incidentListview.ItemsSource = await GetUnactioned_Reopened.GetJsonData(App.EMPID, App.Role, App.Plant, App.Dept, App.Location);
+
+                incidentListview.EndRefresh();
+            }
+            catch (Exception ex)
+            {
+                incidentListview.EndRefresh();
+                await DisplayAlert("Error", "Unable to Retrive Data from Server!", "Okay");     
+            }
+        }
+        public async void incidentListview_Onselection(object sender, SelectedItemChangedEventArgs e)
+        {
+            if (e.SelectedItem == null)
+            {
+                return;
+            }
+            newincidentmodels = (EntityUnactioned_Reopened)incidentListview.SelectedItem;
+           
+            await OpenMultipleDataInputAlertDialog();         
+            
+        }
+        
+        private async Task<CarrySOFvalidation> OpenMultipleDataInputAlertDialog()
+        {
+            var multipleDataView = new INCTargetDateView(newincidentmodels);
+            
+            InputAlertDialogBase<CarrySOFvalidation> popup = new InputAlertDialogBase<CarrySOFvalidation>(multipleDataView);
+
+            multipleDataView.SaveButtonEventHandler += async (sender, obj) =>
+            {
+                var snglineobject = new RestAPI();
+                   
+                snglineobject.BELDENOR_UPDATING_TARGET_DATE(((INCTargetDateView)sender).ValidateEntrylistitems.INCIDENTID.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.VDATETIME.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.EMPID.ToString(),
+                    ((INCTargetDateView)sender).ValidateEntrylistitems.EMPNAME.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.EMAILID.ToString());
+
+                   popup.PageClosedTaskCompletionSource.SetResult(((INCTargetDateView)sender).ValidateEntrylistitems);
+                await LoadIncidents();
+            };
+
+            multipleDataView.CancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
+                incidentListview.SelectedItem = null;
+                await LoadIncidents();
+            };
+
+            await PopupNavigation.PushAsync(popup);
+            CarrySOFvalidation result = await popup.PageClosedTask;
+
+            await PopupNavigation.PopAsync();
+            try
+            {
+                await PopupNavigation.PopAllAsync();
+            }
+            catch
+            {
+               
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,679 @@
+using Plugin.Geolocator;
+using Plugin.Media;
+using Plugin.Media.Abstractions;
+using Rg.Plugins.Popup.Services;
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using TestProjectAPI;
+using BELDENOR.Assets.CustomObjects;
+using BELDENOR.Assets.CustomViews;
+using BELDENOR.Models;
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.Xaml;
+
+namespace BELDENOR
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class IncidentEntryPage : ContentPage
+    {
+
+        //calling Incident category 
+        private async Task<CarryResult> OpenTypeListInputAlertDialog()
+        {
+            var template = new GetIncidentView("TEST");
+            var popup = new InputAlertDialogBase<CarryResult>(template);
+            template.SaveButtonEventHandler += async (sender, obj) =>
+            {
+                if (!string.IsNullOrEmpty(((GetIncidentView)sender).SelectionResult.VALUE))
+                {
+                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
+                    popup.PageClosedTaskCompletionSource.SetResult(((GetIncidentView)sender).SelectionResult);
+                }
+            };
+            template.CancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+            };
+            await PopupNavigation.PushAsync(popup);
+
+            var result = await popup.PageClosedTask;
+            await PopupNavigation.PopAsync();
+
+            return result;
+        }
+        //calling out cause list 
+        async void OpenCauseListButton_Clicked(object sender, EventArgs e)
+        {
+            var selectedCountryResult = await OpenCauseListInputAlertDialog();
+
+            if (selectedCountryResult.NAME != null)
+            {
+                SelectedCauseLabel.Text = $"{selectedCountryResult.NAME}";
+                causeid = selectedCountryResult.VALUE;
+                OpenCauseListButton.Text = "CHANGE";
+            }
+            else
+            {
+                SelectedCauseLabel.Text = "NONE";
+                causeid = "";
+                OpenCauseListButton.Text = "CHANGE";
+            }
+        }
+
+        private async Task<CarryResult> OpenCauseListInputAlertDialog()
+        {
+            var template = new GetCauseView(typeid);
+            var popup = new InputAlertDialogBase<CarryResult>(template);
+            template.SaveButtonEventHandler += async (sender, obj) =>
+            {
+                if (!string.IsNullOrEmpty(((GetCauseView)sender).SelectionResult.VALUE))
+                {
+                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
+                    popup.PageClosedTaskCompletionSource.SetResult(((GetCauseView)sender).SelectionResult);
+                }
+            };
+            template.CancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+            };
+            await PopupNavigation.PushAsync(popup);
+
+            var result = await popup.PageClosedTask;
+            await PopupNavigation.PopAsync();
+
+            return result;
+        }
+        //calling out Header button function
+        async void SelectedHeaderbutton_Onclicked(object sender, EventArgs e)
+        {
+            var openheaderlisttemplate = await Openheaderlist();
+
+            if (openheaderlisttemplate.NAME != null)
+            {
+                SelectedHeaderlabel.Text = $"{openheaderlisttemplate.NAME}";
+                SelectedHeaderbutton.Text = "CHANGE";
+            }
+            else
+            {
+                SelectedHeaderlabel.Text = "NONE";
+                SelectedHeaderbutton.Text = "CHANGE";
+            }
+        }
+
+        private async Task<CarryResult> Openheaderlist() //funtion for opening out Header popup
+        {
+            var template = new GetHeaderView("TEST");
+            var popup = new InputAlertDialogBase<CarryResult>(template);
+            template.SaveButtonEventHandler += async (sender, obj) =>
+            {
+                if (!string.IsNullOrEmpty(((GetHeaderView)sender).SelectionResult.VALUE))
+                {
+                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
+                    popup.PageClosedTaskCompletionSource.SetResult(((GetHeaderView)sender).SelectionResult);
+                }
+            };
+            template.CancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+            };
+            await PopupNavigation.PushAsync(popup);
+
+            var result = await popup.PageClosedTask;
+            await PopupNavigation.PopAsync();
+
+            return result;
+        }
+
+        async void leftsideimagebtn_Clicked(object sender, EventArgs e)
+        {
+            DependencyService.Get<IGps>().View();
+            await Opencameraorgallery();
+
+        }
+        private async Task<string> Opencameraorgallery()
+        {
+            var template = new GetCamGallery("TEST");
+            var popup = new InputAlertDialogBase<string>(template);
+            template.SaveButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                uploadImage_leftside();
+            };
+            template.CancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                clickImage_leftside();
+            };
+            template.NewCancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+            };
+            await PopupNavigation.PushAsync(popup);
+
+            var result = await popup.PageClosedTask;
+            await PopupNavigation.PopAsync();
+
+            return result;
+        }
+        //right side image clickfunction
+
+        async void rightsideimagebtn_Clicked(object sender, EventArgs e)
+        {
+            DependencyService.Get<IGps>().View();
+            await Opencameraorgallery2();
+        }
+        private async Task<string> Opencameraorgallery2()
+        {
+            var template = new GetCamGallery("TEST");
+            var popup = new InputAlertDialogBase<string>(template);
+            template.SaveButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                uploadImage_rightside();
+            };
+            template.CancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                clickImage_rightside();
+            };
+            template.NewCancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+            };
+            await PopupNavigation.PushAsync(popup);
+
+            var result = await popup.PageClosedTask;
+            await PopupNavigation.PopAsync();
+
+            return result;
+        }
+
+        //calling out severity level
+        async void OpenSeveritylevel_Clicked(object sender, EventArgs e)
+        {
+            var openseveritytemplate = await SeveritylevelButtonOpen();
+
+            if (openseveritytemplate.NAME != null)
+            {
+                SeverityLabel.Text = $"{openseveritytemplate.NAME}";
+                SeveritylevelButton.Text = "CHANGE";
+            }
+            else
+            {
+                SeverityLabel.Text = "0";
+                SeveritylevelButton.Text = "CHANGE";
+            }
+        }
+
+        private async Task<CarryResult> SeveritylevelButtonOpen() //funtion for opening out Severity popup
+        {
+            var template = new GetSeverityView("TEST");
+            var popup = new InputAlertDialogBase<CarryResult>(template);
+            template.SaveButtonEventHandler += async (sender, obj) =>
+            {
+                if (!string.IsNullOrEmpty(((GetSeverityView)sender).SelectionResult.VALUE))
+                {
+                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
+                    popup.PageClosedTaskCompletionSource.SetResult(((GetSeverityView)sender).SelectionResult);
+                }
+            };
+            template.CancelButtonEventHandler += async (sender, obj) =>
+            {
+                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+            };
+            await PopupNavigation.PushAsync(popup);
+
+            var result = await popup.PageClosedTask;
+            await PopupNavigation.PopAsync();
+
+            return result;
+        }
+
+        //left image upload function
+        async void uploadImage_leftside()
+        {
+            await Plugin.Media.CrossMedia.Current.Initialize();
+
+            if (!Plugin.Media.CrossMedia.Current.IsPickPhotoSupported)
+
+            {
+
+                await DisplayAlert("Error", "Option Not Available !", "Okay");
+
+                return;
+
+            }
+
+            var mediaOptions2 = new PickMediaOptions()
+            {
+                PhotoSize = PhotoSize.Small,
+                CompressionQuality = 50,
+                MaxWidthHeight = 800
+
+            };
+
+            var selectedImageFile = await CrossMedia.Current
+
+            .PickPhotoAsync(mediaOptions2);
+
+            if (selectedImageFile == null)
+            {
+
+                await DisplayAlert("Error", "Image Not Available !", "Okay");
+
+                return;
+
+            }
+
+            uploadpath = selectedImageFile.Path.ToString();
+            showleftImage.Source = ImageSource.FromStream(() =>
+            {
+
+                return selectedImageFile.GetStream();
+
+            });
+
+            using (var memoryStream = new MemoryStream())
+
+            {
+
+                selectedImageFile.GetStream().CopyTo(memoryStream);
+
+                var img = memoryStream.ToArray();
+
+                leftsideimage = Convert.ToBase64String(img);
+
+                selectedImageFile.Dispose();
+
+
+            }
+        }
+
+
+        //right image upload function
+
+        async void uploadImage_rightside()
+        {
+            await Plugin.Media.CrossMedia.Current.Initialize();
+
+            if (!Plugin.Media.CrossMedia.Current.IsPickPhotoSupported)
+
+            {
+
+                await DisplayAlert("Error", "Option Not Available !", "Okay");
+
+                return;
+
+            }
+
+            var mediaOptions2 = new PickMediaOptions()
+            {
+                PhotoSize = PhotoSize.Small,
+                CompressionQuality = 50,
+                MaxWidthHeight = 800
+
+            };
+
+            var selectedImageFile = await CrossMedia.Current
+
+            .PickPhotoAsync(mediaOptions2);
+
+            if (selectedImageFile == null)
+            {
+
+                await DisplayAlert("Error", "Image Not Available !", "Okay");
+
+                return;
+
+            }
+
+            uploadpath = selectedImageFile.Path.ToString();
+            showrightImage.Source = ImageSource.FromStream(() =>
+            {
+
+                return selectedImageFile.GetStream();
+
+            });
+
+            using (var memoryStream = new MemoryStream())
+
+            {
+
+                selectedImageFile.GetStream().CopyTo(memoryStream);
+
+                var img = memoryStream.ToArray();
+
+                rightsideimage = Convert.ToBase64String(img);
+
+                selectedImageFile.Dispose();
+
+
+            }
+        }
+
+
+        //Save draft incident button
+        public async void DraftincidentButton_Clicked(Object sender, System.EventArgs e)
+        {
+
+
+            try
+            {
+                if (Is_Valid_Draft())
+                {
+
+                    if (livephoto != "YES")
+                    {
+                        LATITUDE = "7007007";
+                        LONGITUDE = "7007007";
+                    }
+
+
+
+                    if (locationid == null)
+                    {
+                        locationid = "0";
+                    }
+                    if (typeid == null)
+                    {
+                        typeid = "0";
+                    }
+                    if (causeid == null)
+                    {
+                        causeid = "0";
+                    }
+                    if (incidentlandmark.Text == null)
+                    {
+                        incidentlandmark.Text = incidentlandmark.Placeholder.ToString();
+                    }
+                    if (incidentdesc.Text == null)
+                    {
+                        incidentdesc.Text = "No Description";
+                    }
+
+                    var emp = new Incidents
+                    {
+                        //data saving while in drafts button clicked
+                        draftlat = LATITUDE,
+                        draftlong = LONGITUDE,
+                        Category = SelectedCategorylabel.Text.ToString(),//2
+
+                        Plant = InputResultLabel2.Text, //1
+                        Dept = SelectedAreaLabel.Text, //4
+                        Location = SelectedLocLabel.Text, //5
+                        Plantid = plantid, //1
+                        Deptid = deptid, //4
+                        Locationid = locationid, //5
+                        Landmark = incidentlandmark.Text.ToString(), //6
+                        Date = DateTime.Now.ToString(),//9
+                        INCDATE = IncidentDateTime.ToString(),//10
+                        Incident = IncidentLabel.Text.ToString(),//14
+                        Incidentid = typeid.ToString(), //7                        
+                        Cause = CauseLabel.Text.ToString(), //8
+                        Causeid = causeid.ToString(),
+                        Severity = SeverityLabel.Text.ToString(),//13
+                        Header = SelectedHeaderlabel.Text.ToString(),//11
+                        Description = incidentdesc.Text.ToString(), //12                    
+                        LeftsideImage = uploadpath,
+                        RightsideImage = pickpath, //16,17                     
+                    };
+
+                    using (SQLiteConnection conn = new SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Incidents>();//creating table
+                        var data = (from u in conn.Table<Incidents>() select u).ToList();
+                        conn.Insert(emp);//inserting row in table
+                    }
+                    await DisplayAlert("Success", "Draft Saved Successfully!", "Okay");
+
+                    InitializeComponent();
+                    InputResultLabel2.PropertyChanged += InputResultLabel2_Clicked;
+                    SelectedAreaLabel.PropertyChanged += SelectedAreaLabel_Clicked;
+                    SelectedLocLabel.PropertyChanged += SelectedLocLabel_Clicked;
+                    SelectedIncidentLabel.PropertyChanged += SelectedIncidentLabel_Clicked;
+                    SelectedCauseLabel.PropertyChanged += SelectedCauseLabel_Clicked;
+
+                    leftsideimagebtn.Clicked += leftsideimagebtn_Clicked;
+                    rightsideimagebtn.Clicked += rightsideimagebtn_Clicked;
+
+                    SelectedHeaderlabel.PropertyChanged += SelectedHeaderlabel_Clicked;
+                    SelectedCategorylabel.PropertyChanged += SelectedCategorylabel_Clicked;
+                    IncidentDate = IncidentDatePicker.Date.ToString("MM/dd/yyyy");
+                    IncidentDatePicker.DateSelected += OnIncDateSelected;
+                    IncidentTimePicker.Unfocused += OnIncTimeSelected;
+
+                    LATITUDE = null;
+                    LONGITUDE = null;
+                    livephoto = null;
+
+                }
+            }
+
+            catch (Exception)
+            {
+
+                await DisplayAlert("Error", "Not able to save as Draft now!", "Okay");
+
+            }
+        }
+
+        //raise button
+        public async void RaiseincidentButton_Clicked(Object sender, System.EventArgs e)
+        {
+            await PopupNavigation.PushAsync(new InputAlertDialogBase<string>(new Activityindicator()));
+
+            if (Is_Valid_Entry())
+            {
+                RestAPI restAPI = new RestAPI();
+
+
+                try
+                {
+
+
+                    if ((livephoto != "YES") || (LATITUDE.ToString() == "") || (LONGITUDE.ToString() == ""))
+                    {
+                        LATITUDE = "7007007";
+                        LONGITUDE = "7007007";
+                    }
+
+                    Newtonsoft.Json.Linq.JObject result = restAPI.BELDENOR_UPLOADING_INCIDENT_DATA(leftsideimage, rightsideimage,
+                         SelectedCategorylabel.Text.ToString(), LATITUDE.ToString(), LONGITUDE.ToString(), plantid.ToString(), deptid.ToString(), locationid.ToString(), incidentlandmark.Text.ToString(),
+                          App.EMPID.ToString(), App.EMPName.ToString(), App.EMAIL.ToString(), typeid.ToString(), causeid.ToString(), SeverityLabel.Text.ToString(), IncidentDateTime.ToString(),
+                          SelectedHeaderlabel.Text.ToString(), incidentdesc.Text.ToString(), "", deptid.ToString(), locationid.ToString());
+                    await Task.Delay(2000);
+
+                    if (result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].ToString().Trim().Contains("BELDENOR"))
+                    {
+
+                        await DisplayAlert("Success", "Request Raised Successfully!", "Okay");
+                        InitializeComponent();
+                        InputResultLabel2.PropertyChanged += InputResultLabel2_Clicked;
+                        SelectedAreaLabel.PropertyChanged += SelectedAreaLabel_Clicked;
+                        SelectedLocLabel.PropertyChanged += SelectedLocLabel_Clicked;
+                        SelectedIncidentLabel.PropertyChanged += SelectedIncidentLabel_Clicked;
+                        SelectedCauseLabel.PropertyChanged += SelectedCauseLabel_Clicked;
+
+                        leftsideimagebtn.Clicked += leftsideimagebtn_Clicked;
+                        rightsideimagebtn.Clicked += rightsideimagebtn_Clicked;
+                        SeveritylevelButton.PropertyChanged += SeveritylevelButton_Clicked;
+
+                        SelectedHeaderlabel.PropertyChanged += SelectedHeaderlabel_Clicked;
+                        SelectedCategorylabel.PropertyChanged += SelectedCategorylabel_Clicked;
+                        IncidentDate = IncidentDatePicker.Date.ToString("MM/dd/yyyy");
+                        IncidentDatePicker.DateSelected += OnIncDateSelected;
+                        IncidentTimePicker.Unfocused += OnIncTimeSelected;
+
+                        LATITUDE = null;
+                        LONGITUDE = null;
+                        livephoto = null;
+                        await PopupNavigation.PopAsync();
+                        return;
+                    }
+
+                    else
+                    {
+                        await DisplayAlert("Error", "Not able to raise! Save as Draft !!", "Okay");
+                        await PopupNavigation.PopAsync();
+
+
+                    }
+                }
+                catch (Exception)
+                {
+                    await DisplayAlert("Error", "Not able to raise! Save as Draft !", "Okay");
+                    await PopupNavigation.PopAsync();
+
+                }
+            }
+            else
+            {
+
+                await PopupNavigation.PopAsync();
+                return;
+            }
+        }
+
+        //raise and closed button
+        public async void RaisenclosedButton_Clicked(Object sender, System.EventArgs e)
+        {
+            await PopupNavigation.PushAsync(new InputAlertDialogBase<string>(new Activityindicator()));
+            if ((Is_Valid_Entry() == true) && (StackImidiate.IsVisible == true) && (incidentimdesc.Text?.Length > 15))
+            {
+                RestAPI restAPI = new RestAPI();
+
+
+                try
+                {
+
+                    if (livephoto != "YES")
+                    {
+                        LATITUDE = "7007007";
+                        LONGITUDE = "7007007";
+                    }
+
+
+                    Newtonsoft.Json.Linq.JObject result = restAPI.BELDENOR_UPLOADING_INCIDENT_DATA(leftsideimage, rightsideimage,
+                        SelectedCategorylabel.Text.ToString(), LATITUDE.ToString(), LONGITUDE.ToString(), plantid.ToString(), deptid.ToString(), locationid.ToString(), incidentlandmark.Text.ToString(), App.EMPID.ToString(), App.EMPName.ToString(),
+                         App.EMAIL.ToString(), typeid.ToString(), causeid.ToString(), SeverityLabel.Text.ToString(), IncidentDateTime.ToString(),
+                         SelectedHeaderlabel.Text.ToString(), incidentdesc.Text.ToString(), incidentimdesc.Text.ToString(), deptid.ToString(), locationid.ToString());
+
+                    await Task.Delay(2000);
+                    if (result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].ToString().Trim().Contains("BELDENOR"))
+                    {
+                        await DisplayAlert("Success", "Request Raised Successfully!", "Okay");
+
+                        InitializeComponent();
+                        InputResultLabel2.PropertyChanged += InputResultLabel2_Clicked;
+                        SelectedAreaLabel.PropertyChanged += SelectedAreaLabel_Clicked;
+                        SelectedLocLabel.PropertyChanged += SelectedLocLabel_Clicked;
+                        SelectedIncidentLabel.PropertyChanged += SelectedIncidentLabel_Clicked;
+                        SelectedCauseLabel.PropertyChanged += SelectedCauseLabel_Clicked;
+
+                        leftsideimagebtn.Clicked += leftsideimagebtn_Clicked;
+                        rightsideimagebtn.Clicked += rightsideimagebtn_Clicked;
+
+                        SelectedHeaderlabel.PropertyChanged += SelectedHeaderlabel_Clicked;
+                        SelectedCategorylabel.PropertyChanged += SelectedCategorylabel_Clicked;
+                        IncidentDate = IncidentDatePicker.Date.ToString("MM/dd/yyyy");
+                        IncidentDatePicker.DateSelected += OnIncDateSelected;
+                        IncidentTimePicker.Unfocused += OnIncTimeSelected;
+
+                        LATITUDE = null;
+                        LONGITUDE = null;
+                        livephoto = null;
+                        await PopupNavigation.PopAsync();
+                        return;
+                    }
+
+                    else
+                    {
+                        await DisplayAlert("Error", "Not able to raise! Save as Draft !!", "Okay");
+                        await PopupNavigation.PopAsync();
+
+                    }
+                }
+                catch (Exception)
+                {
+                    await DisplayAlert("Error", "Not able to raise! Save as Draft !", "Okay");
+                    await PopupNavigation.PopAsync();
+
+                }
+
+
+            }
+            else if ((Is_Valid_Entry() == true))
+            {
+
+                await DisplayAlert("Input Required", "Kindly Enter Your Immidiate Action Description! ", "Okay");
+                StackImidiate.IsVisible = true;
+                await PopupNavigation.PopAsync();
+            }
+            else
+            {
+                await PopupNavigation.PopAsync();
+            }
+
+        }
+
+        //left image camera capture function
+        async void clickImage_leftside()
+        {
+            await Plugin.Media.CrossMedia.Current.Initialize();
+
+            if (!Plugin.Media.CrossMedia.Current.IsCameraAvailable || !Plugin.Media.CrossMedia.Current.IsTakePhotoSupported)
+            {
+                await DisplayAlert("No Camera", "No camera available.", "Okay");
+                return;
+            }
+
+            var cameraOptions = new StoreCameraMediaOptions()
+            {
+                PhotoSize = PhotoSize.Small,
+                Directory = "Receipts",
+                Name = $"{DateTime.UtcNow}.jpg",
+                AllowCropping = true,
+                SaveToAlbum = true,
+                CompressionQuality = 50,
+                MaxWidthHeight = 800
+            };
+
+            var selectedImageFile1 = await CrossMedia.Current.TakePhotoAsync(cameraOptions);
+
+            if (selectedImageFile1 == null)
+            {
+                await DisplayAlert("Error", "Image Not Captured !", "Okay");
+                return;
+            }
+
+            pickpath = selectedImageFile1.Path.ToString();
+
+            using (var memoryStream = new MemoryStream())
+            {
+                selectedImageFile1.GetStream().CopyTo(memoryStream);
+                var img = memoryStream.ToArray();
+                leftsideimage = Convert.ToBase64String(img);
+                livephoto = "YES";
+            }
+
+            showleftImage.Source = ImageSource.FromStream(() =>
+            {
+                var stream = selectedImageFile1.GetStream();
+                selectedImageFile1.Dispose();
+                return stream;
+            });
+
+            locator = CrossGeolocator.Current;
+            var position = await locator.GetPositionAsync();
+            locator.DesiredAccuracy = 100;
+            LATITUDE = position.Latitude.ToString();
+            LONGITUDE = position.Longitude.ToString();
+        }
+
+    }
+}
