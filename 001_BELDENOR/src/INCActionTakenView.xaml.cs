@@ -14,7 +14,6 @@ using Plugin.Geolocator.Abstractions;
 using Plugin.Geolocator;
 using SQLite;
 using Path = System.IO.Path;
-using Xamarin.Forms.Shapes;
 using Newtonsoft.Json.Linq;
 
 namespace BELDENOR.Assets.CustomViews

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using BELDENOR.Models;
 using BELDENOR.Assets.CustomViews;
 using Plugin.Permissions;
-using BELDENOR.Resx;
 using Rg.Plugins.Popup.Services;
 
 namespace BELDENOR

@@ -13,7 +13,6 @@ using BELDENOR.Assets.CustomObjects;
 using BELDENOR.Assets.CustomViews;
 using BELDENOR.Models;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 namespace BELDENOR
@@ -412,9 +411,9 @@ namespace BELDENOR
                         Landmark = incidentlandmark.Text.ToString(), //6
                         Date = DateTime.Now.ToString(),//9
                         INCDATE = IncidentDateTime.ToString(),//10
-                        Incident = IncidentLabel.Text.ToString(),//14
+                        Incident = SelectedIncidentLabel.Text.ToString(),//14
                         Incidentid = typeid.ToString(), //7                        
-                        Cause = CauseLabel.Text.ToString(), //8
+                        Cause = SelectedCauseLabel.Text.ToString(), //8
                         Causeid = causeid.ToString(),
                         Severity = SeverityLabel.Text.ToString(),//13
                         Header = SelectedHeaderlabel.Text.ToString(),//11

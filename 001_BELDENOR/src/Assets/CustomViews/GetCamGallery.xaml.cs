@@ -2,8 +2,6 @@ using System;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BELDENOR.Assets.LocalDBTables;
-using BELDENOR.Assets.LocalDBController;
 using BELDENOR.Assets.CustomObjects;
 
 

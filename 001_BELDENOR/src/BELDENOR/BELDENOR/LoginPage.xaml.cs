@@ -8,7 +8,6 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using TestProjectAPI;
 using Rg.Plugins.Popup.Services;
-using Rg.Plugins.Popup.Extensions;
 using BELDENOR.Assets;
 using BELDENOR.Assets.CustomViews;
 using BELDENOR.Models;

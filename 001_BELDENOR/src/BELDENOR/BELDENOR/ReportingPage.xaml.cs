@@ -15,6 +15,12 @@ namespace BELDENOR
         {
             InitializeComponent();
 
+            foreach (var list in new[] { this.incidenttotalview, this.incidentListview, this.incidentListviewmonth, this.incidentListviewyear, this.incidentListviewua, this.incidentListviewmonthua, this.incidentListviewyearua, this.incidentListviewuc, this.incidentListviewmonthuc, this.incidentListviewyearuc,
+                this.incidentDeptview, this.incidentDeptviewmonth, this.incidentDeptviewyear, this.incidentDeptviewua, this.incidentDeptviewmonthua, this.incidentDeptviewyearua, this.incidentDeptviewuc, this.incidentDeptviewmonthuc, this.incidentDeptviewyearuc })
+            {
+                list.ItemTemplate = new DataTemplate(this.LoadDataTemplate);
+            }
+
             this.stack1.GestureRecognizers.Add(
                 new TapGestureRecognizer
                 {

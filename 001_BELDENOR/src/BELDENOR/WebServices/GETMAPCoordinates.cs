@@ -9,7 +9,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityGetMAPCoordinates>> GetJsonData(string Username,string Role)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCCoordinates/" + Username + "/" + Role;
+            string URL = App.ServiceUrl + "GetINCCoordinates/" + Username + "/" + Role;
             var FaultList = new List<EntityGetMAPCoordinates>();
             using (HttpClient client = new HttpClient())
             {

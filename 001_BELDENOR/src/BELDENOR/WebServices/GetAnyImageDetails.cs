@@ -11,7 +11,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityShowanyimage>> GetJsonData(string Incidentid, string Imagetype)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCAnyImage/" + Incidentid +"/"+Imagetype;
+            string URL = App.ServiceUrl + "GetINCAnyImage/" + Incidentid +"/"+Imagetype;
             var FaultList = new List<EntityShowanyimage>();
             using (HttpClient client = new HttpClient())
             {

@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<INCCategories>> GetJsonData(string location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCCategory/" + location;
+            string URL = App.ServiceUrl + "GetINCCategory/" + location;
             var FaultList = new List<INCCategories>();
             using (HttpClient client = new HttpClient())
             {

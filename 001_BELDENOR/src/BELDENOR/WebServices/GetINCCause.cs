@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<CauseDetails>> GetJsonData(string location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCCause/" + location;
+            string URL = App.ServiceUrl + "GetINCCause/" + location;
             var FaultList = new List<CauseDetails>();
             using (HttpClient client = new HttpClient())
             {

@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<DeptDetails>> GetJsonData(string location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCDept/" + location;
+            string URL = App.ServiceUrl + "GetINCDept/" + location;
             var FaultList = new List<DeptDetails>();
             using (HttpClient client = new HttpClient())
             {

@@ -9,7 +9,7 @@ namespace BELDENOR.Models
         public static async Task<CarryEmployee> GetJsonData(string empname)
         {
             var FaultList = new List<CarryEmployee>();
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetEmployee/" + empname;
+            string URL = App.ServiceUrl + "GetEmployee/" + empname;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);

@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static string GetJsonData(string empname)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCEmployee/" + empname;
+            string URL = App.ServiceUrl + "GetINCEmployee/" + empname;
 
             return new WebClient().DownloadString(URL).Replace("\"", "'").ToString();
 

@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<INCHeader>> GetJsonData(string location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCHeader/" + location;
+            string URL = App.ServiceUrl + "GetINCHeader/" + location;
             var FaultList = new List<INCHeader>();
             using (HttpClient client = new HttpClient())
             {

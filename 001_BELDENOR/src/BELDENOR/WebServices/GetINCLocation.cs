@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<LocationDetails>> GetJsonData(string location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCLocation/" + location;
+            string URL = App.ServiceUrl + "GetINCLocation/" + location;
             var FaultList = new List<LocationDetails>();
             using (HttpClient client = new HttpClient())
             {

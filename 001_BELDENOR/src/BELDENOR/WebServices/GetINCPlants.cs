@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<PlantDetails>> GetJsonData(string location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCplant/" + location;
+            string URL = App.ServiceUrl + "GetINCplant/" + location;
             var FaultList = new List<PlantDetails>();
             using (HttpClient client = new HttpClient())
             {

@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityGetINCPlantwise>> GetJsonData(string Empid,string Role,string Inctype,string Priority)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCPlantwise/" + Empid + "/" + Role+ "/" + Inctype + "/" + Priority;
+            string URL = App.ServiceUrl + "GetINCPlantwise/" + Empid + "/" + Role+ "/" + Inctype + "/" + Priority;
             var FaultList = new List<EntityGetINCPlantwise>();
             using (HttpClient client = new HttpClient())
             {

@@ -10,7 +10,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityINCStatus>> GetJsonData(string incid)
         {
             var FaultList = new List<EntityINCStatus>();
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCStatus/" + incid;
+            string URL = App.ServiceUrl + "GetINCStatus/" + incid;
 
             using (HttpClient client = new HttpClient())
             {

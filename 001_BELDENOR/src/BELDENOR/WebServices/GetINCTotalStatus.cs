@@ -10,7 +10,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityINCTotalStatus>> GetJsonData(string Empid, string Role, string Plant, string Dept, string Location, string Priority)
         {
             var FaultList = new List<EntityINCTotalStatus>();
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCTotalStatus/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location + "/" + Priority;
+            string URL = App.ServiceUrl + "GetINCTotalStatus/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location + "/" + Priority;
 
             using (HttpClient client = new HttpClient())
             {

@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityGetINCPlantwise>> GetJsonData(string Empid, string Role, string Priority)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCTotals/" + Empid + "/" + Role + "/" + Priority;
+            string URL = App.ServiceUrl + "GetINCTotals/" + Empid + "/" + Role + "/" + Priority;
             var FaultList = new List<EntityGetINCPlantwise>();
             using (HttpClient client = new HttpClient())
             {

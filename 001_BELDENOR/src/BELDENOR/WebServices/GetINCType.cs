@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<TypeDetails>> GetJsonData(string location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCType/" + location;
+            string URL = App.ServiceUrl + "GetINCType/" + location;
             var FaultList = new List<TypeDetails>();
             using (HttpClient client = new HttpClient())
             {

@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityUnactioned_Reopened>> GetJsonData(string Empid, string Role, string Plant, string Dept, string Location)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCunactioned/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location;
+            string URL = App.ServiceUrl + "GetINCunactioned/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location;
             var FaultList = new List<EntityUnactioned_Reopened>();
             using (HttpClient client = new HttpClient())
             {

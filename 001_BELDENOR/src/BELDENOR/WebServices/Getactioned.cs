@@ -12,7 +12,7 @@ namespace BELDENOR.Models
         public static async Task<List<EntityActioned>> GetJsonData(string Empid, string Role, string Plant,string Dept, string Location, string Priority)
         {
 
-            string URL = "https://incidentportal.example/JsonWebservice/MyRESTService.svc/GetINCactioned/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location + "/" + Priority;
+            string URL = App.ServiceUrl + "GetINCactioned/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location + "/" + Priority;
             var FaultList = new List<EntityActioned>();
             using (HttpClient client = new HttpClient())
             {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using BELDENOR.Assets.CustomObjects;
-using BELDENOR.DataAccess;
 using BELDENOR.Models;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
@@ -371,7 +370,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else if (IncidentTime != null)
             {
-                DateTime dt =DateTime.ParseExact(IncidentDate, "MM-dd-yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                DateTime dt =DateTime.ParseExact(IncidentDate, "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 if (DateTime.Today < dt)
                 {
                     warningstack.IsVisible = true;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using BELDENOR.Models;
-using BELDENOR.ViewModels;
 
 using Rg.Plugins.Popup.Services;
 using SQLite;
@@ -65,6 +64,7 @@ namespace BELDENOR.Assets.CustomViews
             Incidentactiondesc.TextChanged += Incidentactiondesc_Textchange;
 
             SeverityLabel.PropertyChanged += SeveritylevelButton_Clicked;
+            SeveritylevelButton_Clicked(this, EventArgs.Empty);
 
             ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
         }

@@ -5,7 +5,6 @@ using BELDENOR.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
-using BELDENOR.Traslation;
 using BELDENOR.Assets.CustomViews;
 using BELDENOR.Assets.CustomObjects;
 

@@ -10,7 +10,6 @@ using Rg.Plugins.Popup.Services;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Geolocator;
-using BELDENOR.Models.Parameters;
 using TestProjectAPI;
 
 namespace BELDENOR

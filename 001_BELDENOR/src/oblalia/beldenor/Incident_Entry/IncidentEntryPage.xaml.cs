@@ -14,7 +14,6 @@ using SQLite;
 
 namespace BELDENOR
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 
     public partial class IncidentEntryPage : ContentPage
     {

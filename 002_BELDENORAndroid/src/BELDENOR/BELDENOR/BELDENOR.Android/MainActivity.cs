@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using Android.Widget;
 using Plugin.Permissions;
 using System;
 using System.IO;
@@ -32,6 +31,7 @@ namespace BELDENOR.Droid
             var path = System.IO.Path.Combine(folder, fileName);
             exists = File.Exists(path);
             LoadApplication(new App(path));
+            StartService(new Android.Content.Intent(this, typeof(NotificationService)));
             if (!exists)
             {
                    testing();

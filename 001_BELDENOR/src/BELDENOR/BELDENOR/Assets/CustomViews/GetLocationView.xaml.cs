@@ -1,7 +1,6 @@
 using SQLite;
 using System;
 using System.Linq;
-using BELDENOR.Assets.DbHelper;
 using BELDENOR.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

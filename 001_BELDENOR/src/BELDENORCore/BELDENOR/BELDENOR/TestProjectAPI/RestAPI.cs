@@ -8,7 +8,7 @@ namespace TestProjectAPI
 {
     public class RestAPI
     {
-        private const string urlString = "https://portal.example/AndroidPutApi/handler1.ashx";
+        private static string urlString => System.Environment.GetEnvironmentVariable("BELDENOR_PORTAL_URL") ?? "https://portal.example/AndroidPutApi/handler1.ashx";
         private const int bufferSize = 4096;
     
         private string Load(string contents)

@@ -4,10 +4,8 @@ using System.Threading.Tasks;
 using BELDENOR.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BELDENOR.Assets.Styles;
 using TestProjectAPI;
 using BELDENOR.Assets.CustomViews;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 
 namespace BELDENOR

@@ -64,6 +64,11 @@ namespace BELDENOR.Assets.CustomViews
                 SaveButtonEventHandler?.Invoke(this, e);
                 await PopupNavigation.PopAsync(true);
             }
+            else if (Incidentactiondesc.Text != null && SelectedCauseLabel.Text != "NONE")
+            {
+                SaveButtonEventHandler?.Invoke(this, e);
+                await PopupNavigation.PopAsync(true);
+            }
             else if (Incidentactiondesc.Text != null && SelectedIncidentLabel.Text != "NONE" && SelectedCauseLabel.Text == "NONE")
             {
                 warningstack.IsVisible = true;

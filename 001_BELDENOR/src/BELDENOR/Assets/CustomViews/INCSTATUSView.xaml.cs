@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using BELDENOR.Models;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BELDENOR.Assets.CustomViews
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class INCSTATUSView : ContentView
+    {
+        public EventHandler CancelButtonEventHandler { get; set; }
+
+        public INCSTATUSView(string incidentId)
+        {
+            InitializeComponent();
+            CancelButton.Clicked += CancelButton_Clicked;
+            LoadStatus(incidentId);
+        }
+
+        private async void LoadStatus(string incidentId)
+        {
+            try
+            {
+                BindingContext = (await GetINCStatus.GetJsonData(incidentId)).FirstOrDefault();
+            }
+            catch (Exception)
+            {
+                BindingContext = null;
+            }
+        }
+
+        private void CancelButton_Clicked(object sender, EventArgs e)
+        {
+            CancelButtonEventHandler?.Invoke(this, e);
+        }
+    }
+}

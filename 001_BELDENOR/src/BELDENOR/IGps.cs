@@ -1,0 +1,8 @@
+namespace BELDENOR
+{
+    // Platform check before a photo: makes sure the device's location is on.
+    public interface IGps
+    {
+        void View();
+    }
+}

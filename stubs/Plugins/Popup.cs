@@ -1,0 +1,54 @@
+// Stand-in for Rg.Plugins.Popup: pop-up pages on a stack of their own, above the navigation stack.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public bool CloseWhenBackgroundIsClicked { get; set; } = true;
+    }
+}
+
+namespace Rg.Plugins.Popup.Services
+{
+    using Rg.Plugins.Popup.Pages;
+
+    public static class PopupNavigation
+    {
+        static readonly List<PopupPage> stack = new List<PopupPage>();
+
+        // A pop-up waits for the user unless it only shows a running activity indicator.
+        static PopupNavigation() => HeadlessPlatform.UserWaitSources.Add(() => stack.Count(p => !IsBusy(p)));
+
+        static bool IsBusy(Element e) => e is ActivityIndicator a && a.IsRunning && a.IsVisible || e.LogicalChildren.Any(IsBusy);
+
+        public static IReadOnlyList<PopupPage> PopupStack => stack.ToList();
+
+        public static Task PushAsync(PopupPage page, bool animate = true)
+        {
+            stack.Add(page);
+            page.SendAppearing();
+            return Task.CompletedTask;
+        }
+
+        public static Task PopAsync(bool animate = true)
+        {
+            if (stack.Count == 0) throw new IndexOutOfRangeException("No Page in PopupStack");
+            var top = stack[stack.Count - 1];
+            stack.RemoveAt(stack.Count - 1);
+            top.SendDisappearing();
+            return Task.CompletedTask;
+        }
+
+        public static async Task PopAllAsync(bool animate = true)
+        {
+            if (stack.Count == 0) throw new IndexOutOfRangeException("No Page in PopupStack");
+            while (stack.Count > 0) await PopAsync(animate);
+        }
+    }
+}
