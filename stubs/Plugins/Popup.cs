@@ -36,19 +36,22 @@ namespace Rg.Plugins.Popup.Services
             return Task.CompletedTask;
         }
 
-        public static Task PopAsync(bool animate = true)
+        // Like the real plug-in, a pop-up leaves the stack after its disappearing animation (a turn of the main loop).
+        public static async Task PopAsync(bool animate = true)
         {
             if (stack.Count == 0) throw new IndexOutOfRangeException("No Page in PopupStack");
             var top = stack[stack.Count - 1];
-            stack.RemoveAt(stack.Count - 1);
-            top.SendDisappearing();
-            return Task.CompletedTask;
+            await Task.Yield();
+            if (stack.Remove(top)) top.SendDisappearing();
         }
 
         public static async Task PopAllAsync(bool animate = true)
         {
             if (stack.Count == 0) throw new IndexOutOfRangeException("No Page in PopupStack");
-            while (stack.Count > 0) await PopAsync(animate);
+            var pages = stack.ToList();
+            await Task.Yield();
+            foreach (var page in pages)
+                if (stack.Remove(page)) page.SendDisappearing();
         }
     }
 }

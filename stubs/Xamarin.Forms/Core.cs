@@ -160,7 +160,7 @@ namespace Xamarin.Forms
         static object FromString(string s, Type type)
         {
             if (type == typeof(string) || type == typeof(object)) return s;
-            if (type == typeof(double) && Enum.TryParse<NamedSize>(s, out var named)) return Device.GetNamedSize(named, typeof(Label));
+            if (type == typeof(double) && Enum.GetNames(typeof(NamedSize)).Contains(s) && Enum.TryParse<NamedSize>(s, out var named)) return Device.GetNamedSize(named, typeof(Label));
             if (type.IsEnum) return Enum.Parse(type, s.Replace("|", ","));
             if (type == typeof(Color)) return Color.FromName(s);
             if (type == typeof(Thickness)) return Thickness.Parse(s);

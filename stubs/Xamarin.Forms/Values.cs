@@ -31,7 +31,7 @@ namespace Xamarin.Forms
         {
             if (name.StartsWith("#")) return FromHex(name);
             if (name == "Default") return Default;
-            var known = (System.Drawing.Color?)typeof(System.Drawing.Color).GetProperty(name, BindingFlags.Public | BindingFlags.Static)?.GetValue(null)
+            var known = (System.Drawing.Color?)typeof(System.Drawing.Color).GetProperty(name, BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase)?.GetValue(null)
                 ?? throw new FormatException($"Unknown colour {name}");
             return FromRgba(known.R, known.G, known.B, known.A);
         }

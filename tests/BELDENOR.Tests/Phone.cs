@@ -97,7 +97,7 @@ namespace BELDENOR.Tests
         }
 
         protected static T Find<T>(string name) where T : Element
-            => Tree(Screen).OfType<T>().FirstOrDefault(e => e.StyleId == name) ?? throw new Exception($"{name} not on {Screen.GetType().Name}");
+            => Tree(Screen).OfType<T>().FirstOrDefault(e => e.StyleId == name || e is Button b && b.Text == name) ?? throw new Exception($"{name} not on {Screen.GetType().Name}");
 
         protected static void Type(string name, string text) => Run(() => Find<InputView>(name).Text = text);
 
@@ -110,6 +110,8 @@ namespace BELDENOR.Tests
                 else foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>()) tap.SendTapped(view);
             });
         }
+
+        protected static T First<T>() where T : Element => Tree(Screen).OfType<T>().First();
 
         protected static void SetTime(string name, TimeSpan time)
         {
