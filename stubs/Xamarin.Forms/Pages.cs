@@ -233,11 +233,19 @@ namespace Xamarin.Forms.Internals
     /// <summary>What the platform side drives: the main-thread loop and the alerts waiting for an answer.</summary>
     public static class HeadlessPlatform
     {
-        public static MainLoop MainLoop { get; } = new MainLoop();
+        public static MainLoop MainLoop { get; private set; } = new MainLoop();
         public static List<Alert> PendingAlerts { get; } = new List<Alert>();
         public static List<Alert> AlertLog { get; } = new List<Alert>();
         /// <summary>Other things that wait for the user (pop-up dialogs): each counts the waits it holds.</summary>
         public static List<Func<int>> UserWaitSources { get; } = new List<Func<int>>();
+
+        /// <summary>A phone started afresh: a new main loop, no alerts (what the old app still awaited is dropped).</summary>
+        public static void Reset()
+        {
+            MainLoop = new MainLoop();
+            PendingAlerts.Clear();
+            AlertLog.Clear();
+        }
 
         /// <summary>Lets the app's queued and running work finish, up to what waits for the user.</summary>
         public static bool RunUntilIdle(int timeoutSeconds = 60)

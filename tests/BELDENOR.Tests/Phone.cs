@@ -38,8 +38,7 @@ namespace BELDENOR.Tests
             Environment.SetEnvironmentVariable("BELDENOR_SERVICE_URL", PortalUrl + "/JsonWebservice/MyRESTService.svc/");
             Environment.SetEnvironmentVariable("BELDENOR_PORTAL_URL", PortalUrl + "/AndroidPutApi/handler1.ashx");
             Environment.SetEnvironmentVariable("HOME", Folder);
-            HeadlessPlatform.PendingAlerts.Clear();
-            HeadlessPlatform.AlertLog.Clear();
+            HeadlessPlatform.Reset();
             while (PopupNavigation.PopupStack.Count > 0) await PopupNavigation.PopAsync();
             Android.App.NotificationManager.Shown.Clear();
             App.EMPID = App.EMPName = App.EMAIL = App.Role = App.Plant = App.Dept = App.Location = App.Priority = null;
@@ -110,6 +109,8 @@ namespace BELDENOR.Tests
                 else foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>()) tap.SendTapped(view);
             });
         }
+
+        protected static List<string> Texts() => Tree(Screen).OfType<Label>().Select(l => l.Text).ToList();
 
         protected static T First<T>() where T : Element => Tree(Screen).OfType<T>().First();
 
