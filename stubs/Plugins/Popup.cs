@@ -8,10 +8,7 @@ using Xamarin.Forms.Internals;
 
 namespace Rg.Plugins.Popup.Pages
 {
-    public class PopupPage : ContentPage
-    {
-        public bool CloseWhenBackgroundIsClicked { get; set; } = true;
-    }
+    public class PopupPage : ContentPage { }
 }
 
 namespace Rg.Plugins.Popup.Services

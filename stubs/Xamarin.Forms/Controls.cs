@@ -89,7 +89,6 @@ namespace Xamarin.Forms
 
         public static void SetRow(BindableObject view, int row) => view.SetValue(RowProperty, row);
         public static void SetColumn(BindableObject view, int column) => view.SetValue(ColumnProperty, column);
-        public static int GetColumn(BindableObject view) => Convert.ToInt32(view.GetValue(ColumnProperty));
 
         public interface IGridList<T> : IList<T> where T : View
         {
@@ -325,7 +324,6 @@ namespace Xamarin.Forms
         public bool IsPullToRefreshEnabled { get => Get(false); set => Set(value); }
         public bool IsRefreshing { get => Get(false); set => Set(value); }
         public bool HasUnevenRows { get => Get(false); set => Set(value); }
-        public int RowHeight { get => Get(-1); set => Set(value); }
         public Color SeparatorColor { get => Get(Color.Default); set => Set(value); }
         public SeparatorVisibility SeparatorVisibility { get => Get(SeparatorVisibility.Default); set => Set(value); }
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;

@@ -111,12 +111,9 @@ namespace Xamarin.Forms
             => self.SetBinding(targetProperty, new Binding(path));
     }
 
-    public enum BindingMode { Default, TwoWay, OneWay, OneWayToSource, OneTime }
-
     public abstract class BindingBase
     {
         public string StringFormat { get; set; }
-        public BindingMode Mode { get; set; }
         internal abstract object Evaluate(object context);
     }
 

@@ -23,8 +23,6 @@ namespace Xamarin.Forms
         public override IEnumerable<Element> LogicalChildren => MainPage == null ? Enumerable.Empty<Element>() : new[] { MainPage };
 
         protected virtual void OnStart() { }
-        protected virtual void OnSleep() { }
-        protected virtual void OnResume() { }
 
         /// <summary>Called by the platform when the app has been loaded: starts it and shows its main page.</summary>
         public void SendStart() { OnStart(); MainPage?.SendAppearing(); }
@@ -38,7 +36,6 @@ namespace Xamarin.Forms
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
         void InsertPageBefore(Page page, Page before);
-        void RemovePage(Page page);
     }
 
     public class Page : VisualElement
@@ -90,11 +87,7 @@ namespace Xamarin.Forms
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
         public static View GetTitleView(BindableObject page) => (View)page.GetValue(TitleViewProperty);
 
-        public Color BarBackgroundColor { get => Get(Color.Default); set => Set(value); }
-        public Color BarTextColor { get => Get(Color.Default); set => Set(value); }
-
         public Page CurrentPage => stack.LastOrDefault();
-        public Page RootPage => stack.FirstOrDefault();
         public IReadOnlyList<Page> NavigationStack => stack.ToList();
         public override IEnumerable<Element> LogicalChildren => stack;
 
@@ -129,8 +122,6 @@ namespace Xamarin.Forms
             page.Parent = this;
             stack.Insert(index, page);
         }
-
-        public void RemovePage(Page page) => stack.Remove(page);
 
         public override void SendAppearing() { base.SendAppearing(); CurrentPage?.SendAppearing(); }
 

@@ -174,8 +174,9 @@ namespace Xamarin.Forms.Xaml
                 else property.SetValue(target, Converters.To(text, property.PropertyType));
             }
 
+            // The element is not in the tree yet while its attributes are read: look from the page being loaded.
             object FindResource(object target, string key)
-                => target is Element e && e.Parent != null ? e.FindResource(key) : (root as Element)?.FindResource(key) ?? Application.Current.Resources[key];
+                => (target as Element)?.Parent?.FindResource(key) ?? (root as Element)?.FindResource(key) ?? Application.Current.Resources[key];
 
             static (string, Dictionary<string, string>) ParseMarkup(string text)
             {
