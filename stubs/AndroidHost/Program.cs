@@ -15,7 +15,8 @@ namespace AndroidHost
     {
         const string Commands = @"commands:
   type <name> <text...>     set an entry's text
-  tap <name>                tap a button (x:Name or text), a tile or a stepper
+  tap <name>                tap a button (name or text), a tile or a stepper
+  (a control without x:Name goes by its type and place on the screen, as shown: Stepper1)
   pick <list> <n>           select row n of a list
   action <list> <n> <text>  run the context action <text> of row n
   refresh <list>            pull a list to refresh
@@ -39,6 +40,7 @@ namespace AndroidHost
             data = Path.GetFullPath(data);
             Directory.CreateDirectory(data);
             Environment.SetEnvironmentVariable("HOME", data); // MyDocuments, where MainActivity keeps its database
+            Directory.CreateDirectory(Path.Combine(data, "Documents")); // MyDocuments is only found when it exists
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
             var activity = new BELDENOR.Droid.MainActivity();
@@ -214,12 +216,12 @@ namespace AndroidHost
             return page as TabbedPage;
         }
 
-        /// <summary>The shown element named so (x:Name), else for buttons the one with that text.</summary>
+        /// <summary>The shown element named so (x:Name, or for an unnamed one the name the screen shows), else for buttons the one with that text.</summary>
         static T Find<T>(string name) where T : Element
         {
             AlertCovers();
             var shown = All(Screen.ShownPage()).ToList();
-            return shown.OfType<T>().FirstOrDefault(e => e.StyleId == name)
+            return shown.OfType<T>().FirstOrDefault(e => Screen.Name(e) == name)
                 ?? shown.OfType<Button>().OfType<T>().FirstOrDefault(b => string.Equals(((Button)(object)b).Text?.Trim(), name, StringComparison.OrdinalIgnoreCase))
                 ?? throw new UsageException($"no {(typeof(T) == typeof(Element) ? "element" : typeof(T).Name)} named {name} on the screen");
         }
@@ -229,7 +231,7 @@ namespace AndroidHost
             if (HeadlessPlatform.PendingAlerts.Count > 0) throw new UsageException("an alert covers the screen: answer it first");
         }
 
-        static IEnumerable<Element> All(Element element)
+        internal static IEnumerable<Element> All(Element element)
         {
             if (element == null || !Screen.IsShown(element)) yield break;
             yield return element;

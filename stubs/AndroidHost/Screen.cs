@@ -73,7 +73,9 @@ namespace AndroidHost
 
         public static bool IsShown(Element element) => !(element is VisualElement v) || v.IsVisible;
 
-        static string Name(Element element) => element.StyleId ?? "-";
+        /// <summary>The name a control is shown and found under: its x:Name, else its type and its place among the unnamed ones of that type on the screen (Stepper1).</summary>
+        public static string Name(Element element) => element.StyleId
+            ?? element.GetType().Name + (Program.All(ShownPage()).Where(e => e.StyleId == null && e.GetType() == element.GetType()).ToList().IndexOf(element) + 1);
 
         static string OneLine(string text) => string.Join(" ", (text ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(s => s.Length > 0));
 

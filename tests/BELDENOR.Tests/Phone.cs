@@ -38,6 +38,7 @@ namespace BELDENOR.Tests
             Environment.SetEnvironmentVariable("BELDENOR_SERVICE_URL", PortalUrl + "/JsonWebservice/MyRESTService.svc/");
             Environment.SetEnvironmentVariable("BELDENOR_PORTAL_URL", PortalUrl + "/AndroidPutApi/handler1.ashx");
             Environment.SetEnvironmentVariable("HOME", Folder);
+            Directory.CreateDirectory(Path.Combine(Folder, "Documents"));
             HeadlessPlatform.Reset();
             while (PopupNavigation.PopupStack.Count > 0) await PopupNavigation.PopAsync();
             Android.App.NotificationManager.Shown.Clear();
