@@ -26,6 +26,18 @@ namespace BELDENOR.Tests
         }
 
         [Fact]
+        public void AFailedFirstDownloadIsDoneAgainAtTheNextStart()
+        {
+            System.IO.File.Delete(App.Databaselocation);
+            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("update Dept set Name = null where Id = 1");
+            StartApp();
+            Assert.IsType<LoginPage>(Navigation.CurrentPage);
+            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("update Dept set Name = 'Potline' where Id = 1");
+            StartApp();
+            Assert.Equal(new[] { 3, 3, 4, 6, 12, 3, 6 }, MasterCounts());
+        }
+
+        [Fact]
         public void LoginChecksItsFieldsBeforeAskingTheServer()
         {
             Tap("ButtonLogin");

@@ -40,108 +40,116 @@ namespace BELDENOR.Droid
 
         public async void testing()
         {
-            Models.PlantDetails incidentnearby = new Models.PlantDetails();
-
-            IEnumerable<Models.PlantDetails> list3 = await Models.GetINCPlants.GetJsonData("BELDENORTotal");
-            foreach (Models.PlantDetails emp in list3)
+            try
             {
-                incidentnearby.INC_PLANTid = emp.INC_PLANTid;
-                incidentnearby.INC_PLANT = (emp.INC_PLANT).Trim();
-                using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                Models.PlantDetails incidentnearby = new Models.PlantDetails();
+
+                IEnumerable<Models.PlantDetails> list3 = await Models.GetINCPlants.GetJsonData("BELDENORTotal");
+                foreach (Models.PlantDetails emp in list3)
                 {
-                    conn.CreateTable<Models.PlantDetails>();
-                    conn.Insert(incidentnearby);
+                    incidentnearby.INC_PLANTid = emp.INC_PLANTid;
+                    incidentnearby.INC_PLANT = (emp.INC_PLANT).Trim();
+                    using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Models.PlantDetails>();
+                        conn.Insert(incidentnearby);
+                    }
                 }
-            }
 
-            Models.INCCategories incidentnearby1 = new Models.INCCategories();
+                Models.INCCategories incidentnearby1 = new Models.INCCategories();
 
-            IEnumerable<Models.INCCategories> list = await Models.GetINCCategory.GetJsonData("BELDENORTotal");
-            foreach (Models.INCCategories emp in list)
-            {
-                incidentnearby1.INC_PLANTid = emp.INC_PLANTid;
-                incidentnearby1.INC_PLANT = (emp.INC_PLANT);
-                using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                IEnumerable<Models.INCCategories> list = await Models.GetINCCategory.GetJsonData("BELDENORTotal");
+                foreach (Models.INCCategories emp in list)
                 {
-                    conn.CreateTable<Models.INCCategories>();
-                    conn.Insert(incidentnearby1);
+                    incidentnearby1.INC_PLANTid = emp.INC_PLANTid;
+                    incidentnearby1.INC_PLANT = (emp.INC_PLANT);
+                    using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Models.INCCategories>();
+                        conn.Insert(incidentnearby1);
+                    }
                 }
-            }
 
-            Models.INCHeader incidentheader = new Models.INCHeader();
+                Models.INCHeader incidentheader = new Models.INCHeader();
 
-            IEnumerable<Models.INCHeader> list1 = await Models.GetINCHeader.GetJsonData("BELDENORTotal");
-            foreach (Models.INCHeader emp in list1)
-            {
-                incidentheader.INC_Headerid = emp.INC_Headerid;
-                incidentheader.INC_Header = (emp.INC_Header);
-                using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                IEnumerable<Models.INCHeader> list1 = await Models.GetINCHeader.GetJsonData("BELDENORTotal");
+                foreach (Models.INCHeader emp in list1)
                 {
-                    conn.CreateTable<Models.INCHeader>();
-                    conn.Insert(incidentheader);
+                    incidentheader.INC_Headerid = emp.INC_Headerid;
+                    incidentheader.INC_Header = (emp.INC_Header);
+                    using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Models.INCHeader>();
+                        conn.Insert(incidentheader);
+                    }
                 }
-            }
 
-            Models.DeptDetails Dept = new Models.DeptDetails();
+                Models.DeptDetails Dept = new Models.DeptDetails();
 
-            IEnumerable<Models.DeptDetails> list4 = await Models.GetINCDept.GetJsonData("BELDENORTotal");
-            foreach (Models.DeptDetails emp in list4)
-            {
-                Dept.INC_PLANT_ID = emp.INC_PLANT_ID;
-                Dept.INC_DEPT_ID = emp.INC_DEPT_ID;
-                Dept.INC_DEPT = (emp.INC_DEPT).Trim();
-                using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                IEnumerable<Models.DeptDetails> list4 = await Models.GetINCDept.GetJsonData("BELDENORTotal");
+                foreach (Models.DeptDetails emp in list4)
                 {
-                    conn.CreateTable<Models.DeptDetails>();
-                    conn.Insert(Dept);
+                    Dept.INC_PLANT_ID = emp.INC_PLANT_ID;
+                    Dept.INC_DEPT_ID = emp.INC_DEPT_ID;
+                    Dept.INC_DEPT = (emp.INC_DEPT).Trim();
+                    using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Models.DeptDetails>();
+                        conn.Insert(Dept);
+                    }
                 }
-            }
 
-            Models.LocationDetails Loations = new Models.LocationDetails();
+                Models.LocationDetails Loations = new Models.LocationDetails();
 
-            IEnumerable<Models.LocationDetails> list5 = await Models.GetINCLocation.GetJsonData("BELDENORTotal");
-            foreach (Models.LocationDetails emp in list5)
-            {
-                Loations.INC_PLANTid = emp.INC_PLANTid;
-                Loations.INC_Deptid = emp.INC_Deptid;
-                Loations.INC_Locid = emp.INC_Locid;
-                Loations.INC_Location = (emp.INC_Location).Trim();
-                using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                IEnumerable<Models.LocationDetails> list5 = await Models.GetINCLocation.GetJsonData("BELDENORTotal");
+                foreach (Models.LocationDetails emp in list5)
                 {
-                    conn.CreateTable<Models.LocationDetails>();
-                    conn.Insert(Loations);
+                    Loations.INC_PLANTid = emp.INC_PLANTid;
+                    Loations.INC_Deptid = emp.INC_Deptid;
+                    Loations.INC_Locid = emp.INC_Locid;
+                    Loations.INC_Location = (emp.INC_Location).Trim();
+                    using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Models.LocationDetails>();
+                        conn.Insert(Loations);
+                    }
                 }
-            }
 
-            Models.TypeDetails Types = new Models.TypeDetails();
+                Models.TypeDetails Types = new Models.TypeDetails();
 
-            IEnumerable<Models.TypeDetails> list6 = await Models.GetINCType.GetJsonData("BELDENORTotal");
-            foreach (Models.TypeDetails emp in list6)
-            {
-                Types.INC_Typeid = emp.INC_Typeid;
+                IEnumerable<Models.TypeDetails> list6 = await Models.GetINCType.GetJsonData("BELDENORTotal");
+                foreach (Models.TypeDetails emp in list6)
+                {
+                    Types.INC_Typeid = emp.INC_Typeid;
                
-                Types.INC_Type = (emp.INC_Type).Trim();
-                using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    Types.INC_Type = (emp.INC_Type).Trim();
+                    using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Models.TypeDetails>();
+                        conn.Insert(Types);
+                    }
+                }
+
+                Models.CauseDetails Causes = new Models.CauseDetails();
+
+                IEnumerable<Models.CauseDetails> list7 = await Models.GetINCCause.GetJsonData("BELDENORTotal");
+                foreach (Models.CauseDetails emp in list7)
                 {
-                    conn.CreateTable<Models.TypeDetails>();
-                    conn.Insert(Types);
+                    Causes.INC_Typeid = emp.INC_Typeid;
+                    Causes.INC_Causeid = emp.INC_Causeid;
+
+                    Causes.INC_Cause = (emp.INC_Cause).Trim();
+                    using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
+                    {
+                        conn.CreateTable<Models.CauseDetails>();
+                        conn.Insert(Causes);
+                    }
                 }
             }
-
-            Models.CauseDetails Causes = new Models.CauseDetails();
-
-            IEnumerable<Models.CauseDetails> list7 = await Models.GetINCCause.GetJsonData("BELDENORTotal");
-            foreach (Models.CauseDetails emp in list7)
+            catch (Exception)
             {
-                Causes.INC_Typeid = emp.INC_Typeid;
-                Causes.INC_Causeid = emp.INC_Causeid;
-
-                Causes.INC_Cause = (emp.INC_Cause).Trim();
-                using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
-                {
-                    conn.CreateTable<Models.CauseDetails>();
-                    conn.Insert(Causes);
-                }
+                // No database is left, so the next start downloads the lists again.
+                File.Delete(App.Databaselocation);
             }
         }
         public override void OnRequestPermissionsResult(int requestCode, string[]permissions, Android.Content.PM.Permission[] grantResults)
