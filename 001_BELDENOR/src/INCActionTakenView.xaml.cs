@@ -167,7 +167,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             showleftImage.Source = ImageSource.FromStream(() =>
             {
-                return selectedImageFile.GetStream();
+                return File.OpenRead(selectedImageFile.Path);
             });
             using (var memoryStream = new MemoryStream())
             {
@@ -195,7 +195,7 @@ namespace BELDENOR.Assets.CustomViews
             {
                 PhotoSize = PhotoSize.Small,
                 Directory = "Receipts",
-                Name = $"{DateTime.UtcNow}.jpg",
+                Name = $"{DateTime.UtcNow:yyyyMMddHHmmss}.jpg",
                 AllowCropping = true,
                 SaveToAlbum = true,
                 CompressionQuality = 50,

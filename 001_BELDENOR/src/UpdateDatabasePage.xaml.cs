@@ -81,6 +81,13 @@ namespace BELDENOR
 
             try
             {
+                var Categorylist = await GetINCCategory.GetJsonData("BELDENORTotal");
+                var Headerlist = await GetINCHeader.GetJsonData("BELDENORTotal");
+                var Plantlist = await GetINCPlants.GetJsonData("BELDENORTotal");
+                var Deptlist = await GetINCDept.GetJsonData("BELDENORTotal");
+                var Locationlist = await GetINCLocation.GetJsonData("BELDENORTotal");
+                var Typelist = await GetINCType.GetJsonData("BELDENORTotal");
+                var Causelist = await GetINCCause.GetJsonData("BELDENORTotal");
                 using (SQLiteConnection conn = new SQLiteConnection(App.Databaselocation))
                 {
                     conn.DropTable<INCCategories>();
@@ -94,7 +101,7 @@ namespace BELDENOR
                 }
 
                 var Category = new INCCategories();
-                foreach (var items in await GetINCCategory.GetJsonData("BELDENORTotal"))
+                foreach (var items in Categorylist)
                 {
                     Category.INC_PLANTid = items.INC_PLANTid;
                     Category.INC_PLANT = items.INC_PLANT;
@@ -107,7 +114,7 @@ namespace BELDENOR
                 }
 
                 var Header = new INCHeader();
-                foreach (var item in await GetINCHeader.GetJsonData("BELDENORTotal"))
+                foreach (var item in Headerlist)
                 {
                     Header.INC_Headerid = item.INC_Headerid;
                     Header.INC_Header = item.INC_Header;
@@ -120,7 +127,7 @@ namespace BELDENOR
                 }
 
                 var plantdetails = new PlantDetails();
-                foreach (var items in await GetINCPlants.GetJsonData("BELDENORTotal"))
+                foreach (var items in Plantlist)
                 {
                     plantdetails.INC_PLANTid = items.INC_PLANTid;
                     plantdetails.INC_PLANT = items.INC_PLANT.Trim();
@@ -133,7 +140,7 @@ namespace BELDENOR
                 }
 
                 var Dept = new DeptDetails();
-                foreach (var items in await GetINCDept.GetJsonData("BELDENORTotal"))
+                foreach (var items in Deptlist)
                 {
                     Dept.INC_PLANT_ID = items.INC_PLANT_ID;
                     Dept.INC_DEPT_ID = items.INC_DEPT_ID;
@@ -147,7 +154,7 @@ namespace BELDENOR
                 }
 
                 var Loations = new LocationDetails();
-                foreach (var items in await GetINCLocation.GetJsonData("BELDENORTotal"))
+                foreach (var items in Locationlist)
                 {
                     Loations.INC_PLANTid = items.INC_PLANTid;
                     Loations.INC_Deptid = items.INC_Deptid;
@@ -162,7 +169,7 @@ namespace BELDENOR
                 }
 
                 var Types = new TypeDetails();
-                foreach (var items in await GetINCType.GetJsonData("BELDENORTotal"))
+                foreach (var items in Typelist)
                 {
                     Types.INC_Typeid = items.INC_Typeid;
                     Types.INC_Type = items.INC_Type.Trim();
@@ -175,7 +182,7 @@ namespace BELDENOR
                 }
 
                 var Causes = new CauseDetails();
-                foreach (var items in await GetINCCause.GetJsonData("BELDENORTotal"))
+                foreach (var items in Causelist)
                 {
                     Causes.INC_Typeid = items.INC_Typeid;
                     Causes.INC_Causeid = items.INC_Causeid;

@@ -1,7 +1,6 @@
 // Stand-in for Plugin.Media: the camera and the gallery both hand back a blank placeholder image file.
 using System;
 using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using Plugin.Media.Abstractions;
 
@@ -26,10 +25,11 @@ namespace Plugin.Media.Abstractions
 
     public sealed class MediaFile : IDisposable
     {
+        bool disposed;
         public MediaFile(string path) { Path = path; }
         public string Path { get; }
-        public Stream GetStream() => File.OpenRead(Path);
-        public void Dispose() { }
+        public Stream GetStream() => disposed ? throw new ObjectDisposedException(nameof(MediaFile)) : File.OpenRead(Path);
+        public void Dispose() => disposed = true;
     }
 
     public interface IMedia
@@ -64,15 +64,17 @@ namespace Plugin.Media
         public Task<bool> Initialize() => Task.FromResult(true);
 
         public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)
-            => Task.FromResult(Save(Path.Combine(options.Directory ?? "", options.Name ?? "photo.jpg")));
+            => Task.FromResult(Save(options.Directory ?? "", options.Name ?? "photo.jpg"));
 
-        public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null) => Task.FromResult(Save("gallery.png"));
+        public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null) => Task.FromResult(Save("", "gallery.png"));
 
-        static MediaFile Save(string name)
+        // Writes the image as the named file in the directory: the phone's picture storage takes no name with any of "*/:<>?\|.
+        static MediaFile Save(string directory, string name)
         {
-            var safe = string.Concat(name.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
-            Directory.CreateDirectory(Folder);
-            var path = Path.Combine(Folder, Guid.NewGuid().ToString("N") + "-" + safe);
+            if (name.IndexOfAny("\"*/:<>?\\|".ToCharArray()) >= 0) throw new IOException("Invalid file name: " + name);
+            var folder = Path.Combine(Folder, directory);
+            Directory.CreateDirectory(folder);
+            var path = Path.Combine(folder, Guid.NewGuid().ToString("N") + "-" + name);
             File.WriteAllBytes(path, BlankPng);
             return new MediaFile(path);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -44,6 +45,7 @@ namespace BELDENOR.Tests
         [Fact]
         public async Task IncidentGoesFromTargetDateThroughActionToSafetyCloseWithANewTypeAndCause()
         {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             Login("1003", "pass1003");
             Tap("stack3");
             PickRow("incidentListview", "Potline / Oil spill on floor");
@@ -57,6 +59,9 @@ namespace BELDENOR.Tests
 
             OpenTab(1);
             PickRow("incidentListview", "Potline / Oil spill on floor");
+            Photo("actionimagebtn", "Camera");
+            Photo("actionimagebtn", "Gallery");
+            Assert.True(Shows("showleftImage"));
             Type("Incidentactualcause", "Leaking hose");
             Type("Incidentactiondesc", "Hose replaced");
             Tap("SaveButton");
@@ -64,6 +69,9 @@ namespace BELDENOR.Tests
 
             OpenTab(2);
             PickRow("incidentListview", "Potline / Oil spill on floor");
+            Photo("actionimagebtn", "Camera");
+            Photo("actionimagebtn", "Gallery");
+            Assert.True(Shows("showleftImage"));
             Choose("OpenIncidentListButton", "Electrical");
             Choose("OpenCauseListButton", "Open panel");
             Type("Incidentactiondesc", "Checked and closed");
@@ -71,6 +79,7 @@ namespace BELDENOR.Tests
             Assert.DoesNotContain(Rows("incidentListview"), r => r.Contains("Potline / Oil spill on floor"));
 
             var status = (await Portal("GetINCStatus/BELDENOR-0001")).Single();
+            Assert.Equal(DateTime.Today.AddDays(3).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), (string)status["INC_TARGET_DATETIME"]);
             Assert.Equal(("Suresh Patra", "Leaking hose", "Electrical", "Open panel", "Green"),
                 ((string)status["INC_TARGET_EMPNAME"], (string)status["INC_ACTION_ACTUAL_CAUSE"], (string)status["INC_TYPE"], (string)status["INC_CAUSE"], (string)status["INC_IS_SCLOSED"]));
         }

@@ -48,6 +48,12 @@ namespace BELDENOR.Tests
             Login("1001", "pass1001");
             Tap("stack9");
             Assert.True(Find<Image>("Imagealert").IsVisible);
+            var service = System.Environment.GetEnvironmentVariable("BELDENOR_SERVICE_URL");
+            System.Environment.SetEnvironmentVariable("BELDENOR_SERVICE_URL", "http://127.0.0.1:9/JsonWebservice/MyRESTService.svc/");
+            Tap("stack3");
+            Expect(" Action Not Compled , Kindly Try Later !");
+            using (var db = new SQLiteConnection(App.Databaselocation)) Assert.Equal(6, db.Table<CauseDetails>().Count());
+            System.Environment.SetEnvironmentVariable("BELDENOR_SERVICE_URL", service);
             Tap("stack3");
             Expect(" You have Successfully Updated Your Database !");
             Assert.False(Find<Image>("Imagealert").IsVisible);

@@ -111,6 +111,20 @@ namespace BELDENOR.Tests
             });
         }
 
+        /// <summary>Taps the photo button and takes the picture from the Gallery or the Camera in the pop-up it opens.</summary>
+        protected static void Photo(string button, string from)
+        {
+            Tap(button);
+            Tap(from);
+        }
+
+        /// <summary>Reads the image's picture as the platform's renderer does.</summary>
+        protected static bool Shows(string image)
+        {
+            using var stream = ((StreamImageSource)Find<Image>(image).Source).Stream();
+            return stream.ReadByte() >= 0;
+        }
+
         protected static List<string> Texts() => Tree(Screen).OfType<Label>().Select(l => l.Text).ToList();
 
         protected static T First<T>() where T : Element => Tree(Screen).OfType<T>().First();

@@ -91,12 +91,24 @@ namespace BELDENOR.Tests
         [Fact]
         public async Task DraftIsSavedEditedUploadedAndLeavesTheList()
         {
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             OpenRaiseIncident();
             FillEntry();
+            Photo("rightsideimagebtn", "Camera");
+            Photo("rightsideimagebtn", "Gallery");
+            Assert.True(Shows("showrightImage"));
+            Photo("leftsideimagebtn", "Gallery");
+            Assert.True(Shows("showleftImage"));
+            Photo("leftsideimagebtn", "Camera");
             Tap("DraftincidentButton");
             Expect("Draft Saved Successfully!");
             using (var db = new SQLiteConnection(App.Databaselocation))
-                Assert.Equal(("Fire", "Hot work", "Potline"), (db.Table<Incidents>().Single().Incident, db.Table<Incidents>().Single().Cause, db.Table<Incidents>().Single().Dept));
+            {
+                var draft = db.Table<Incidents>().Single();
+                Assert.Equal(("Fire", "Hot work", "Potline"), (draft.Incident, draft.Cause, draft.Dept));
+                Assert.Equal((".jpg", "-gallery.png"), (System.IO.Path.GetExtension(draft.LeftsideImage), draft.RightsideImage[^12..]));
+                Assert.True(System.IO.File.Exists(draft.LeftsideImage));
+            }
 
             OpenTab(1);
             Assert.Contains("Area Type | Potline", Rows("notesListview").Single());
@@ -104,12 +116,17 @@ namespace BELDENOR.Tests
             Assert.IsType<Assets.CustomViews.DraftEntryView>(((ContentPage)Screen).Content);
             Type("incidentdesc", "Smoke from cable tray, seen again");
             SetTime("IncidentTimePicker", Midnight);
+            Run(() => Find<DatePicker>("IncidentDatePicker").Date = DateTime.Today.AddDays(-1));
+            Tap("leftsideimagebtn");
+            Tap("rightsideimagebtn");
+            Assert.True(Shows("showleftImage") && Shows("showrightImage"));
             Tap("SaveButton");
             Expect("Draft Raise as Incident & Deleted from List !");
             Assert.Empty(Rows("notesListview"));
 
             var status = (await Portal("GetINCStatus/BELDENOR-0008")).Single();
             Assert.Equal(("Fire", "Hot work", "Smoke from cable tray, seen again"), ((string)status["INC_TYPE"], (string)status["INC_CAUSE"], (string)status["INC_DESC"]));
+            Assert.Equal(DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 00:00:01", (string)status["INC_OCCUR_DATETIME"]);
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace BELDENOR
             {
                 PhotoSize = Plugin.Media.Abstractions.PhotoSize.Small,
                 Directory = "Receipts",
-                Name = $"{DateTime.UtcNow}.jpg",
+                Name = $"{DateTime.UtcNow:yyyyMMddHHmmss}.jpg",
                 AllowCropping = true,
                 SaveToAlbum = true,
                 CompressionQuality = 50,

@@ -273,7 +273,7 @@ namespace BELDENOR
             showleftImage.Source = ImageSource.FromStream(() =>
             {
 
-                return selectedImageFile.GetStream();
+                return File.OpenRead(selectedImageFile.Path);
 
             });
 
@@ -331,11 +331,11 @@ namespace BELDENOR
 
             }
 
-            uploadpath = selectedImageFile.Path.ToString();
+            pickpath = selectedImageFile.Path.ToString();
             showrightImage.Source = ImageSource.FromStream(() =>
             {
 
-                return selectedImageFile.GetStream();
+                return File.OpenRead(selectedImageFile.Path);
 
             });
 
@@ -635,7 +635,7 @@ namespace BELDENOR
             {
                 PhotoSize = PhotoSize.Small,
                 Directory = "Receipts",
-                Name = $"{DateTime.UtcNow}.jpg",
+                Name = $"{DateTime.UtcNow:yyyyMMddHHmmss}.jpg",
                 AllowCropping = true,
                 SaveToAlbum = true,
                 CompressionQuality = 50,
@@ -650,7 +650,7 @@ namespace BELDENOR
                 return;
             }
 
-            pickpath = selectedImageFile1.Path.ToString();
+            uploadpath = selectedImageFile1.Path.ToString();
 
             using (var memoryStream = new MemoryStream())
             {

@@ -6,7 +6,6 @@ using Rg.Plugins.Popup.Extensions;
 
 namespace BELDENOR
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ReportingPage : ContentPage
 	{
 		public class OutgageListView

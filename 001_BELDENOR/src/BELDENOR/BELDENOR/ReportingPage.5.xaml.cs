@@ -9,14 +9,8 @@ using Plugin.Media.Abstractions;
 using System.Runtime.CompilerServices;
 namespace BELDENOR
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReportingPage : ContentPage
     {
-        public ReportingPage()
-	{
-		InitializeComponent ();
-}
-
         // Row layout of the summary list: five equally wide count columns and a reject action.
         private DataTemplate CreateSummaryRowTemplate()
         {

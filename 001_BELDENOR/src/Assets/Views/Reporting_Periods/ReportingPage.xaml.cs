@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BELDENOR
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ReportingPage : ContentPage
 	{
-		public ReportingPage ()
-		{
-			InitializeComponent ();
-		}
-
 		private static DataTemplate CreatePlantSummaryTemplate ()
 		{
 			return new DataTemplate (() =>

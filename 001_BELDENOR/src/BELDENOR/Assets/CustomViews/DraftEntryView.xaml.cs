@@ -253,7 +253,7 @@ namespace BELDENOR.Assets.CustomViews
             uploadpath = selectedImageFile.Path.ToString();
             showleftImage.Source = ImageSource.FromStream(() =>
            {
-               return selectedImageFile.GetStream();
+               return File.OpenRead(selectedImageFile.Path);
            });
             using (var memoryStream = new MemoryStream())
             {
@@ -289,7 +289,7 @@ namespace BELDENOR.Assets.CustomViews
             uploadpath = selectedImageFile.Path.ToString();
             showrightImage.Source = ImageSource.FromStream(() =>
             {
-                return selectedImageFile.GetStream();
+                return File.OpenRead(selectedImageFile.Path);
             });
             using (var memoryStream = new MemoryStream())
             {

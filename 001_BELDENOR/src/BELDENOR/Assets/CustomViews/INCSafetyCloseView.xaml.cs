@@ -314,7 +314,7 @@ namespace BELDENOR.Assets.CustomViews
             //Apresenta a imagem na tela
             showleftImage.Source = ImageSource.FromStream(() =>
             {
-                return selectedImageFile.GetStream();
+                return System.IO.File.OpenRead(selectedImageFile.Path);
             });
 
 
@@ -345,7 +345,7 @@ namespace BELDENOR.Assets.CustomViews
             {
                 PhotoSize = Plugin.Media.Abstractions.PhotoSize.Small,
                 Directory = "Receipts",
-                Name = $"{DateTime.UtcNow}.jpg",
+                Name = $"{DateTime.UtcNow:yyyyMMddHHmmss}.jpg",
                 AllowCropping = true,
                 SaveToAlbum = true,
                 CompressionQuality = 50,

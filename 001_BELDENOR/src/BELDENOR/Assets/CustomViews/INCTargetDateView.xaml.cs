@@ -58,7 +58,7 @@ namespace BELDENOR.Assets.CustomViews
         }
         public void OnIncDateSelected(object sender, EventArgs e)
         {
-                targetdateLabel.Text = IncidentDatePicker.Date.ToString("MM/dd/yyyy");
+                targetdateLabel.Text = IncidentDatePicker.Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                 ValidateEntrylistitems.VDATETIME = targetdateLabel.Text;
         }
         public EventHandler SaveButtonEventHandler { get; set; }

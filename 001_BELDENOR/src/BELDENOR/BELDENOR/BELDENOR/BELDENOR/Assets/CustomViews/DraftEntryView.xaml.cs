@@ -66,7 +66,7 @@ namespace BELDENOR.Assets.CustomViews
             incidentdesc.TextChanged += incidentdesctextchange;
             SeveritylevelButton.PropertyChanged += SeveritylevelButton_Clicked;
 
-            IncidentDate = IncidentDatePicker.Date.ToString("MM/dd/yyyy");
+            IncidentDate = IncidentDatePicker.Date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             IncidentDatePicker.DateSelected += OnIncDateSelected;
             IncidentTimePicker.Unfocused += OnIncTimeSelected;
             this.DraftEntrylistitems = new BELDENOR.Models.Incidents();
@@ -121,8 +121,9 @@ namespace BELDENOR.Assets.CustomViews
 
         public void OnIncDateSelected(object sender, EventArgs e)
         {
-            IncidentDate = IncidentDatePicker.Date.ToString("MM/dd/yyyy");
-            DraftEntrylistitems.INCDATE = IncidentDate;
+            IncidentDate = IncidentDatePicker.Date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            IncidentDateTime = IncidentDate + " " + IncidentTime;
+            DraftEntrylistitems.INCDATE = IncidentDateTime;
         }
         public void OnIncTimeSelected(object sender, EventArgs e)
         {
