@@ -34,49 +34,49 @@ namespace BELDENOR.Droid
             StartService(new Android.Content.Intent(this, typeof(NotificationService)));
             if (!exists)
             {
-                   testing();
+                   DownloadMasterData();
             }
         }
 
-        public async void testing()
+        public async void DownloadMasterData()
         {
             try
             {
-                Models.PlantDetails incidentnearby = new Models.PlantDetails();
+                Models.PlantDetails plantdetails = new Models.PlantDetails();
 
-                IEnumerable<Models.PlantDetails> list3 = await Models.GetINCPlants.GetJsonData("BELDENORTotal");
-                foreach (Models.PlantDetails emp in list3)
+                IEnumerable<Models.PlantDetails> Plantlist = await Models.GetINCPlants.GetJsonData("BELDENORTotal");
+                foreach (Models.PlantDetails item in Plantlist)
                 {
-                    incidentnearby.INC_PLANTid = emp.INC_PLANTid;
-                    incidentnearby.INC_PLANT = (emp.INC_PLANT).Trim();
+                    plantdetails.INC_PLANTid = item.INC_PLANTid;
+                    plantdetails.INC_PLANT = item.INC_PLANT.Trim();
                     using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Models.PlantDetails>();
-                        conn.Insert(incidentnearby);
+                        conn.Insert(plantdetails);
                     }
                 }
 
-                Models.INCCategories incidentnearby1 = new Models.INCCategories();
+                Models.INCCategories Category = new Models.INCCategories();
 
-                IEnumerable<Models.INCCategories> list = await Models.GetINCCategory.GetJsonData("BELDENORTotal");
-                foreach (Models.INCCategories emp in list)
+                IEnumerable<Models.INCCategories> Categorylist = await Models.GetINCCategory.GetJsonData("BELDENORTotal");
+                foreach (Models.INCCategories item in Categorylist)
                 {
-                    incidentnearby1.INC_PLANTid = emp.INC_PLANTid;
-                    incidentnearby1.INC_PLANT = (emp.INC_PLANT);
+                    Category.INC_PLANTid = item.INC_PLANTid;
+                    Category.INC_PLANT = item.INC_PLANT;
                     using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Models.INCCategories>();
-                        conn.Insert(incidentnearby1);
+                        conn.Insert(Category);
                     }
                 }
 
                 Models.INCHeader incidentheader = new Models.INCHeader();
 
-                IEnumerable<Models.INCHeader> list1 = await Models.GetINCHeader.GetJsonData("BELDENORTotal");
-                foreach (Models.INCHeader emp in list1)
+                IEnumerable<Models.INCHeader> Headerlist = await Models.GetINCHeader.GetJsonData("BELDENORTotal");
+                foreach (Models.INCHeader item in Headerlist)
                 {
-                    incidentheader.INC_Headerid = emp.INC_Headerid;
-                    incidentheader.INC_Header = (emp.INC_Header);
+                    incidentheader.INC_Headerid = item.INC_Headerid;
+                    incidentheader.INC_Header = item.INC_Header;
                     using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Models.INCHeader>();
@@ -86,12 +86,12 @@ namespace BELDENOR.Droid
 
                 Models.DeptDetails Dept = new Models.DeptDetails();
 
-                IEnumerable<Models.DeptDetails> list4 = await Models.GetINCDept.GetJsonData("BELDENORTotal");
-                foreach (Models.DeptDetails emp in list4)
+                IEnumerable<Models.DeptDetails> Deptlist = await Models.GetINCDept.GetJsonData("BELDENORTotal");
+                foreach (Models.DeptDetails item in Deptlist)
                 {
-                    Dept.INC_PLANT_ID = emp.INC_PLANT_ID;
-                    Dept.INC_DEPT_ID = emp.INC_DEPT_ID;
-                    Dept.INC_DEPT = (emp.INC_DEPT).Trim();
+                    Dept.INC_PLANT_ID = item.INC_PLANT_ID;
+                    Dept.INC_DEPT_ID = item.INC_DEPT_ID;
+                    Dept.INC_DEPT = item.INC_DEPT.Trim();
                     using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Models.DeptDetails>();
@@ -101,13 +101,13 @@ namespace BELDENOR.Droid
 
                 Models.LocationDetails Loations = new Models.LocationDetails();
 
-                IEnumerable<Models.LocationDetails> list5 = await Models.GetINCLocation.GetJsonData("BELDENORTotal");
-                foreach (Models.LocationDetails emp in list5)
+                IEnumerable<Models.LocationDetails> Locationlist = await Models.GetINCLocation.GetJsonData("BELDENORTotal");
+                foreach (Models.LocationDetails item in Locationlist)
                 {
-                    Loations.INC_PLANTid = emp.INC_PLANTid;
-                    Loations.INC_Deptid = emp.INC_Deptid;
-                    Loations.INC_Locid = emp.INC_Locid;
-                    Loations.INC_Location = (emp.INC_Location).Trim();
+                    Loations.INC_PLANTid = item.INC_PLANTid;
+                    Loations.INC_Deptid = item.INC_Deptid;
+                    Loations.INC_Locid = item.INC_Locid;
+                    Loations.INC_Location = item.INC_Location.Trim();
                     using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Models.LocationDetails>();
@@ -117,12 +117,12 @@ namespace BELDENOR.Droid
 
                 Models.TypeDetails Types = new Models.TypeDetails();
 
-                IEnumerable<Models.TypeDetails> list6 = await Models.GetINCType.GetJsonData("BELDENORTotal");
-                foreach (Models.TypeDetails emp in list6)
+                IEnumerable<Models.TypeDetails> Typelist = await Models.GetINCType.GetJsonData("BELDENORTotal");
+                foreach (Models.TypeDetails item in Typelist)
                 {
-                    Types.INC_Typeid = emp.INC_Typeid;
+                    Types.INC_Typeid = item.INC_Typeid;
                
-                    Types.INC_Type = (emp.INC_Type).Trim();
+                    Types.INC_Type = item.INC_Type.Trim();
                     using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Models.TypeDetails>();
@@ -132,13 +132,13 @@ namespace BELDENOR.Droid
 
                 Models.CauseDetails Causes = new Models.CauseDetails();
 
-                IEnumerable<Models.CauseDetails> list7 = await Models.GetINCCause.GetJsonData("BELDENORTotal");
-                foreach (Models.CauseDetails emp in list7)
+                IEnumerable<Models.CauseDetails> Causelist = await Models.GetINCCause.GetJsonData("BELDENORTotal");
+                foreach (Models.CauseDetails item in Causelist)
                 {
-                    Causes.INC_Typeid = emp.INC_Typeid;
-                    Causes.INC_Causeid = emp.INC_Causeid;
+                    Causes.INC_Typeid = item.INC_Typeid;
+                    Causes.INC_Causeid = item.INC_Causeid;
 
-                    Causes.INC_Cause = (emp.INC_Cause).Trim();
+                    Causes.INC_Cause = item.INC_Cause.Trim();
                     using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Models.CauseDetails>();
@@ -182,30 +182,14 @@ namespace BELDENOR.Droid
             newlocator.StartListeningAsync(TimeSpan.FromSeconds(10d), 1.0f, true, null);
             newlocator.PositionChanged += (sender, e) => {
                 newlocator.GetPositionAsync(null, null, false);
-                var latitude = e.Position.Latitude;
-                var longitude = e.Position.Longitude;
-
-                TimeSpan span = TimeSpan.Zero;
-                TimeSpan span2 = TimeSpan.FromMinutes(0.2);
-
-                var latStr = latitude.ToString();
-                var lonStr = longitude.ToString();
-
-                var areaLAT = System.Convert.ToDouble(latStr);
-                var areaLONG = System.Convert.ToDouble(lonStr);
+                var areaLAT = e.Position.Latitude;
+                var areaLONG = e.Position.Longitude;
 
                 distance(areaLAT, areaLONG, 21.793952, 84.051665, 's');
                 distance(areaLAT, areaLONG, 21.793933, 84.051733, 'p');
                 distance(areaLAT, areaLONG, 21.793888, 84.051844, 'l');
                 distance(areaLAT, areaLONG, 21.793860, 84.051955, 'f');
                 distance(areaLAT, areaLONG, 21.793835, 84.052090, 'c');
-
-                var dLon = (areaLONG - lon2);
-                var dist = (Math.Sin(deg2rad(areaLAT)) * Math.Sin(deg2rad(lat2)) + Math.Cos(deg2rad(areaLAT)) * Math.Cos(deg2rad(lat2)) * Math.Cos(deg2rad(dLon)));
-                dist = Math.Acos(dist);
-                dist = rad2deg(dist);
-                dist = dist * 60 * 1151.5;
-                dist = dist * 1.609344;                
             };
             return StartCommandResult.Sticky;
         }
@@ -232,8 +216,6 @@ namespace BELDENOR.Droid
 
             // Get the notification manager:
             var notificationManager = GetSystemService(Android.Content.Context.NotificationService) as Android.App.NotificationManager;
-            TimeSpan span = TimeSpan.Zero;
-            TimeSpan span2 = TimeSpan.FromSeconds(20.0);
 
             try
             {
