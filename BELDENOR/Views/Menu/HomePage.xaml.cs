@@ -22,11 +22,11 @@ namespace BELDENOR{
             stack1.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { incidentButton_Clicked(); })});
             stack2.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { incidentnearbyButton_Clicked(); })});
             stack3.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { validateincidentButton_Clicked(); })});
-            stack4.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { incidentsyncbyButton_Clicked(); })});
+            stack4.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { incidentstatusButton_Clicked(); })});
             stack5.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { ReportingePage_clicked(); })});
-            stack6.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { testing(); })});
-            stack7.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { testing(); })});
-            stack8.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { testing(); })});
+            stack6.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { comingsoonButton_Clicked(); })});
+            stack7.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { comingsoonButton_Clicked(); })});
+            stack8.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { comingsoonButton_Clicked(); })});
             stack9.GestureRecognizers.Add(new TapGestureRecognizer(){Command = new Command(() => { UpdateDatabasePage_clicked(); })});
         } 
 
@@ -36,17 +36,17 @@ namespace BELDENOR{
             try{
                 using (var db = new SQLiteConnection(App.Databaselocation, true)){
                     db.Table<INCCategories>();
-                    var count1 = db.Query<INCCategories>("Select * from INCCategories").Count();
-                    db.Table<PlantDetails>();var count2 = db.Query<PlantDetails>("Select * from PlantDetails").Count();
-                    db.Table<DeptDetails>();var count3 = db.Query<DeptDetails>("Select * from DeptDetails").Count();
-                    db.Table<LocationDetails>();var count4 = db.Query<LocationDetails>("Select * from LocationDetails").Count();
-                    db.Table<TypeDetails>();var count5 = db.Query<TypeDetails>("Select * from TypeDetails").Count();
-                    db.Table<CauseDetails>();var count6 = db.Query<CauseDetails>("Select * from CauseDetails").Count();
-                    db.Table<INCHeader>();var count8 = db.Query<INCHeader>("Select * from INCHeader").Count();
+                    var categorycount = db.Query<INCCategories>("Select * from INCCategories").Count();
+                    db.Table<PlantDetails>();var plantcount = db.Query<PlantDetails>("Select * from PlantDetails").Count();
+                    db.Table<DeptDetails>();var deptcount = db.Query<DeptDetails>("Select * from DeptDetails").Count();
+                    db.Table<LocationDetails>();var locationcount = db.Query<LocationDetails>("Select * from LocationDetails").Count();
+                    db.Table<TypeDetails>();var typecount = db.Query<TypeDetails>("Select * from TypeDetails").Count();
+                    db.Table<CauseDetails>();var causecount = db.Query<CauseDetails>("Select * from CauseDetails").Count();
+                    db.Table<INCHeader>();var headercount = db.Query<INCHeader>("Select * from INCHeader").Count();
                    
-                    int count11 = count2+count3+count4+count5+count6+count1+count8;
+                    int totalcount = plantcount+deptcount+locationcount+typecount+causecount+categorycount+headercount;
 
-                    if (App.DBStatus!=count11){
+                    if (App.DBStatus!=totalcount){
                         Alertimage.IsVisible = true;
                         App.DBStatusimg = 7;
                     }
@@ -80,13 +80,13 @@ namespace BELDENOR{
             }
         }
         
-        public async void incidentsyncbyButton_Clicked(){
+        public async void incidentstatusButton_Clicked(){
             await PopupNavigation.PushAsync(new InputAlertDialogBase<string>(new Activityindicator()));
             await Navigation.PushAsync(new IncidentStatusPage());
             await PopupNavigation.PopAsync();
         }
 
-        public async void testing(){
+        public async void comingsoonButton_Clicked(){
             await DisplayAlert("Error", "This Menu will be available Soon!", "Okay");
         }
         private async void validateincidentButton_Clicked(){
