@@ -198,27 +198,27 @@ namespace BELDENOR
                 using (SQLiteConnection conn = new SQLiteConnection(App.Databaselocation))
                 {
                     conn.Table<INCCategories>();
-                    var Plantdetailcount = conn.Query<INCCategories>("Select * from INCCategories").Count();
+                    var Categorydetailcount = conn.Query<INCCategories>("Select * from INCCategories").Count();
 
                     conn.Table<INCHeader>();
                     var Headerdetailcount = conn.Query<INCHeader>("Select * from INCHeader").Count();
 
                     conn.Table<PlantDetails>();
-                    var Locationdetailcount = conn.Query<PlantDetails>("Select * from PlantDetails").Count();
+                    var Plantdetailcount = conn.Query<PlantDetails>("Select * from PlantDetails").Count();
 
                     conn.Table<DeptDetails>();
-                    var Personneldetailcount = conn.Query<DeptDetails>("Select * from DeptDetails").Count();
+                    var Deptdetailcount = conn.Query<DeptDetails>("Select * from DeptDetails").Count();
 
                     conn.Table<LocationDetails>();
-                    var ThirdPartydetailcount = conn.Query<LocationDetails>("Select * from LocationDetails").Count();
+                    var Locationdetailcount = conn.Query<LocationDetails>("Select * from LocationDetails").Count();
 
                     conn.Table<TypeDetails>();
-                    var Hazarddetailcount = conn.Query<TypeDetails>("Select * from TypeDetails").Count();
+                    var Typedetailcount = conn.Query<TypeDetails>("Select * from TypeDetails").Count();
 
                     conn.Table<CauseDetails>();
-                    var Physicaldetailcount = conn.Query<CauseDetails>("Select * from CauseDetails").Count();
+                    var Causedetailcount = conn.Query<CauseDetails>("Select * from CauseDetails").Count();
 
-                    App.DBStatus = Locationdetailcount + Personneldetailcount + ThirdPartydetailcount + Hazarddetailcount + Physicaldetailcount + Plantdetailcount+ Headerdetailcount; ;
+                    App.DBStatus = Plantdetailcount + Deptdetailcount + Locationdetailcount + Typedetailcount + Causedetailcount + Categorydetailcount+ Headerdetailcount;
                 }
 
                 App.DBStatusimg = 1;
