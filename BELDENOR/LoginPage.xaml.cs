@@ -54,16 +54,13 @@ namespace BELDENOR
                 {
                     try
                     {
-                        string UserName = Username.Text;
-                        string passWord = Password.Text;
+                        string response = restApi.ZLOGIN_AD_BELDENOR(Username.Text, Password.Text).ToString();
                         
-                        string str = restApi.ZLOGIN_AD_BELDENOR(Username.Text, Password.Text).ToString();
+                        string[] responseFields = response.Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',');
                         
-                        string[] ary3 = str.Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',');
-                        
-                        string[] ary4 = ary3[3].ToString().Trim().Split('_');
-                        string result1 = ary4[0].ToString().Trim();
-                        if (result1 == "Welcome")
+                        string[] loginFields = responseFields[3].Trim().Split('_');
+                        string loginStatus = loginFields[0].Trim();
+                        if (loginStatus == "Welcome")
                         {
                             string employeeId = Username.Text.Trim();
                             App.IsUserLoggedIn = true;
@@ -73,12 +70,12 @@ namespace BELDENOR
                             App.EMPName = empdetails.Name.ToString();
                             App.EMAIL = empdetails.Mailid.ToString();
 
-                            App.Role = ary4[1].ToString().Trim();
-                            App.Plant = ary4[2].ToString().Trim();
-                            App.Dept = ary4[3].ToString().Trim();
-                            App.Location = ary4[4].ToString().Trim();
-                            App.Priority = ary4[5].ToString().Trim();
-                            App.DBStatus = Convert.ToInt16(ary4[6].ToString().Trim());
+                            App.Role = loginFields[1].Trim();
+                            App.Plant = loginFields[2].Trim();
+                            App.Dept = loginFields[3].Trim();
+                            App.Location = loginFields[4].Trim();
+                            App.Priority = loginFields[5].Trim();
+                            App.DBStatus = Convert.ToInt16(loginFields[6].Trim());
 
                             Navigation.InsertPageBefore(new HomePage(), this);
                             await Navigation.PopAsync();
@@ -103,26 +100,26 @@ namespace BELDENOR
                 {
                     try
                     {
-                        string UserName = Username.Text.ToUpper().ToString();
+                        string UserName = Username.Text.ToUpper();
                         string passWord = Password.Text;
-                        string str = restApi.ZLOGIN_AD_BELDENOR(UserName, passWord).ToString();
-                        string[] ary3 = str.Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',');
-                        string[] ary4 = ary3[3].ToString().Trim().Split('_');
-                        string result1 = ary4[0].ToString().Trim();
-                        if (result1 == "Welcome")
+                        string response = restApi.ZLOGIN_AD_BELDENOR(UserName, passWord).ToString();
+                        string[] responseFields = response.Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',');
+                        string[] loginFields = responseFields[3].Trim().Split('_');
+                        string loginStatus = loginFields[0].Trim();
+                        if (loginStatus == "Welcome")
                         {
 
                             string employeeId = Username.Text.Trim();
                             App.IsUserLoggedIn = true;
                             App.EMPID = employeeId;
-                            App.EMPName = ary4[6].ToString().Trim();
-                            App.EMAIL = ary4[7].ToString().Trim();
-                            App.DBStatus = Convert.ToInt16(ary4[8].ToString().Trim());
-                            App.Role = ary4[1].ToString().Trim();
-                            App.Plant = ary4[2].ToString().Trim();
-                            App.Dept = ary4[3].ToString().Trim();
-                            App.Location = ary4[4].ToString().Trim();
-                            App.Priority = ary4[5].ToString().Trim();
+                            App.EMPName = loginFields[6].Trim();
+                            App.EMAIL = loginFields[7].Trim();
+                            App.DBStatus = Convert.ToInt16(loginFields[8].Trim());
+                            App.Role = loginFields[1].Trim();
+                            App.Plant = loginFields[2].Trim();
+                            App.Dept = loginFields[3].Trim();
+                            App.Location = loginFields[4].Trim();
+                            App.Priority = loginFields[5].Trim();
 
                             App.IsUserLoggedIn = true;
 
