@@ -78,8 +78,7 @@ namespace BELDENOR
                     this.StackPlantwise.IsVisible = true;
                     this.incidentListview.ItemsSource = incidentListview;
                 
-                    var heightRequest = ((incidentListview.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListview.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListview.HeightRequest = (incidentListview.Count() * heightRowsList) + 60;
                 }
 
                 // Nearmiss Month
@@ -93,8 +92,7 @@ namespace BELDENOR
                     this.StackPlantwise.IsVisible = true;
                     this.incidentListviewmonth.ItemsSource = incidentListviewmonth;
 
-                    var heightRequest = ((incidentListviewmonth.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewmonth.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewmonth.HeightRequest = (incidentListviewmonth.Count() * heightRowsList) + 60;
                 }
 
                 // Nearmiss year
@@ -108,8 +106,7 @@ namespace BELDENOR
                     this.StackPlantwise.IsVisible = true;
                     this.incidentListviewyear.ItemsSource = incidentListviewyear;
 
-                    var heightRequest = ((incidentListviewyear.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewyear.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewyear.HeightRequest = (incidentListviewyear.Count() * heightRowsList) + 60;
                 }
 
                 // Unsafeact Current
@@ -124,38 +121,35 @@ namespace BELDENOR
                     this.StackPlantwise.IsVisible = true;
                     this.incidentListviewua.ItemsSource = incidentListviewua;
 
-                    var heightRequest = ((incidentListviewua.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewua.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewua.HeightRequest = (incidentListviewua.Count() * heightRowsList) + 60;
                 }
 
                 // UAct Month
-                var incidentListviewmonthcountua =
+                var incidentListviewmonthua =
                     await GetINCPlantwise.GetJsonData("MONTH", App.Role, "2", App.Priority);
 
-                if (incidentListviewmonthcountua.Count() > 0)
+                if (incidentListviewmonthua.Count() > 0)
                 {
                     this.Labelincua.IsVisible = true;
                     this.incidentListviewmonthua.IsVisible = true;
                     this.StackPlantwise.IsVisible = true;
-                    this.incidentListviewmonthua.ItemsSource = incidentListviewmonthcountua;
+                    this.incidentListviewmonthua.ItemsSource = incidentListviewmonthua;
 
-                    var heightRequest = ((incidentListviewmonthcountua.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewmonthua.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewmonthua.HeightRequest = (incidentListviewmonthua.Count() * heightRowsList) + 60;
                 }
 
                 // UAct year
-                var incidentListviewyearcountua =
+                var incidentListviewyearua =
                     await GetINCPlantwise.GetJsonData("YEAR", App.Role, "2", App.Priority);
 
-                if (incidentListviewyearcountua.Count() > 0)
+                if (incidentListviewyearua.Count() > 0)
                 {
                     this.Labelincua.IsVisible = true;
                     this.incidentListviewyearua.IsVisible = true;
                     this.StackPlantwise.IsVisible = true;
-                    this.incidentListviewyearua.ItemsSource = incidentListviewyearcountua;
+                    this.incidentListviewyearua.ItemsSource = incidentListviewyearua;
 
-                    var heightRequest = ((incidentListviewyearcountua.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewyearua.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewyearua.HeightRequest = (incidentListviewyearua.Count() * heightRowsList) + 60;
                 }
 
                 // Unsaf Current
@@ -170,8 +164,7 @@ namespace BELDENOR
                     this.StackPlantwise.IsVisible = true;
                     this.incidentListviewuc.ItemsSource = incidentListviewuc;
 
-                    var heightRequest = ((incidentListviewuc.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewuc.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewuc.HeightRequest = (incidentListviewuc.Count() * heightRowsList) + 60;
                 }
 
                 // UC Month
@@ -185,8 +178,7 @@ namespace BELDENOR
                     this.StackPlantwise.IsVisible = true;
                     this.incidentListviewmonthuc.ItemsSource = incidentListviewmonthuc;
 
-                    var heightRequest = ((incidentListviewmonthuc.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewmonthuc.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewmonthuc.HeightRequest = (incidentListviewmonthuc.Count() * heightRowsList) + 60;
                 }
 
                 // UC year
@@ -200,8 +192,7 @@ namespace BELDENOR
                     this.StackPlantwise.IsVisible = true;
                     this.incidentListviewyearuc.ItemsSource = incidentListviewyearuc;
 
-                    var heightRequest = ((incidentListviewyearuc.Count() * heightRowsList) + 60).ToString();
-                    this.incidentListviewyearuc.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentListviewyearuc.HeightRequest = (incidentListviewyearuc.Count() * heightRowsList) + 60;
                 }
             }
             else
@@ -230,8 +221,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptview.ItemsSource = incidentListview;
                 
-                    var heightRequest = ((incidentListview.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptview.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptview.HeightRequest = (incidentListview.Count() * heightRowsList) + 60;
                 }
 
                 // NearMiss Month
@@ -245,8 +235,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewmonth.ItemsSource = incidentListviewmonth;
 
-                    var heightRequest = ((incidentListviewmonth.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewmonth.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewmonth.HeightRequest = (incidentListviewmonth.Count() * heightRowsList) + 60;
                 }
 
                 // NearMiss year
@@ -260,8 +249,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewyear.ItemsSource = incidentListviewyear;
 
-                    var heightRequest = ((incidentListviewyear.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewyear.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewyear.HeightRequest = (incidentListviewyear.Count() * heightRowsList) + 60;
                 }
 
                 // Unsafeact Current
@@ -276,8 +264,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewua.ItemsSource = incidentListviewua;
 
-                    var heightRequest = ((incidentListviewua.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewua.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewua.HeightRequest = (incidentListviewua.Count() * heightRowsList) + 60;
                 }
 
                 // UAct Month
@@ -291,8 +278,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewmonthua.ItemsSource = incidentListviewmonthua;
 
-                    var heightRequest = ((incidentListviewmonthua.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewmonthua.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewmonthua.HeightRequest = (incidentListviewmonthua.Count() * heightRowsList) + 60;
                 }
 
                 // UAct year
@@ -306,8 +292,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewyearua.ItemsSource = incidentListviewyearua;
 
-                    var heightRequest = ((incidentListviewyearua.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewyearua.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewyearua.HeightRequest = (incidentListviewyearua.Count() * heightRowsList) + 60;
                 }
 
                 // Unsaf Current
@@ -322,8 +307,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewuc.ItemsSource = incidentListviewuc;
 
-                    var heightRequest = ((incidentListviewuc.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewuc.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewuc.HeightRequest = (incidentListviewuc.Count() * heightRowsList) + 60;
                 }
 
                 // UC Month
@@ -337,8 +321,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewmonthuc.ItemsSource = incidentListviewmonthuc;
 
-                    var heightRequest = ((incidentListviewmonthuc.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewmonthuc.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewmonthuc.HeightRequest = (incidentListviewmonthuc.Count() * heightRowsList) + 60;
                 }
 
                 // UC year
@@ -352,8 +335,7 @@ namespace BELDENOR
                     this.StackDeptwise.IsVisible = true;
                     this.incidentDeptviewyearuc.ItemsSource = incidentListviewyearuc;
 
-                    var heightRequest = ((incidentListviewyearuc.Count() * heightRowsList) + 60).ToString();
-                    this.incidentDeptviewyearuc.HeightRequest = Convert.ToDouble(heightRequest);
+                    this.incidentDeptviewyearuc.HeightRequest = (incidentListviewyearuc.Count() * heightRowsList) + 60;
                 }
             }
             else
