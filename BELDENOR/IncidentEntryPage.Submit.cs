@@ -48,12 +48,12 @@ namespace BELDENOR
         //calling out cause list 
         async void OpenCauseListButton_Clicked(object sender, EventArgs e)
         {
-            var selectedCountryResult = await OpenCauseListInputAlertDialog();
+            var result = await OpenCauseListInputAlertDialog();
 
-            if (selectedCountryResult.NAME != null)
+            if (result.NAME != null)
             {
-                SelectedCauseLabel.Text = $"{selectedCountryResult.NAME}";
-                causeid = selectedCountryResult.VALUE;
+                SelectedCauseLabel.Text = $"{result.NAME}";
+                causeid = result.VALUE;
                 OpenCauseListButton.Text = "CHANGE";
             }
             else
@@ -90,11 +90,11 @@ namespace BELDENOR
         //calling out Header button function
         async void SelectedHeaderbutton_Onclicked(object sender, EventArgs e)
         {
-            var openheaderlisttemplate = await Openheaderlist();
+            var result = await Openheaderlist();
 
-            if (openheaderlisttemplate.NAME != null)
+            if (result.NAME != null)
             {
-                SelectedHeaderlabel.Text = $"{openheaderlisttemplate.NAME}";
+                SelectedHeaderlabel.Text = $"{result.NAME}";
                 SelectedHeaderbutton.Text = "CHANGE";
             }
             else
@@ -131,10 +131,10 @@ namespace BELDENOR
         async void leftsideimagebtn_Clicked(object sender, EventArgs e)
         {
             DependencyService.Get<IGps>().View();
-            await Opencameraorgallery();
+            await Opencameraorgallery_leftside();
 
         }
-        private async Task<string> Opencameraorgallery()
+        private async Task<string> Opencameraorgallery_leftside()
         {
             var template = new GetCamGallery("TEST");
             var popup = new InputAlertDialogBase<string>(template);
@@ -164,9 +164,9 @@ namespace BELDENOR
         async void rightsideimagebtn_Clicked(object sender, EventArgs e)
         {
             DependencyService.Get<IGps>().View();
-            await Opencameraorgallery2();
+            await Opencameraorgallery_rightside();
         }
-        private async Task<string> Opencameraorgallery2()
+        private async Task<string> Opencameraorgallery_rightside()
         {
             var template = new GetCamGallery("TEST");
             var popup = new InputAlertDialogBase<string>(template);
@@ -195,11 +195,11 @@ namespace BELDENOR
         //calling out severity level
         async void OpenSeveritylevel_Clicked(object sender, EventArgs e)
         {
-            var openseveritytemplate = await SeveritylevelButtonOpen();
+            var result = await SeveritylevelButtonOpen();
 
-            if (openseveritytemplate.NAME != null)
+            if (result.NAME != null)
             {
-                SeverityLabel.Text = $"{openseveritytemplate.NAME}";
+                SeverityLabel.Text = $"{result.NAME}";
                 SeveritylevelButton.Text = "CHANGE";
             }
             else
@@ -248,7 +248,7 @@ namespace BELDENOR
 
             }
 
-            var mediaOptions2 = new PickMediaOptions()
+            var mediaOptions = new PickMediaOptions()
             {
                 PhotoSize = PhotoSize.Small,
                 CompressionQuality = 50,
@@ -258,7 +258,7 @@ namespace BELDENOR
 
             var selectedImageFile = await CrossMedia.Current
 
-            .PickPhotoAsync(mediaOptions2);
+            .PickPhotoAsync(mediaOptions);
 
             if (selectedImageFile == null)
             {
@@ -310,7 +310,7 @@ namespace BELDENOR
 
             }
 
-            var mediaOptions2 = new PickMediaOptions()
+            var mediaOptions = new PickMediaOptions()
             {
                 PhotoSize = PhotoSize.Small,
                 CompressionQuality = 50,
@@ -320,7 +320,7 @@ namespace BELDENOR
 
             var selectedImageFile = await CrossMedia.Current
 
-            .PickPhotoAsync(mediaOptions2);
+            .PickPhotoAsync(mediaOptions);
 
             if (selectedImageFile == null)
             {
@@ -642,19 +642,19 @@ namespace BELDENOR
                 MaxWidthHeight = 800
             };
 
-            var selectedImageFile1 = await CrossMedia.Current.TakePhotoAsync(cameraOptions);
+            var selectedImageFile = await CrossMedia.Current.TakePhotoAsync(cameraOptions);
 
-            if (selectedImageFile1 == null)
+            if (selectedImageFile == null)
             {
                 await DisplayAlert("Error", "Image Not Captured !", "Okay");
                 return;
             }
 
-            uploadpath = selectedImageFile1.Path.ToString();
+            uploadpath = selectedImageFile.Path.ToString();
 
             using (var memoryStream = new MemoryStream())
             {
-                selectedImageFile1.GetStream().CopyTo(memoryStream);
+                selectedImageFile.GetStream().CopyTo(memoryStream);
                 var img = memoryStream.ToArray();
                 leftsideimage = Convert.ToBase64String(img);
                 livephoto = "YES";
@@ -662,8 +662,8 @@ namespace BELDENOR
 
             showleftImage.Source = ImageSource.FromStream(() =>
             {
-                var stream = selectedImageFile1.GetStream();
-                selectedImageFile1.Dispose();
+                var stream = selectedImageFile.GetStream();
+                selectedImageFile.Dispose();
                 return stream;
             });
 

@@ -164,11 +164,11 @@ namespace BELDENOR
             else
             {
                 SelectedIncidentLabel.TextColor = Color.FromRgb(5, 61, 117);
-                using (SQLiteConnection cone6 = new SQLiteConnection(App.Databaselocation, true))
+                using (SQLiteConnection conn = new SQLiteConnection(App.Databaselocation, true))
                 {
-                    cone6.Table<TypeDetails>();
-                    var ab = cone6.Query<TypeDetails>("Select INC_Typeid from TypeDetails where INC_Type =?", SelectedIncidentLabel.Text.ToString());
-                    typeid = ab[0].INC_Typeid.ToString();
+                    conn.Table<TypeDetails>();
+                    var typeDetails = conn.Query<TypeDetails>("Select INC_Typeid from TypeDetails where INC_Type =?", SelectedIncidentLabel.Text.ToString());
+                    typeid = typeDetails[0].INC_Typeid.ToString();
                 }
             }
         }
