@@ -22,7 +22,7 @@ namespace BELDENOR
                 return;
             }
             //Taking Photo
-            var file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions
+            var selectedImageFile = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions
             {
                 PhotoSize = Plugin.Media.Abstractions.PhotoSize.Small,
                 Directory = "Receipts",
@@ -33,7 +33,6 @@ namespace BELDENOR
                 MaxWidthHeight = 800,
             });
             //Checking if Photo is not null
-            MediaFile selectedImageFile = file;
 
             
             if (selectedImageFile == null)
@@ -50,7 +49,7 @@ namespace BELDENOR
                 selectedImageFile.GetStream().CopyTo(ms);//converting to memory stream
                 byte[] bytes = ms.ToArray();
                 string base64String = Convert.ToBase64String(bytes);//Converting to Base64
-                rightsideimage = base64String.ToString();
+                rightsideimage = base64String;
                 livephoto = "YES";
             }
            
@@ -98,8 +97,8 @@ namespace BELDENOR
         {
             bool IsValid = true;
            
-            bool IncidentDateTime = string.IsNullOrEmpty(IncidentTime);
-            bool IncidentDesc = string.IsNullOrEmpty(incidentdesc.Text);
+            bool IsTimeEmpty = string.IsNullOrEmpty(IncidentTime);
+            bool IsDescEmpty = string.IsNullOrEmpty(incidentdesc.Text);
 
            
 
@@ -137,12 +136,12 @@ namespace BELDENOR
                 DisplayAlert("Error", "Kindly give a Incident Header First !", "Okay");
                 IsValid = false;
             }
-            else if (IncidentDateTime)
+            else if (IsTimeEmpty)
             {
                 DisplayAlert("Error", "Select Incident DateTime First!", "Okay");
                 IsValid = false;
             }
-            else if (IncidentDesc)
+            else if (IsDescEmpty)
             {
                 DisplayAlert("Error", "Description Can't Be Empty!", "Okay");
                 IsValid = false;
