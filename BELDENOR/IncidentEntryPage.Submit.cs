@@ -395,38 +395,37 @@ namespace BELDENOR
                         incidentdesc.Text = "No Description";
                     }
 
-                    var emp = new Incidents
+                    var draft = new Incidents
                     {
                         //data saving while in drafts button clicked
                         draftlat = LATITUDE,
                         draftlong = LONGITUDE,
-                        Category = SelectedCategorylabel.Text.ToString(),//2
+                        Category = SelectedCategorylabel.Text.ToString(),
 
-                        Plant = InputResultLabel2.Text, //1
-                        Dept = SelectedAreaLabel.Text, //4
-                        Location = SelectedLocLabel.Text, //5
-                        Plantid = plantid, //1
-                        Deptid = deptid, //4
-                        Locationid = locationid, //5
-                        Landmark = incidentlandmark.Text.ToString(), //6
-                        Date = DateTime.Now.ToString(),//9
-                        INCDATE = IncidentDateTime.ToString(),//10
-                        Incident = SelectedIncidentLabel.Text.ToString(),//14
-                        Incidentid = typeid.ToString(), //7                        
-                        Cause = SelectedCauseLabel.Text.ToString(), //8
-                        Causeid = causeid.ToString(),
-                        Severity = SeverityLabel.Text.ToString(),//13
-                        Header = SelectedHeaderlabel.Text.ToString(),//11
-                        Description = incidentdesc.Text.ToString(), //12                    
+                        Plant = InputResultLabel2.Text,
+                        Dept = SelectedAreaLabel.Text,
+                        Location = SelectedLocLabel.Text,
+                        Plantid = plantid,
+                        Deptid = deptid,
+                        Locationid = locationid,
+                        Landmark = incidentlandmark.Text,
+                        Date = DateTime.Now.ToString(),
+                        INCDATE = IncidentDateTime,
+                        Incident = SelectedIncidentLabel.Text.ToString(),
+                        Incidentid = typeid,
+                        Cause = SelectedCauseLabel.Text.ToString(),
+                        Causeid = causeid,
+                        Severity = SeverityLabel.Text.ToString(),
+                        Header = SelectedHeaderlabel.Text.ToString(),
+                        Description = incidentdesc.Text,
                         LeftsideImage = uploadpath,
-                        RightsideImage = pickpath, //16,17                     
+                        RightsideImage = pickpath,
                     };
 
                     using (SQLiteConnection conn = new SQLiteConnection(App.Databaselocation))
                     {
                         conn.CreateTable<Incidents>();//creating table
-                        var data = (from u in conn.Table<Incidents>() select u).ToList();
-                        conn.Insert(emp);//inserting row in table
+                        conn.Insert(draft);//inserting row in table
                     }
                     await DisplayAlert("Success", "Draft Saved Successfully!", "Okay");
 
