@@ -105,7 +105,7 @@ namespace BELDENOR
             }
             else
             {
-                SelectedCategorylabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedCategorylabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
         public void SelectedHeaderlabel_Clicked(object sender, EventArgs e)
@@ -116,7 +116,7 @@ namespace BELDENOR
             }
             else
             {
-                SelectedHeaderlabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedHeaderlabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
         public void InputResultLabel2_Clicked(object sender, EventArgs e)
@@ -128,7 +128,7 @@ namespace BELDENOR
             }
             else
             {
-                InputResultLabel2.TextColor = Color.FromRgb(5, 61, 117);
+                InputResultLabel2.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
         public void SelectedAreaLabel_Clicked(object sender, EventArgs e)
@@ -140,7 +140,7 @@ namespace BELDENOR
             }
             else
             {
-                SelectedAreaLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedAreaLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
         public void SelectedLocLabel_Clicked(object sender, EventArgs e)
@@ -151,7 +151,7 @@ namespace BELDENOR
             }
             else
             {
-                SelectedLocLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedLocLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
         public void SelectedIncidentLabel_Clicked(object sender, EventArgs e)
@@ -163,7 +163,7 @@ namespace BELDENOR
             }
             else
             {
-                SelectedIncidentLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedIncidentLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
                 using (SQLiteConnection conn = new SQLiteConnection(App.Databaselocation, true))
                 {
                     conn.Table<TypeDetails>();
@@ -180,7 +180,7 @@ namespace BELDENOR
             }
             else
             {
-                SelectedCauseLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedCauseLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
         public void SeveritylevelButton_Clicked(object sender, EventArgs e)
@@ -191,7 +191,7 @@ namespace BELDENOR
             }
             else
             {
-                SeverityLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SeverityLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
 
