@@ -140,17 +140,17 @@ namespace BELDENOR
             var popup = new InputAlertDialogBase<string>(template);
             template.SaveButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
                 uploadImage_leftside();
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
                 clickImage_leftside();
             };
             template.NewCancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -172,17 +172,17 @@ namespace BELDENOR
             var popup = new InputAlertDialogBase<string>(template);
             template.SaveButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
                 uploadImage_rightside();
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
                 clickImage_rightside();
             };
             template.NewCancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult((((GetCamGallery)sender).SelectionResult));
+                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -486,7 +486,7 @@ namespace BELDENOR
                           SelectedHeaderlabel.Text.ToString(), incidentdesc.Text.ToString(), "", deptid.ToString(), locationid.ToString());
                     await Task.Delay(2000);
 
-                    if (result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].ToString().Trim().Contains("BELDENOR"))
+                    if (result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].Trim().Contains("BELDENOR"))
                     {
 
                         await DisplayAlert("Success", "Request Raised Successfully!", "Okay");
@@ -562,7 +562,7 @@ namespace BELDENOR
                          SelectedHeaderlabel.Text.ToString(), incidentdesc.Text.ToString(), incidentimdesc.Text.ToString(), deptid.ToString(), locationid.ToString());
 
                     await Task.Delay(2000);
-                    if (result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].ToString().Trim().Contains("BELDENOR"))
+                    if (result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].Trim().Contains("BELDENOR"))
                     {
                         await DisplayAlert("Success", "Request Raised Successfully!", "Okay");
 
