@@ -258,8 +258,8 @@ namespace BELDENOR.Assets.CustomViews
             using (var memoryStream = new MemoryStream())
             {
                 selectedImageFile.GetStream().CopyTo(memoryStream);
-                var convert = memoryStream.ToArray();
-                leftsideimage = Convert.ToBase64String(convert);
+                var bytes = memoryStream.ToArray();
+                leftsideimage = Convert.ToBase64String(bytes);
                 selectedImageFile.Dispose();
             }
 
@@ -294,8 +294,8 @@ namespace BELDENOR.Assets.CustomViews
             using (var memoryStream = new MemoryStream())
             {
                 selectedImageFile.GetStream().CopyTo(memoryStream);
-                var convert = memoryStream.ToArray();
-                rightsideimage = Convert.ToBase64String(convert);
+                var bytes = memoryStream.ToArray();
+                rightsideimage = Convert.ToBase64String(bytes);
                 selectedImageFile.Dispose();
             }
         }
@@ -318,7 +318,7 @@ namespace BELDENOR.Assets.CustomViews
         {
             bool isValidEntry = true;
 
-            var Incident_Date = IncidentTime;
+            var Incident_Time = IncidentTime;
             var Description = incidentdesc.Text;
             if (InputResultLabel2.TextColor == Color.Red)
             {
@@ -356,7 +356,7 @@ namespace BELDENOR.Assets.CustomViews
                 warninglabel.Text = "Kindly give an Incident Header!";
                 isValidEntry = false;
             }
-            else if (string.IsNullOrEmpty(Incident_Date))
+            else if (string.IsNullOrEmpty(Incident_Time))
             {
                 warningstack.IsVisible = true;
                 warninglabel.Text = "Select Incident DATETIME first!";

@@ -90,12 +90,12 @@ namespace BELDENOR.Assets.CustomViews
 
             if (newdraftentrymodel.LeftsideImage != null)
             {
-                showleftImage.Source = (ImageSource)newdraftentrymodel.LeftsideImage;
+                showleftImage.Source = newdraftentrymodel.LeftsideImage;
             }
 
             if (newdraftentrymodel.RightsideImage != null)
             {
-                showrightImage.Source = (ImageSource)newdraftentrymodel.RightsideImage;
+                showrightImage.Source = newdraftentrymodel.RightsideImage;
             }
 
             if (newdraftentrymodel.Landmark != "Specific Landmark")
@@ -285,16 +285,16 @@ namespace BELDENOR.Assets.CustomViews
 
         private async Task<CarryResult> Opencategorylist()
         {
-            var Categorystack = new GetCategoryView("TEST");
-            var popup = new InputAlertDialogBase<CarryResult>(Categorystack);
+            var view = new GetCategoryView("TEST");
+            var popup = new InputAlertDialogBase<CarryResult>(view);
 
-            Categorystack.SaveButtonEventHandler += (sender, obj) =>
+            view.SaveButtonEventHandler += (sender, obj) =>
             {
                 if (!string.IsNullOrEmpty((sender as GetCategoryView).SelectionResult.VALUE))
                     popup.PageClosedTaskCompletionSource.SetResult((sender as GetCategoryView).SelectionResult);
             };
 
-            Categorystack.CancelButtonEventHandler += (sender, obj) =>
+            view.CancelButtonEventHandler += (sender, obj) =>
             {
                 popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
             };
@@ -328,16 +328,16 @@ namespace BELDENOR.Assets.CustomViews
 
         private async Task<CarryResult> OpenSelectableInputAlertDialog()
         {
-            var StackLayout = new GetPlantsView("TEST");
-            var popup = new InputAlertDialogBase<CarryResult>(StackLayout);
+            var view = new GetPlantsView("TEST");
+            var popup = new InputAlertDialogBase<CarryResult>(view);
 
-            StackLayout.SaveButtonEventHandler += (sender, obj) =>
+            view.SaveButtonEventHandler += (sender, obj) =>
             {
                 if (!string.IsNullOrEmpty((sender as GetPlantsView).SelectionResult.VALUE))
                     popup.PageClosedTaskCompletionSource.SetResult((sender as GetPlantsView).SelectionResult);
             };
 
-            StackLayout.CancelButtonEventHandler += (sender, obj) =>
+            view.CancelButtonEventHandler += (sender, obj) =>
             {
                 popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
             };
@@ -369,16 +369,16 @@ namespace BELDENOR.Assets.CustomViews
 
         private async Task<CarryResult> OpenAreaListInputAlertDialog()
         {
-            var StackLayout = new GetDeptView(plantid);
-            var popup = new InputAlertDialogBase<CarryResult>(StackLayout);
+            var view = new GetDeptView(plantid);
+            var popup = new InputAlertDialogBase<CarryResult>(view);
 
-            StackLayout.SaveButtonEventHandler += (sender, obj) =>
+            view.SaveButtonEventHandler += (sender, obj) =>
             {
                 if (!string.IsNullOrEmpty((sender as GetDeptView).SelectionResult.VALUE))
                     popup.PageClosedTaskCompletionSource.SetResult((sender as GetDeptView).SelectionResult);
             };
 
-            StackLayout.CancelButtonEventHandler += (sender, obj) =>
+            view.CancelButtonEventHandler += (sender, obj) =>
             {
                 popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
             };
