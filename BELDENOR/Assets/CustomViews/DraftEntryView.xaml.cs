@@ -141,7 +141,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedHeaderlabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedHeaderlabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
             DraftEntrylistitems.Header = ""+InputResultLabel2.Text.ToString()+"-"+SelectedAreaLabel.Text.ToString()+"-"+SelectedHeaderlabel.Text.ToString()+"";
         }
@@ -165,7 +165,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedCategorylabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedCategorylabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
 
             DraftEntrylistitems.Category = SelectedCategorylabel.Text.ToString();
@@ -182,7 +182,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                InputResultLabel2.TextColor = Color.FromRgb(5, 61, 117);
+                InputResultLabel2.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
             DraftEntrylistitems.Header = "" + InputResultLabel2.Text.ToString() + "-" + SelectedAreaLabel.Text.ToString() + "-" + SelectedHeaderlabel.Text.ToString() + "";
 
@@ -199,7 +199,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedAreaLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedAreaLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
 
             DraftEntrylistitems.Header = "" + InputResultLabel2.Text.ToString() + "-" + SelectedAreaLabel.Text.ToString() + "-" + SelectedHeaderlabel.Text.ToString() + "";
@@ -214,7 +214,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedLocLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedLocLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
             
         }
@@ -228,7 +228,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedIncidentLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedIncidentLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
 
                 using (var db = new SQLiteConnection(App.Databaselocation, true))
                 {
@@ -249,7 +249,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedCauseLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedCauseLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
 
@@ -261,7 +261,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SeverityLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SeverityLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
         }
 
