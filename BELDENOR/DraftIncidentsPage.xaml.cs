@@ -19,7 +19,7 @@ namespace BELDENOR
     public partial class DraftIncidentsPage : ContentPage
     {
 
-        Incidents newentrymodels = new Incidents();
+        Incidents selectedDraft;
         public DraftIncidentsPage()
         {
             InitializeComponent();
@@ -29,20 +29,18 @@ namespace BELDENOR
         public void Deletedrafts_Clicked(object sender, EventArgs e)
         {
 
-            var draftitems = (Incidents)((MenuItem)sender).CommandParameter;
+            var draft = (Incidents)((MenuItem)sender).CommandParameter;
 
             using (var dbConnection = new SQLiteConnection(App.Databaselocation))
             {
-                var existingPeople = dbConnection.Table<Incidents>();
-
-                dbConnection.Query<Incidents>("Delete from Incidents where Id=?", draftitems.Id);
+                dbConnection.Query<Incidents>("Delete from Incidents where Id=?", draft.Id);
 
             }
 
-            eventing(sender, e);
+            notesListview_Refreshing(sender, e);
         }
 
-        private void eventing(object sender, EventArgs e)
+        private void notesListview_Refreshing(object sender, EventArgs e)
         {
             try
             {
@@ -50,9 +48,9 @@ namespace BELDENOR
                 {
 
                     dbConnection.CreateTable<Incidents>();
-                    var existingPeople = dbConnection.Table<Incidents>().ToList();
+                    var drafts = dbConnection.Table<Incidents>().ToList();
 
-                    notesListview.ItemsSource = existingPeople;
+                    notesListview.ItemsSource = drafts;
                     notesListview.EndRefresh();
                 }
             }
@@ -75,8 +73,8 @@ namespace BELDENOR
                 {
 
                     dbConnection.CreateTable<Incidents>();
-                    var existingPeople = dbConnection.Table<Incidents>().ToList();
-                    notesListview.ItemsSource = existingPeople;
+                    var drafts = dbConnection.Table<Incidents>().ToList();
+                    notesListview.ItemsSource = drafts;
 
                 }
             }
@@ -95,7 +93,7 @@ namespace BELDENOR
                 return;
             }
 
-            newentrymodels = (Incidents)notesListview.SelectedItem;
+            selectedDraft = (Incidents)notesListview.SelectedItem;
             var data = await OpenMultipleDataInputAlertDialog();
             await PopupNavigation.PushAsync(new InputAlertDialogBase<string>(new Activityindicator()));
             if (!string.IsNullOrWhiteSpace(data.Id.ToString()) && data.Id != 0)
@@ -112,7 +110,7 @@ namespace BELDENOR
                     
                     var result = myrestapi.BELDENOR_UPLOADING_INCIDENT_DATA(data.LeftsideImage, data.RightsideImage, data.Category, data.draftlat, data.draftlong, data.Plantid, data.Deptid, data.Locationid, data.Landmark, App.EMPID, App.EMPName, App.EMAIL, data.Incidentid, data.Causeid, data.Severity, data.INCDATE, data.Header, data.Description, "", data.Deptid, data.Locationid);
 
-                    string outputid = result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].ToString().Trim();
+                    string outputid = result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].Trim();
 
                     if (outputid != "Submitted")
                     {
@@ -120,9 +118,8 @@ namespace BELDENOR
                         {
                             dbConnection.CreateTable<Incidents>();
                             dbConnection.Query<Incidents>("Delete from Incidents where Id == ?", data.Id);
-                            var sqlquery = dbConnection.Table<Incidents>().ToList();
                         }
-                        eventing(sender, e);
+                        notesListview_Refreshing(sender, e);
                         await DisplayAlert("Drafts", "Draft Raise as Incident & Deleted from List !", "Okay");
                     }
 
@@ -139,13 +136,13 @@ namespace BELDENOR
             else
             {
                 await PopupNavigation.PopAllAsync(true);
-                eventing(sender, e);
+                notesListview_Refreshing(sender, e);
             }
 
             }
         private async Task<Incidents> OpenMultipleDataInputAlertDialog()
         {
-            var draftview=new DraftEntryView(newentrymodels);
+            var draftview=new DraftEntryView(selectedDraft);
               var inputPopup = new InputAlertDialogBase<Incidents>(draftview);
 
             draftview.SaveButtonEventHandler += (sender, obj) =>
