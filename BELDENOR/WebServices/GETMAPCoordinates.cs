@@ -10,17 +10,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCCoordinates/" + Username + "/" + Role;
-            var FaultList = new List<EntityGetMAPCoordinates>();
+            List<EntityGetMAPCoordinates> coordinates;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<EntityGetMAPCoordinates>>(data);
+                coordinates = JsonConvert.DeserializeObject<List<EntityGetMAPCoordinates>>(data);
             }
 
-            return FaultList;
+            return coordinates;
         }
     }
 }

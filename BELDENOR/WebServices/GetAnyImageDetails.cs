@@ -12,17 +12,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCAnyImage/" + Incidentid +"/"+Imagetype;
-            var FaultList = new List<EntityShowanyimage>();
+            List<EntityShowanyimage> images;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<EntityShowanyimage>>(data);
+                images = JsonConvert.DeserializeObject<List<EntityShowanyimage>>(data);
             }
 
-            return FaultList;
+            return images;
         }
     }
 }

@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCCategory/" + location;
-            var FaultList = new List<INCCategories>();
+            List<INCCategories> categories;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<INCCategories>>(data);
+                categories = JsonConvert.DeserializeObject<List<INCCategories>>(data);
             }
 
-            return FaultList;
+            return categories;
         }
     }
 }

@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCCause/" + location;
-            var FaultList = new List<CauseDetails>();
+            List<CauseDetails> causes;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<CauseDetails>>(data);
+                causes = JsonConvert.DeserializeObject<List<CauseDetails>>(data);
             }
 
-            return FaultList;
+            return causes;
         }
     }
 }

@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCDept/" + location;
-            var FaultList = new List<DeptDetails>();
+            List<DeptDetails> depts;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<DeptDetails>>(data);
+                depts = JsonConvert.DeserializeObject<List<DeptDetails>>(data);
             }
 
-            return FaultList;
+            return depts;
         }
     }
 }

@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCDeptwise/" + Empid + "/" + Plantid + "/" + Role+ "/" + Inctype + "/" + Priority;
-            var FaultList = new List<EntityGetINCPlantwise>();
+            List<EntityGetINCPlantwise> deptTotals;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<EntityGetINCPlantwise>>(data);
+                deptTotals = JsonConvert.DeserializeObject<List<EntityGetINCPlantwise>>(data);
             }
 
-            return FaultList;
+            return deptTotals;
         }
     }
 }

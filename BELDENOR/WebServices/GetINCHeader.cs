@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCHeader/" + location;
-            var FaultList = new List<INCHeader>();
+            List<INCHeader> headers;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<INCHeader>>(data);
+                headers = JsonConvert.DeserializeObject<List<INCHeader>>(data);
             }
 
-            return FaultList;
+            return headers;
         }
     }
 }

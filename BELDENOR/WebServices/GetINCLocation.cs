@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCLocation/" + location;
-            var FaultList = new List<LocationDetails>();
+            List<LocationDetails> locations;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<LocationDetails>>(data);
+                locations = JsonConvert.DeserializeObject<List<LocationDetails>>(data);
             }
 
-            return FaultList;
+            return locations;
         }
     }
 }

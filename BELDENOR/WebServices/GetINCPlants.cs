@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCplant/" + location;
-            var FaultList = new List<PlantDetails>();
+            List<PlantDetails> plants;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<PlantDetails>>(data);
+                plants = JsonConvert.DeserializeObject<List<PlantDetails>>(data);
             }
 
-            return FaultList;
+            return plants;
         }
     }
 }

@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCPlantwise/" + Empid + "/" + Role+ "/" + Inctype + "/" + Priority;
-            var FaultList = new List<EntityGetINCPlantwise>();
+            List<EntityGetINCPlantwise> plantTotals;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<EntityGetINCPlantwise>>(data);
+                plantTotals = JsonConvert.DeserializeObject<List<EntityGetINCPlantwise>>(data);
             }
 
-            return FaultList;
+            return plantTotals;
         }
     }
 }

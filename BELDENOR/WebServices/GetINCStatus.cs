@@ -9,7 +9,7 @@ namespace BELDENOR.Models
     {
         public static async Task<List<EntityINCStatus>> GetJsonData(string incid)
         {
-            var FaultList = new List<EntityINCStatus>();
+            List<EntityINCStatus> statuses;
             string URL = App.ServiceUrl + "GetINCStatus/" + incid;
 
             using (HttpClient client = new HttpClient())
@@ -18,9 +18,9 @@ namespace BELDENOR.Models
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
                 
-                FaultList = JsonConvert.DeserializeObject<List<EntityINCStatus>>(data);
+                statuses = JsonConvert.DeserializeObject<List<EntityINCStatus>>(data);
             }
-            return FaultList;
+            return statuses;
         }
     }
 }

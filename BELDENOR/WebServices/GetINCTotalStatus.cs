@@ -9,7 +9,7 @@ namespace BELDENOR.Models
     {
         public static async Task<List<EntityINCTotalStatus>> GetJsonData(string Empid, string Role, string Plant, string Dept, string Location, string Priority)
         {
-            var FaultList = new List<EntityINCTotalStatus>();
+            List<EntityINCTotalStatus> statuses;
             string URL = App.ServiceUrl + "GetINCTotalStatus/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location + "/" + Priority;
 
             using (HttpClient client = new HttpClient())
@@ -18,9 +18,9 @@ namespace BELDENOR.Models
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
                 
-                FaultList = JsonConvert.DeserializeObject<List<EntityINCTotalStatus>>(data);
+                statuses = JsonConvert.DeserializeObject<List<EntityINCTotalStatus>>(data);
             }
-            return FaultList;
+            return statuses;
         }
     }
     

@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCTotals/" + Empid + "/" + Role + "/" + Priority;
-            var FaultList = new List<EntityGetINCPlantwise>();
+            List<EntityGetINCPlantwise> totals;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<EntityGetINCPlantwise>>(data);
+                totals = JsonConvert.DeserializeObject<List<EntityGetINCPlantwise>>(data);
             }
 
-            return FaultList;
+            return totals;
         }
     }
 }

@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCType/" + location;
-            var FaultList = new List<TypeDetails>();
+            List<TypeDetails> types;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<TypeDetails>>(data);
+                types = JsonConvert.DeserializeObject<List<TypeDetails>>(data);
             }
 
-            return FaultList;
+            return types;
         }
     }
 }

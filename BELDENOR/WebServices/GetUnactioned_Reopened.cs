@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCunactioned/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location;
-            var FaultList = new List<EntityUnactioned_Reopened>();
+            List<EntityUnactioned_Reopened> incidents;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<EntityUnactioned_Reopened>>(data);
+                incidents = JsonConvert.DeserializeObject<List<EntityUnactioned_Reopened>>(data);
             }
 
-            return FaultList;
+            return incidents;
         }
     }
 }

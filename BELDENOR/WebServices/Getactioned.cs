@@ -13,17 +13,17 @@ namespace BELDENOR.Models
         {
 
             string URL = App.ServiceUrl + "GetINCactioned/" + Empid + "/" + Role + "/" + Plant + "/" + Dept + "/" + Location + "/" + Priority;
-            var FaultList = new List<EntityActioned>();
+            List<EntityActioned> incidents;
             using (HttpClient client = new HttpClient())
             {
                 HttpResponseMessage response = await client.GetAsync(URL);
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
 
-                FaultList = JsonConvert.DeserializeObject<List<EntityActioned>>(data);
+                incidents = JsonConvert.DeserializeObject<List<EntityActioned>>(data);
             }
 
-            return FaultList;
+            return incidents;
         }
     }
 }
