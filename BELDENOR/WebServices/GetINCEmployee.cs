@@ -8,7 +8,7 @@ namespace BELDENOR.Models
     {
         public static async Task<CarryEmployee> GetJsonData(string empname)
         {
-            var FaultList = new List<CarryEmployee>();
+            List<CarryEmployee> employees;
             string URL = App.ServiceUrl + "GetEmployee/" + empname;
             using (HttpClient client = new HttpClient())
             {
@@ -16,17 +16,17 @@ namespace BELDENOR.Models
                 HttpContent content = response.Content;
                 string data = await content.ReadAsStringAsync();
                 
-                FaultList = JsonConvert.DeserializeObject<List<CarryEmployee>>(data);
+                employees = JsonConvert.DeserializeObject<List<CarryEmployee>>(data);
             }
-            CarryEmployee oCarryEmployee = new CarryEmployee();
-            foreach (CarryEmployee oCarryEmployeeresult in FaultList)
+            CarryEmployee result = new CarryEmployee();
+            foreach (CarryEmployee employee in employees)
             {
-                oCarryEmployee.EmployeeNo = oCarryEmployeeresult.EmployeeNo;
-                oCarryEmployee.Name = oCarryEmployeeresult.Name;
-                oCarryEmployee.Mailid = oCarryEmployeeresult.Mailid;
+                result.EmployeeNo = employee.EmployeeNo;
+                result.Name = employee.Name;
+                result.Mailid = employee.Mailid;
             }
             
-            return oCarryEmployee;
+            return result;
         }
     }
 }
