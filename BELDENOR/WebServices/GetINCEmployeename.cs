@@ -14,17 +14,16 @@ namespace BELDENOR.Models
 
             string URL = App.ServiceUrl + "GetINCEmployee/" + empname;
 
-            return new WebClient().DownloadString(URL).Replace("\"", "'").ToString();
+            return new WebClient().DownloadString(URL).Replace("\"", "'");
 
 
         }
 
-        public static List<CarryEmployee> GetData(string location)
+        public static List<CarryEmployee> GetData(string empname)
         {
-            var FaultList = JsonConvert.DeserializeObject<List<CarryEmployee>>(GetJsonData(location));
-            ObservableCollection<CarryEmployee> FaultListVar = new ObservableCollection<CarryEmployee>();
+            var employees = JsonConvert.DeserializeObject<List<CarryEmployee>>(GetJsonData(empname));
 
-            return FaultList;
+            return employees;
         }
     }
 }
