@@ -21,13 +21,13 @@ namespace BELDENOR.Assets.CustomViews
 
 			TitleLabel.Text = "CATEGORY TYPE";
 
-			using (SQLiteConnection dtb = new SQLiteConnection(App.Databaselocation, true))
+			using (SQLiteConnection conn = new SQLiteConnection(App.Databaselocation, true))
 			{
-				dtb.Table<INCCategories>();
+				conn.Table<INCCategories>();
 
-				var FieldList = dtb.Table<INCCategories>().ToList();
+				var categories = conn.Table<INCCategories>().ToList();
 
-				SelectionListView.ItemsSource = FieldList;
+				SelectionListView.ItemsSource = categories;
 			}
 
 
