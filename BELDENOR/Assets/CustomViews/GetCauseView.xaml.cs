@@ -39,9 +39,9 @@ namespace BELDENOR.Assets.CustomViews
 
 		void InputEntryOnItemSelected(object sender, SelectedItemChangedEventArgs e)
 		{
-            CauseDetails Ssource = (CauseDetails)SelectionListView.SelectedItem;
-            SelectionResult.NAME = Ssource.INC_Cause;
-            SelectionResult.VALUE = Ssource.INC_Causeid.ToString();
+            CauseDetails cause = (CauseDetails)SelectionListView.SelectedItem;
+            SelectionResult.NAME = cause.INC_Cause;
+            SelectionResult.VALUE = cause.INC_Causeid.ToString();
             SaveButtonEventHandler?.Invoke(this, e);
 		}
 
