@@ -23,8 +23,8 @@ namespace BELDENOR.Assets.CustomViews
                 using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation, true))
                 {
                     conn.Table<DeptDetails>();
-                    List<DeptDetails> MyLocalization = conn.Query<DeptDetails>("Select * from DeptDetails where INC_PLANT_ID = ?", Convert.ToInt16(selectiondataSource).ToString());
-                    SelectionListView.ItemsSource = MyLocalization;
+                    List<DeptDetails> depts = conn.Query<DeptDetails>("Select * from DeptDetails where INC_PLANT_ID = ?", Convert.ToInt16(selectiondataSource).ToString());
+                    SelectionListView.ItemsSource = depts;
                 }
             }
             else
@@ -38,9 +38,9 @@ namespace BELDENOR.Assets.CustomViews
         }
         private void InputEntryOnItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            DeptDetails s = (DeptDetails)SelectionListView.SelectedItem;
-            SelectionResult.NAME = s.INC_DEPT.ToString();
-            SelectionResult.VALUE = s.INC_DEPT_ID.ToString();
+            DeptDetails dept = (DeptDetails)SelectionListView.SelectedItem;
+            SelectionResult.NAME = dept.INC_DEPT.ToString();
+            SelectionResult.VALUE = dept.INC_DEPT_ID.ToString();
             SaveButtonEventHandler?.Invoke(this, e);
         }
         void CancelButton_Clicked(object sender, EventArgs e)
