@@ -29,8 +29,8 @@ namespace BELDENOR.Assets.CustomViews
 
             if (TitleLabel.Text != null && TitleLabel.Text.Count() >= 4) 
             {
-                var data = GetINCEmployeename.GetData(TitleLabel.Text);
-                this.SelectionListView.ItemsSource = data;
+                var employees = GetINCEmployeename.GetData(TitleLabel.Text);
+                this.SelectionListView.ItemsSource = employees;
                 await PopupNavigation.PopAsync();
             }
             else
