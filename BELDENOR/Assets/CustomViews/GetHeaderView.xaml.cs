@@ -28,12 +28,12 @@ namespace BELDENOR.Assets.CustomViews
             using (var dbCon = new SQLiteConnection(App.Databaselocation))
             {
 
-                var schemequery = dbCon.Table<INCHeader>();
+                var headerQuery = dbCon.Table<INCHeader>();
 
-                List<INCHeader> datalist = schemequery.ToList();
+                List<INCHeader> headers = headerQuery.ToList();
 
 
-                SelectionListView.ItemsSource = datalist;
+                SelectionListView.ItemsSource = headers;
 
 
             }
