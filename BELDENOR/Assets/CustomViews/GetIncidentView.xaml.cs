@@ -27,9 +27,9 @@ namespace BELDENOR.Assets.CustomViews
                 {
                     db.Table<TypeDetails>();
                     var query = "Select * from TypeDetails";
-                    var _query = db.Query<TypeDetails>(query);
+                    var types = db.Query<TypeDetails>(query);
 
-                    SelectionListView.ItemsSource = _query;
+                    SelectionListView.ItemsSource = types;
                 }
             }
             else
