@@ -45,7 +45,7 @@ namespace BELDENOR.Assets.CustomViews
 
         private void InputEntryOnItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var selecteditem = (LocationDetails)(SelectionListView.SelectedItem);
+            var selecteditem = (LocationDetails)SelectionListView.SelectedItem;
             SelectionResult.NAME = selecteditem.INC_Location;
             SelectionResult.VALUE = selecteditem.INC_Locid.ToString();
             SaveButtonEventHandler?.Invoke(this, e);
