@@ -21,9 +21,9 @@ namespace BELDENOR.Assets.CustomViews
             using (SQLiteConnection db = new SQLiteConnection(App.Databaselocation))
             {
                 db.Table<PlantDetails>();
-                var data1 = db.Table<PlantDetails>().ToList();
+                var plants = db.Table<PlantDetails>().ToList();
 
-                SelectionPlantView.ItemsSource = data1;
+                SelectionPlantView.ItemsSource = plants;
             }
            
             SelectionPlantView.ItemSelected += SelectionPlantView_selected;
@@ -36,19 +36,19 @@ namespace BELDENOR.Assets.CustomViews
         {
             if (e.SelectedItem != null)
             {
-                CarryResult passing = new CarryResult();
+                CarryResult selectedPlant = new CarryResult();
                
-                PlantDetails deptmodel = (PlantDetails)SelectionPlantView.SelectedItem;
-                passing.NAME = deptmodel.INC_PLANT.ToString();
-                passing.VALUE = deptmodel.INC_PLANTid.ToString();
+                PlantDetails plant = (PlantDetails)SelectionPlantView.SelectedItem;
+                selectedPlant.NAME = plant.INC_PLANT.ToString();
+                selectedPlant.VALUE = plant.INC_PLANTid.ToString();
 
 
                 using (SQLiteConnection db = new SQLiteConnection(App.Databaselocation))
                 {
 
                     db.Table<DeptDetails>();
-                    var data1 = db.Query<DeptDetails>("Select * from DeptDetails where INC_PLANT_ID = ?", Convert.ToInt16(passing.VALUE));
-                    SelectionListView.ItemsSource = data1;
+                    var depts = db.Query<DeptDetails>("Select * from DeptDetails where INC_PLANT_ID = ?", Convert.ToInt16(selectedPlant.VALUE));
+                    SelectionListView.ItemsSource = depts;
                 }
             }
             else
