@@ -28,9 +28,9 @@ namespace BELDENOR.Assets.CustomViews
             using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(App.Databaselocation, true))
             {
                 conn.Table<Models.PlantDetails>();
-                var selectedItem = conn.Table<Models.PlantDetails>().ToList();
+                var plants = conn.Table<Models.PlantDetails>().ToList();
 
-                SelectionListView.ItemsSource = selectedItem;
+                SelectionListView.ItemsSource = plants;
             }
 
             CancelButton.Text = "CANCEL";
@@ -44,9 +44,9 @@ namespace BELDENOR.Assets.CustomViews
         /// </summary>
         private void InputEntryOnItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            Models.PlantDetails selectionItemName = (Models.PlantDetails)SelectionListView.SelectedItem;
-            SelectionResult.NAME = selectionItemName.INC_PLANT.ToString();
-            SelectionResult.VALUE = selectionItemName.INC_PLANTid.ToString();
+            Models.PlantDetails plant = (Models.PlantDetails)SelectionListView.SelectedItem;
+            SelectionResult.NAME = plant.INC_PLANT.ToString();
+            SelectionResult.VALUE = plant.INC_PLANTid.ToString();
             SaveButtonEventHandler?.Invoke(this, e);
         }
 
