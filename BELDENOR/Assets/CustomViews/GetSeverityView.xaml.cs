@@ -42,7 +42,7 @@ namespace BELDENOR.Assets.CustomViews
 
         public List<numbers> FillSelectionListView()
         {
-            var tryvar = new List<numbers>()
+            var severities = new List<numbers>()
             {
                 new numbers()
                 {
@@ -65,16 +65,16 @@ namespace BELDENOR.Assets.CustomViews
                     Numbering = "5"
                 }
             };
-            return tryvar;
+            return severities;
         }
 
         void InputEntryOnItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
            
-            var someobject = (numbers)SelectionListView.SelectedItem;
+            var severity = (numbers)SelectionListView.SelectedItem;
           
-            SelectionResult.NAME = someobject.Numbering.ToString();
-            SelectionResult.VALUE = someobject.Numbering.ToString();
+            SelectionResult.NAME = severity.Numbering;
+            SelectionResult.VALUE = severity.Numbering;
 
             //pass this selection to the Parent View
             SaveButtonEventHandler?.Invoke(this, e);
