@@ -74,7 +74,7 @@ namespace BELDENOR
                 incidentListview.ItemsSource = "";
             }
         }
-        async void eventing(object sender, EventArgs e)
+        async void incidentListview_Refreshing(object sender, EventArgs e)
         {
             try
             {

@@ -53,7 +53,7 @@ namespace BELDENOR
             }
         }
 
-        async void eventing(object sender, EventArgs e)
+        async void incidentListview_Refreshing(object sender, EventArgs e)
         {
             try
             {
