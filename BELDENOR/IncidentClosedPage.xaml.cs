@@ -66,7 +66,7 @@ namespace BELDENOR
             }
 
         }
-        EntityActioned newincidentmodels = new EntityActioned();
+        EntityActioned selectedIncident = new EntityActioned();
         public async void incidentListview_Onselection(object sender, SelectedItemChangedEventArgs e)
         {
             if (e.SelectedItem == null)
@@ -74,7 +74,7 @@ namespace BELDENOR
                 return;
             }
 
-            newincidentmodels = (EntityActioned)incidentListview.SelectedItem;
+            selectedIncident = (EntityActioned)incidentListview.SelectedItem;
            
             await OpenMultipleDataInputAlertDialog();
         }
@@ -83,7 +83,7 @@ namespace BELDENOR
         private async Task<CarrySOFvalidation> OpenMultipleDataInputAlertDialog()
         {
 
-            var firstscreen = new INCSafetyCloseView(newincidentmodels);
+            var firstscreen = new INCSafetyCloseView(selectedIncident);
             InputAlertDialogBase<CarrySOFvalidation> popup = new InputAlertDialogBase<CarrySOFvalidation>(firstscreen);
 
             firstscreen.SaveButtonEventHandler += async (sender, obj) =>

@@ -63,7 +63,7 @@ namespace BELDENOR
 
         }
 
-        private EntityActioned newincidentmodels = new EntityActioned();
+        private EntityActioned selectedIncident = new EntityActioned();
 
         public async void incidentListview_Onselection(object sender, SelectedItemChangedEventArgs e)
         {
@@ -71,7 +71,7 @@ namespace BELDENOR
                 return;
 
 
-            newincidentmodels = (EntityActioned)incidentListview.SelectedItem;
+            selectedIncident = (EntityActioned)incidentListview.SelectedItem;
 
             await OpenMultipleDataInputAlertDialog();
         } 
@@ -79,7 +79,7 @@ namespace BELDENOR
 
         private async Task<CarrySOFvalidation> OpenMultipleDataInputAlertDialog()
         {
-            INCActionTakenView contentView = new INCActionTakenView(newincidentmodels);
+            INCActionTakenView contentView = new INCActionTakenView(selectedIncident);
             var popup = new InputAlertDialogBase<CarrySOFvalidation>(contentView);
             contentView.SaveButtonEventHandler += async (sender, obj) =>
             {

@@ -20,7 +20,7 @@ namespace BELDENOR
 
         public String testingimg;
         
-        EntityUnactioned_Reopened newincidentmodels = new EntityUnactioned_Reopened();
+        EntityUnactioned_Reopened selectedIncident = new EntityUnactioned_Reopened();
         public IncidentUnactionedPage()
         {
             InitializeComponent();
@@ -73,7 +73,7 @@ namespace BELDENOR
             {
                 return;
             }
-            newincidentmodels = (EntityUnactioned_Reopened)incidentListview.SelectedItem;
+            selectedIncident = (EntityUnactioned_Reopened)incidentListview.SelectedItem;
            
             await OpenMultipleDataInputAlertDialog();         
             
@@ -81,7 +81,7 @@ namespace BELDENOR
         
         private async Task<CarrySOFvalidation> OpenMultipleDataInputAlertDialog()
         {
-            var multipleDataView = new INCTargetDateView(newincidentmodels);
+            var multipleDataView = new INCTargetDateView(selectedIncident);
             
             InputAlertDialogBase<CarrySOFvalidation> popup = new InputAlertDialogBase<CarrySOFvalidation>(multipleDataView);
 
