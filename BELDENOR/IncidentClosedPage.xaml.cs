@@ -83,17 +83,17 @@ namespace BELDENOR
         private async Task<CarrySOFvalidation> OpenMultipleDataInputAlertDialog()
         {
 
-            var firstscreen = new INCSafetyCloseView(selectedIncident);
-            InputAlertDialogBase<CarrySOFvalidation> popup = new InputAlertDialogBase<CarrySOFvalidation>(firstscreen);
+            var safetyCloseView = new INCSafetyCloseView(selectedIncident);
+            InputAlertDialogBase<CarrySOFvalidation> popup = new InputAlertDialogBase<CarrySOFvalidation>(safetyCloseView);
 
-            firstscreen.SaveButtonEventHandler += async (sender, obj) =>
+            safetyCloseView.SaveButtonEventHandler += async (sender, obj) =>
             {
                 try
                 {
                     var closeView = (INCSafetyCloseView)sender;
-                    RestAPI JsonObject_safetyclosed = new RestAPI();
+                    RestAPI restApi = new RestAPI();
 
-                    JsonObject_safetyclosed.BELDENOR_UPDATING_SCLOSED_DETAILS(closeView.ValidateEntrylistitems.INCIDENTID.ToString(),
+                    restApi.BELDENOR_UPDATING_SCLOSED_DETAILS(closeView.ValidateEntrylistitems.INCIDENTID.ToString(),
                                                                               closeView.ValidateEntrylistitems.ACTIONTYPE.ToString(),
                                                                               closeView.ValidateEntrylistitems.ACTIONCAUSE.ToString(),
                                                                               closeView.ValidateEntrylistitems.SEVERITY.ToString(),
@@ -113,18 +113,18 @@ namespace BELDENOR
             };
 
 
-            firstscreen.ReopenButtonEventHandler += async (sender, obj) =>
+            safetyCloseView.ReopenButtonEventHandler += async (sender, obj) =>
             {
                 var closeView = (INCSafetyCloseView)sender;
-                RestAPI Actioned_data = new RestAPI();
-                Actioned_data.BELDENOR_REOPENED_INCIDENT_DATA(closeView.ValidateEntrylistitems.INCIDENTID.ToString(), App.EMPID, App.EMPName, App.EMAIL, closeView.ValidateEntrylistitems.ACTIONDESC.ToString());
+                RestAPI restApi = new RestAPI();
+                restApi.BELDENOR_REOPENED_INCIDENT_DATA(closeView.ValidateEntrylistitems.INCIDENTID.ToString(), App.EMPID, App.EMPName, App.EMAIL, closeView.ValidateEntrylistitems.ACTIONDESC.ToString());
                 popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
                 await LoadIncidents();
                 return;
             };
 
 
-            firstscreen.CancelButtonEventHandler += async (sender, obj) =>
+            safetyCloseView.CancelButtonEventHandler += async (sender, obj) =>
             {
                 popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
                 await LoadIncidents();

@@ -83,8 +83,8 @@ namespace BELDENOR
             var popup = new InputAlertDialogBase<CarrySOFvalidation>(contentView);
             contentView.SaveButtonEventHandler += async (sender, obj) =>
             {
-                RestAPI data = new RestAPI();
-                data.BELDENOR_UPDATING_ACTION_DETAILS(((INCActionTakenView)sender).ValidateEntrylistitems.INCIDENTID.ToString(),
+                RestAPI restApi = new RestAPI();
+                restApi.BELDENOR_UPDATING_ACTION_DETAILS(((INCActionTakenView)sender).ValidateEntrylistitems.INCIDENTID.ToString(),
                     App.EMPID.ToString(), App.EMPName.ToString(), App.EMAIL.ToString(),
                     App.Dept.ToString(), App.Location.ToString(), ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONCAUSE.ToString(),
                     ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONDESC.ToString(), ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONIMAGE.ToString());

@@ -41,12 +41,12 @@ namespace BELDENOR
                 await DisplayAlert("Permission Error!", "You Don't have permission for this!", "Okay");
                 return;
             }
-            var Ofreject = (MenuItem)sender;
-            var Tobedeleted = (BELDENOR.Models.EntityINCTotalStatus)Ofreject.CommandParameter;                   
+            var menuItem = (MenuItem)sender;
+            var incident = (BELDENOR.Models.EntityINCTotalStatus)menuItem.CommandParameter;                   
             if (await DisplayAlert("Alert!", "Do you really want to Reject?", "Yes", "No"))
             {
-                TestProjectAPI.RestAPI vix = new TestProjectAPI.RestAPI();
-                vix.BELDENOR_REJECTINGING_INCIDENT_DATA(Tobedeleted.INC_ID.ToString(), App.EMPID.ToString(), "Invalid Request-Rejected");
+                TestProjectAPI.RestAPI restApi = new TestProjectAPI.RestAPI();
+                restApi.BELDENOR_REJECTINGING_INCIDENT_DATA(incident.INC_ID.ToString(), App.EMPID.ToString(), "Invalid Request-Rejected");
                 Activityind.IsVisible = true;
                 await LoadIncidents();
                 Activityind.IsVisible = false;

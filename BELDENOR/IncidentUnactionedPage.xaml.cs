@@ -87,9 +87,9 @@ namespace BELDENOR
 
             multipleDataView.SaveButtonEventHandler += async (sender, obj) =>
             {
-                var snglineobject = new RestAPI();
+                var restApi = new RestAPI();
                    
-                snglineobject.BELDENOR_UPDATING_TARGET_DATE(((INCTargetDateView)sender).ValidateEntrylistitems.INCIDENTID.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.VDATETIME.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.EMPID.ToString(),
+                restApi.BELDENOR_UPDATING_TARGET_DATE(((INCTargetDateView)sender).ValidateEntrylistitems.INCIDENTID.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.VDATETIME.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.EMPID.ToString(),
                     ((INCTargetDateView)sender).ValidateEntrylistitems.EMPNAME.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.EMAILID.ToString());
 
                    popup.PageClosedTaskCompletionSource.SetResult(((INCTargetDateView)sender).ValidateEntrylistitems);
