@@ -93,13 +93,13 @@ namespace BELDENOR
                     var closeView = (INCSafetyCloseView)sender;
                     RestAPI restApi = new RestAPI();
 
-                    restApi.BELDENOR_UPDATING_SCLOSED_DETAILS(closeView.ValidateEntrylistitems.INCIDENTID.ToString(),
+                    restApi.BELDENOR_UPDATING_SCLOSED_DETAILS(closeView.ValidateEntrylistitems.INCIDENTID,
                                                                               closeView.ValidateEntrylistitems.ACTIONTYPE.ToString(),
                                                                               closeView.ValidateEntrylistitems.ACTIONCAUSE.ToString(),
-                                                                              closeView.ValidateEntrylistitems.SEVERITY.ToString(),
-                                                                              closeView.ValidateEntrylistitems.ACTIONIMAGE.ToString(),
+                                                                              closeView.ValidateEntrylistitems.SEVERITY,
+                                                                              closeView.ValidateEntrylistitems.ACTIONIMAGE,
                                                                               App.EMPID, App.EMPName, App.EMAIL,
-                                                                              closeView.ValidateEntrylistitems.ACTIONDESC.ToString());
+                                                                              closeView.ValidateEntrylistitems.ACTIONDESC);
 
                     popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
                 }
@@ -117,7 +117,7 @@ namespace BELDENOR
             {
                 var closeView = (INCSafetyCloseView)sender;
                 RestAPI restApi = new RestAPI();
-                restApi.BELDENOR_REOPENED_INCIDENT_DATA(closeView.ValidateEntrylistitems.INCIDENTID.ToString(), App.EMPID, App.EMPName, App.EMAIL, closeView.ValidateEntrylistitems.ACTIONDESC.ToString());
+                restApi.BELDENOR_REOPENED_INCIDENT_DATA(closeView.ValidateEntrylistitems.INCIDENTID, App.EMPID, App.EMPName, App.EMAIL, closeView.ValidateEntrylistitems.ACTIONDESC);
                 popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
                 await LoadIncidents();
                 return;

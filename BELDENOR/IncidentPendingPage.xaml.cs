@@ -84,10 +84,10 @@ namespace BELDENOR
             contentView.SaveButtonEventHandler += async (sender, obj) =>
             {
                 RestAPI restApi = new RestAPI();
-                restApi.BELDENOR_UPDATING_ACTION_DETAILS(((INCActionTakenView)sender).ValidateEntrylistitems.INCIDENTID.ToString(),
+                restApi.BELDENOR_UPDATING_ACTION_DETAILS(((INCActionTakenView)sender).ValidateEntrylistitems.INCIDENTID,
                     App.EMPID.ToString(), App.EMPName.ToString(), App.EMAIL.ToString(),
-                    App.Dept.ToString(), App.Location.ToString(), ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONCAUSE.ToString(),
-                    ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONDESC.ToString(), ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONIMAGE.ToString());
+                    App.Dept.ToString(), App.Location.ToString(), ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONCAUSE,
+                    ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONDESC, ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONIMAGE);
                 popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
                 await LoadIncidents();
             };

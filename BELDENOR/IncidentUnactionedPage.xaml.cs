@@ -89,8 +89,8 @@ namespace BELDENOR
             {
                 var restApi = new RestAPI();
                    
-                restApi.BELDENOR_UPDATING_TARGET_DATE(((INCTargetDateView)sender).ValidateEntrylistitems.INCIDENTID.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.VDATETIME.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.EMPID.ToString(),
-                    ((INCTargetDateView)sender).ValidateEntrylistitems.EMPNAME.ToString(), ((INCTargetDateView)sender).ValidateEntrylistitems.EMAILID.ToString());
+                restApi.BELDENOR_UPDATING_TARGET_DATE(((INCTargetDateView)sender).ValidateEntrylistitems.INCIDENTID, ((INCTargetDateView)sender).ValidateEntrylistitems.VDATETIME, ((INCTargetDateView)sender).ValidateEntrylistitems.EMPID,
+                    ((INCTargetDateView)sender).ValidateEntrylistitems.EMPNAME, ((INCTargetDateView)sender).ValidateEntrylistitems.EMAILID);
 
                    popup.PageClosedTaskCompletionSource.SetResult(((INCTargetDateView)sender).ValidateEntrylistitems);
                 await LoadIncidents();
