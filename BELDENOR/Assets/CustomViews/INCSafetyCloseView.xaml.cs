@@ -84,7 +84,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SeverityLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SeverityLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
                 ValidateEntrylistitems.SEVERITY = SeverityLabel.Text.ToString();
             }
         }
@@ -107,7 +107,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedIncidentLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedIncidentLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
                 using (var conn = new SQLiteConnection(App.Databaselocation))
                 {
                     conn.Table<TypeDetails>();
@@ -130,7 +130,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             else
             {
-                SelectedCauseLabel.TextColor = Color.FromRgb(5, 61, 117);
+                SelectedCauseLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
             }
 
         }
