@@ -77,15 +77,15 @@ namespace BELDENOR.Assets.CustomViews
 
         public void SeveritylevelButton_Clicked(object sender, System.EventArgs e)
         {
-            if (SeverityLabel.Text.ToString() == "0")
+            if (SeverityLabel.Text == "0")
             {
                 SeverityLabel.TextColor = Color.Red;
-                ValidateEntrylistitems.SEVERITY = SeverityLabel2.Text.ToString();
+                ValidateEntrylistitems.SEVERITY = SeverityLabel2.Text;
             }
             else
             {
                 SeverityLabel.TextColor = (Color)Application.Current.Resources["deepbluecolor"];
-                ValidateEntrylistitems.SEVERITY = SeverityLabel.Text.ToString();
+                ValidateEntrylistitems.SEVERITY = SeverityLabel.Text;
             }
         }
 
@@ -111,9 +111,9 @@ namespace BELDENOR.Assets.CustomViews
                 using (var conn = new SQLiteConnection(App.Databaselocation))
                 {
                     conn.Table<TypeDetails>();
-                    var empdatareceived = conn.Query<TypeDetails>("Select INC_Typeid from TypeDetails where INC_Type =?", SelectedIncidentLabel.Text.ToString());
+                    var resulttype = conn.Query<TypeDetails>("Select INC_Typeid from TypeDetails where INC_Type =?", SelectedIncidentLabel.Text);
 
-                    typeid = empdatareceived[0].INC_Typeid.ToString();
+                    typeid = resulttype[0].INC_Typeid.ToString();
                     ValidateEntrylistitems.ACTIONTYPE = typeid;
                 }
 
@@ -140,7 +140,7 @@ namespace BELDENOR.Assets.CustomViews
             CarryResult results = await OpenTypeListInputAlertDialog();
             if (results.NAME != null)
             {
-                SelectedIncidentLabel.Text = $"{results.NAME}";
+                SelectedIncidentLabel.Text = results.NAME;
                 ValidateEntrylistitems.ACTIONTYPE = results.VALUE;
                 typeid = results.VALUE;
                 OpenIncidentListButton.Text = "CHANGE";
@@ -179,7 +179,7 @@ namespace BELDENOR.Assets.CustomViews
             CarryResult results = await OpenCauseListInputAlertDialog();
             if (results.NAME != null)
             {
-                SelectedCauseLabel.Text = $"{results.NAME}";
+                SelectedCauseLabel.Text = results.NAME;
                 ValidateEntrylistitems.ACTIONCAUSE = results.VALUE;
                 causeid = results.VALUE;
                 OpenCauseListButton.Text = "CHANGE";
@@ -220,7 +220,7 @@ namespace BELDENOR.Assets.CustomViews
             CarryResult results = await SeveritylevelButtonOpen();
             if (results.NAME != null)
             {
-                SeverityLabel.Text = $"{results.NAME}";
+                SeverityLabel.Text = results.NAME;
                 SeveritylevelButton.Text = "CHANGE";
             }
             else
