@@ -12,7 +12,7 @@ namespace BELDENOR.Assets.CustomViews
 {
     public partial class INCSafetyCloseView : ContentView
     {
-        private async void action_click(object sender, EventArgs e)
+        private async void ShowActionImage_Clicked(object sender, EventArgs e)
         {
 
             loadimage3.IsVisible = true;

@@ -382,7 +382,7 @@ namespace BELDENOR.Assets.CustomViews
 
         }
 
-        private async void left_click(object sender, EventArgs e)
+        private async void ShowImage1_Clicked(object sender, EventArgs e)
         {
             loadimage1.IsVisible = true;
             loadimage1.IsRunning = true;
@@ -409,7 +409,7 @@ namespace BELDENOR.Assets.CustomViews
 
 
         }
-        private async void right_click(object sender, EventArgs e)
+        private async void ShowImage2_Clicked(object sender, EventArgs e)
         {
             loadimage2.IsVisible = true;
             loadimage2.IsRunning = true;

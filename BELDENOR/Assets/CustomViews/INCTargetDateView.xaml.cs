@@ -91,7 +91,7 @@ namespace BELDENOR.Assets.CustomViews
                 await PopupNavigation.PopAsync();
             }
         }
-        private async void left_click(object sender, EventArgs e)
+        private async void ShowImage1_Clicked(object sender, EventArgs e)
         {
             loadimage1.IsVisible = true;
             loadimage1.IsRunning = true;
@@ -106,7 +106,7 @@ namespace BELDENOR.Assets.CustomViews
             loadimage1.IsVisible = false;
             loadimage1.IsRunning = false;
         }
-        private async void right_click(object sender, EventArgs e)
+        private async void ShowImage2_Clicked(object sender, EventArgs e)
         {
             loadimage2.IsVisible = true;
             loadimage2.IsRunning = true;
