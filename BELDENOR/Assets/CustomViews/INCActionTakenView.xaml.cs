@@ -111,7 +111,7 @@ namespace BELDENOR.Assets.CustomViews
 
         private async Task<string> Opencameraorgallery()
         {
-            var getCamGallery = new GetCamGallery($"TEST");
+            var getCamGallery = new GetCamGallery("TEST");
 
             var popup = new InputAlertDialogBase<string>(getCamGallery);
 
@@ -158,9 +158,8 @@ namespace BELDENOR.Assets.CustomViews
                 MaxWidthHeight = 800
             };
 
-            MediaFile file = await CrossMedia.Current.PickPhotoAsync(pick_options);
+            MediaFile selectedImageFile = await CrossMedia.Current.PickPhotoAsync(pick_options);
 
-            var selectedImageFile = file;
             if (selectedImageFile == null)
             {
                 return;
@@ -174,9 +173,9 @@ namespace BELDENOR.Assets.CustomViews
                 selectedImageFile.GetStream().CopyTo(memoryStream);
 
                 //here you have a byte[]
-                var barray = memoryStream.ToArray();
-                leftsideimage = Convert.ToBase64String(barray);
-                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage.ToString();
+                var imageBytes = memoryStream.ToArray();
+                leftsideimage = Convert.ToBase64String(imageBytes);
+                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
                 selectedImageFile.Dispose();
             }
         }
@@ -201,8 +200,7 @@ namespace BELDENOR.Assets.CustomViews
                 CompressionQuality = 50,
                 MaxWidthHeight = 800
             };
-            var file = await CrossMedia.Current.TakePhotoAsync(options);
-            var selectedImageFile = file;
+            var selectedImageFile = await CrossMedia.Current.TakePhotoAsync(options);
             if (selectedImageFile == null)
             {
                 return;
@@ -212,9 +210,9 @@ namespace BELDENOR.Assets.CustomViews
                 selectedImageFile.GetStream().CopyTo(memoryStream);
 
                 //here you have a byte[]
-                var barray = memoryStream.ToArray();
-                leftsideimage = (Convert.ToBase64String(barray)).ToString();
-                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage.ToString();
+                var imageBytes = memoryStream.ToArray();
+                leftsideimage = Convert.ToBase64String(imageBytes);
+                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
             }
             showleftImage.Source = ImageSource.FromStream(() =>
             {

@@ -24,8 +24,8 @@ namespace BELDENOR.Assets.CustomViews
             {
                 if (img != null)
                 {
-                    byte[] ImageFotoBase64 = Convert.FromBase64String(img.INC_IMAGE);
-                    showactionImage.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ImageFotoBase64));
+                    byte[] imageBytes = Convert.FromBase64String(img.INC_IMAGE);
+                    showactionImage.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
                 }
                 else
                 {

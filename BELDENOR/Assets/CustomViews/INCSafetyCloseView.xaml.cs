@@ -323,9 +323,9 @@ namespace BELDENOR.Assets.CustomViews
             {
 
                 selectedImageFile.GetStream().CopyTo(memory);
-                byte[] ImageStream = memory.ToArray();
-                leftsideimage = Convert.ToBase64String(ImageStream);
-                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage.ToString();
+                byte[] imageBytes = memory.ToArray();
+                leftsideimage = Convert.ToBase64String(imageBytes);
+                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
                 selectedImageFile.Dispose();
             }
 
@@ -352,8 +352,8 @@ namespace BELDENOR.Assets.CustomViews
                 MaxWidthHeight = 800
 
             };
-            MediaFile selectedImageFile1 = await CrossMedia.Current.TakePhotoAsync(_settings_camera);
-            if (selectedImageFile1 == null)
+            MediaFile selectedImageFile = await CrossMedia.Current.TakePhotoAsync(_settings_camera);
+            if (selectedImageFile == null)
             {
                 return;
             }
@@ -363,11 +363,11 @@ namespace BELDENOR.Assets.CustomViews
             using (var memory = new System.IO.MemoryStream())
             {
 
-                selectedImageFile1.GetStream().CopyTo(memory);
-                byte[] ImageStream = memory.ToArray();
+                selectedImageFile.GetStream().CopyTo(memory);
+                byte[] imageBytes = memory.ToArray();
 
-                leftsideimage = Convert.ToBase64String(ImageStream).ToString();
-                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage.ToString();
+                leftsideimage = Convert.ToBase64String(imageBytes);
+                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
 
 
             }
@@ -375,8 +375,8 @@ namespace BELDENOR.Assets.CustomViews
             //Apresenta a imagem na tela
             showleftImage.Source = ImageSource.FromStream(() =>
             {
-                System.IO.Stream stream = selectedImageFile1.GetStream();
-                selectedImageFile1.Dispose();
+                System.IO.Stream stream = selectedImageFile.GetStream();
+                selectedImageFile.Dispose();
                 return stream;
             });
 
@@ -391,8 +391,8 @@ namespace BELDENOR.Assets.CustomViews
             {
                 if (image != null)
                 {
-                    byte[] ImageFotoBase64 = Convert.FromBase64String(image.INC_IMAGE);
-                    showuploadImage.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ImageFotoBase64));
+                    byte[] imageBytes = Convert.FromBase64String(image.INC_IMAGE);
+                    showuploadImage.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
                 }
 
                 else
@@ -419,8 +419,8 @@ namespace BELDENOR.Assets.CustomViews
                 if (image != null)
                 {
 
-                    byte[] ImageFotoBase64 = Convert.FromBase64String(image.INC_IMAGE);
-                    show1stpickPicture.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ImageFotoBase64));
+                    byte[] imageBytes = Convert.FromBase64String(image.INC_IMAGE);
+                    show1stpickPicture.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
 
                 }
 

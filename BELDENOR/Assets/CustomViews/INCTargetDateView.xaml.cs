@@ -95,12 +95,12 @@ namespace BELDENOR.Assets.CustomViews
         {
             loadimage1.IsVisible = true;
             loadimage1.IsRunning = true;
-            foreach (EntityShowanyimage item3 in await BELDENOR.Models.GetAnyImageDetails.GetJsonData(incid, "INC_IMAGE1"))
+            foreach (EntityShowanyimage image in await BELDENOR.Models.GetAnyImageDetails.GetJsonData(incid, "INC_IMAGE1"))
             {
-                if (item3 != null)
+                if (image != null)
                 {
-                    Byte[] ImageFotoBase64 = Convert.FromBase64String((item3.INC_IMAGE));
-                    showuploadImage.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ImageFotoBase64));
+                    Byte[] imageBytes = Convert.FromBase64String(image.INC_IMAGE);
+                    showuploadImage.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
                 }
             }
             loadimage1.IsVisible = false;
@@ -110,12 +110,12 @@ namespace BELDENOR.Assets.CustomViews
         {
             loadimage2.IsVisible = true;
             loadimage2.IsRunning = true;
-            foreach (EntityShowanyimage item3 in await BELDENOR.Models.GetAnyImageDetails.GetJsonData(incid, "INC_IMAGE2"))
+            foreach (EntityShowanyimage image in await BELDENOR.Models.GetAnyImageDetails.GetJsonData(incid, "INC_IMAGE2"))
             {
-                if (item3 != null)
+                if (image != null)
                 {
-                    Byte[] ImageFotoBase64 = Convert.FromBase64String((item3.INC_IMAGE));
-                    show1stpickPicture.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ImageFotoBase64));
+                    Byte[] imageBytes = Convert.FromBase64String(image.INC_IMAGE);
+                    show1stpickPicture.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
                 }
             }
             loadimage2.IsVisible = false;
