@@ -68,18 +68,18 @@ namespace BELDENOR.Assets.CustomViews
             await PopupNavigation.PushAsync(new InputAlertDialogBase<String>(new Activityindicator()));
             if (targetdateLabel.Text !="NOT YET SET" && IncidentassignLabel.Text!="NOT YET SET")
             {
-                DateTime myDate2 = DateTime.ParseExact(targetdateLabel.Text.ToString(), new[] { "MM-dd-yyyy", "MM/dd/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
-                DateTime myDate1 = DateTime.Today;
-                if (myDate1 > myDate2)
+                DateTime targetDate = DateTime.ParseExact(targetdateLabel.Text, new[] { "MM-dd-yyyy", "MM/dd/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
+                DateTime today = DateTime.Today;
+                if (today > targetDate)
                 {
                     warningstack.IsVisible = true;
                     warninglabel.Text = "Target Date can't be a Past DATE !";
                 }
                 else
                 {
-                    ValidateEntrylistitems.EMPID = IncidentassignLabel.Text.ToString();
-                    ValidateEntrylistitems.EMPNAME = Incidentassignempname.Text.ToString();
-                    ValidateEntrylistitems.EMAILID = Incidentassignemailid.Text.ToString();
+                    ValidateEntrylistitems.EMPID = IncidentassignLabel.Text;
+                    ValidateEntrylistitems.EMPNAME = Incidentassignempname.Text;
+                    ValidateEntrylistitems.EMAILID = Incidentassignemailid.Text;
                     SaveButtonEventHandler?.Invoke(this, e);
                 }
                 await PopupNavigation.PopAsync();
@@ -127,13 +127,13 @@ namespace BELDENOR.Assets.CustomViews
             if (result.Name != null && result.Mailid != null)
             {
                 IncidentassignLabel.Text=result.EmployeeNo.ToString();
-                Incidentassignempname.Text = result.Name.ToString();
-                Incidentassignemailid.Text = result.Mailid.ToString();
+                Incidentassignempname.Text = result.Name;
+                Incidentassignemailid.Text = result.Mailid;
             }
             else if (result.Name != null && result.Mailid == null)
             {
                 IncidentassignLabel.Text = result.EmployeeNo.ToString();
-                Incidentassignempname.Text = result.Name.ToString();
+                Incidentassignempname.Text = result.Name;
                 Incidentassignemailid.Text = "noemailid@company.example";
             }
         }
