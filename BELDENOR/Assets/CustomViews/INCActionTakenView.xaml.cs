@@ -33,7 +33,7 @@ namespace BELDENOR.Assets.CustomViews
         public EventHandler CancelButtonEventHandler { get; set; }
         public CarrySOFvalidation ValidateEntrylistitems { get; set; }
 
-        public string leftsideimage = "/9j/4AAQSkZJRgABAQAAAQABAAD/2wBDABALDA4MChAODQ4SERATGCgaGBYWGDEjJR0oOjM9PDkzODdASFxOQERXRTc4UG1RV19iZ2hnPk1xeXBkeFxlZ2P/2wBDARESEhgVGC8aGi9jQjhCY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2P/wAARCAAqADIDASIAAhEBAxEB/8QAGwAAAwEBAAMAAAAAAAAAAAAAAAUGBAMBAgf/xAA6EAABAgQDAwcLAwUAAAAAAAABAgMABAUREiExBhNBFBUWImGy0jVRU1RVcXOSk6LRNoGCQ1KRocH/xAAZAQADAQEBAAAAAAAAAAAAAAABAgQFAAP/xAAkEQACAQIEBwEAAAAAAAAAAAABAgADERMiMVESFCFhcaHRsf/aAAwDAQACEQMRAD8AZUxmp11L04qqOyyd5hCGyq2g4XFhmI29H6h7emvu8UGxfkl3457qYoY96lQqxAk1KmrICdfJk90fqHt6a+7xQdH6h7emvu8UM6jUeQ/0VODdOOEpOmG2vYcWvD3XI7ofUp5KAgFJC7rQq4SUqAAOWpucuFjrA43tf5Gw6d7fYl6P1D29Nfd4oy1SmVCnU92a56mnN3bq3UL3IGuLtirhTtR+n5r+HfEclRiwBgekoUkfpk6ja+opQlJbl1ECxUUG57cjBCCCLcJNpBjVN5bbF+SXfjnupihie2L8ku/HPdTDdwTCloAU4kY1JUpGEDCUkhVjcmxsOGdza0Q1RnM0aJtTE4Ozc4ylZ5Pvihwp6iCMYDWK411Xlx82saFuupfbSlOJKncKjgIwpwE68c7Z6Z21gmhMkJ3Bw2cQTYjrJxdYEEaYc8jf/vNHLRLyZUAXAE8oFwCSQAezK5Vl/bbjkusbqDO0s8t5CFrQWyptCy2Um6Sb3F+Pu4fuIwbUfp+a/h3xGxhp9LpDj7y0oNwVYLLBGhskEWI/3qdAqrCZlOyr/LFlbxDZNynI3TcZADW/n98MgzjyIrnIR2Mh4III0pkyjoNcl6PKOys0y/vd6VEJSMsgLG5GeUM+mFP9DNfKnxQ4dkJN5wuPSjDizqpbYJP7x6810/1GV+in8RGQjZiJeC6ZQdIp6YU/0M18qfFB0wp/oZr5U+KG3NdP9Rlfop/EHNdP9Rlfop/EDgTaHEqb+op6YU/0M18qfFGKs7SSc/S3pVlt9K14bFaQBkoHz9kUfNdP9Rlfop/EeUU6RQtK0SUulSTcKDSQQf8AEEKi9QICzsLE69pCtbP1R5lDrcriQtIUk7xIuDpxgj6JBC8y+0blE3M//9k=";
+        public string actionimage = "/9j/4AAQSkZJRgABAQAAAQABAAD/2wBDABALDA4MChAODQ4SERATGCgaGBYWGDEjJR0oOjM9PDkzODdASFxOQERXRTc4UG1RV19iZ2hnPk1xeXBkeFxlZ2P/2wBDARESEhgVGC8aGi9jQjhCY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2NjY2P/wAARCAAqADIDASIAAhEBAxEB/8QAGwAAAwEBAAMAAAAAAAAAAAAAAAUGBAMBAgf/xAA6EAABAgQDAwcLAwUAAAAAAAABAgMABAUREiExBhNBFBUWImGy0jVRU1RVcXOSk6LRNoGCQ1KRocH/xAAZAQADAQEBAAAAAAAAAAAAAAABAgQFAAP/xAAkEQACAQIEBwEAAAAAAAAAAAABAgADERMiMVESFCFhcaHRsf/aAAwDAQACEQMRAD8AZUxmp11L04qqOyyd5hCGyq2g4XFhmI29H6h7emvu8UGxfkl3457qYoY96lQqxAk1KmrICdfJk90fqHt6a+7xQdH6h7emvu8UM6jUeQ/0VODdOOEpOmG2vYcWvD3XI7ofUp5KAgFJC7rQq4SUqAAOWpucuFjrA43tf5Gw6d7fYl6P1D29Nfd4oy1SmVCnU92a56mnN3bq3UL3IGuLtirhTtR+n5r+HfEclRiwBgekoUkfpk6ja+opQlJbl1ECxUUG57cjBCCCLcJNpBjVN5bbF+SXfjnupihie2L8ku/HPdTDdwTCloAU4kY1JUpGEDCUkhVjcmxsOGdza0Q1RnM0aJtTE4Ozc4ylZ5Pvihwp6iCMYDWK411Xlx82saFuupfbSlOJKncKjgIwpwE68c7Z6Z21gmhMkJ3Bw2cQTYjrJxdYEEaYc8jf/vNHLRLyZUAXAE8oFwCSQAezK5Vl/bbjkusbqDO0s8t5CFrQWyptCy2Um6Sb3F+Pu4fuIwbUfp+a/h3xGxhp9LpDj7y0oNwVYLLBGhskEWI/3qdAqrCZlOyr/LFlbxDZNynI3TcZADW/n98MgzjyIrnIR2Mh4III0pkyjoNcl6PKOys0y/vd6VEJSMsgLG5GeUM+mFP9DNfKnxQ4dkJN5wuPSjDizqpbYJP7x6810/1GV+in8RGQjZiJeC6ZQdIp6YU/0M18qfFB0wp/oZr5U+KG3NdP9Rlfop/EHNdP9Rlfop/EDgTaHEqb+op6YU/0M18qfFGKs7SSc/S3pVlt9K14bFaQBkoHz9kUfNdP9Rlfop/EeUU6RQtK0SUulSTcKDSQQf8AEEKi9QICzsLE69pCtbP1R5lDrcriQtIUk7xIuDpxgj6JBC8y+0blE3M//9k=";
         public INCActionTakenView(EntityActioned newincidentapprovemodel)
         {
             InitializeComponent();
@@ -61,10 +61,10 @@ namespace BELDENOR.Assets.CustomViews
             causeid = newincidentapprovemodel.INC_CAUSE;
 
 
-            actionimagebtn.Clicked += leftsideimagebtn_Clicked;
+            actionimagebtn.Clicked += actionimagebtn_Clicked;
 
             ValidateEntrylistitems.INCIDENTID = newincidentapprovemodel.INC_ID.ToString();
-            ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
+            ValidateEntrylistitems.ACTIONIMAGE = actionimage;
             ValidateEntrylistitems.COMMENT = "APPROVED";
             ValidateEntrylistitems.STATUS = "VALIDATED";
             Incidentactualcause.TextChanged += Incidentactualcause_Textchange;
@@ -104,7 +104,7 @@ namespace BELDENOR.Assets.CustomViews
 
 
 
-        async void leftsideimagebtn_Clicked(object sender, EventArgs e)
+        async void actionimagebtn_Clicked(object sender, EventArgs e)
         {
             await Opencameraorgallery();
         }
@@ -118,13 +118,13 @@ namespace BELDENOR.Assets.CustomViews
             getCamGallery.SaveButtonEventHandler += (sender, obj) =>
             {
                 popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
-                uploadImage_leftside();
+                uploadImage_action();
             };
 
             getCamGallery.CancelButtonEventHandler += (sender, obj) =>
             {
                 popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
-                clickImage_leftside();
+                clickImage_action();
             };
 
             getCamGallery.NewCancelButtonEventHandler += (sender, obj) =>
@@ -143,7 +143,7 @@ namespace BELDENOR.Assets.CustomViews
         }
 
 
-        async void uploadImage_leftside()
+        async void uploadImage_action()
         {
             await CrossMedia.Current.Initialize();
 
@@ -174,15 +174,15 @@ namespace BELDENOR.Assets.CustomViews
 
                 //here you have a byte[]
                 var imageBytes = memoryStream.ToArray();
-                leftsideimage = Convert.ToBase64String(imageBytes);
-                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
+                actionimage = Convert.ToBase64String(imageBytes);
+                ValidateEntrylistitems.ACTIONIMAGE = actionimage;
                 selectedImageFile.Dispose();
             }
         }
 
 
 
-        async void clickImage_leftside()
+        async void clickImage_action()
         {
             await CrossMedia.Current.Initialize();
 
@@ -211,8 +211,8 @@ namespace BELDENOR.Assets.CustomViews
 
                 //here you have a byte[]
                 var imageBytes = memoryStream.ToArray();
-                leftsideimage = Convert.ToBase64String(imageBytes);
-                ValidateEntrylistitems.ACTIONIMAGE = leftsideimage;
+                actionimage = Convert.ToBase64String(imageBytes);
+                ValidateEntrylistitems.ACTIONIMAGE = actionimage;
             }
             showleftImage.Source = ImageSource.FromStream(() =>
             {
