@@ -15,7 +15,6 @@ namespace Xamarin.Forms
 
         public Color(double r, double g, double b, double a = 1) { R = r; G = g; B = b; A = a; }
 
-        public static Color FromRgb(int r, int g, int b) => new Color(r / 255.0, g / 255.0, b / 255.0);
         public static Color FromRgba(int r, int g, int b, int a) => new Color(r / 255.0, g / 255.0, b / 255.0, a / 255.0);
 
         public static Color FromHex(string hex)
