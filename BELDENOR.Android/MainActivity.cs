@@ -176,6 +176,7 @@ namespace BELDENOR.Droid
        
         public override Android.App.StartCommandResult OnStartCommand(Android.Content.Intent context, Android.App.StartCommandFlags flags, int startId)
         {
+            if (newlocator != null) return StartCommandResult.Sticky;
 
             newlocator = Plugin.Geolocator.CrossGeolocator.Current;
             newlocator.DesiredAccuracy = 100;
@@ -224,9 +225,9 @@ namespace BELDENOR.Droid
                     notificationManager.Notify(1, notification);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Console.WriteLine("Site notification not shown: " + ex);
             }
             return dist;
         }

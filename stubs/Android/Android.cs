@@ -31,9 +31,12 @@ namespace Android.Content
 
         public void StartActivity(Intent intent) => DeviceLog.Add("opened " + intent.Action);
 
+        static readonly Dictionary<Type, Android.App.Service> runningServices = new Dictionary<Type, Android.App.Service>();
+        /// <summary>As on a phone, a service already running gets the new start command; else it is created first.</summary>
         public Intent StartService(Intent service)
         {
-            var instance = (Android.App.Service)Activator.CreateInstance(service.Component);
+            if (!runningServices.TryGetValue(service.Component, out var instance))
+                runningServices[service.Component] = instance = (Android.App.Service)Activator.CreateInstance(service.Component);
             DeviceLog.Add("started service " + service.Component.Name);
             instance.OnStartCommand(service, Android.App.StartCommandFlags.None, 1);
             return service;
@@ -132,7 +135,9 @@ namespace Android.App
         internal static readonly NotificationManager Instance = new NotificationManager();
         /// <summary>The notifications on the phone, by id.</summary>
         public static Dictionary<int, Notification> Shown { get; } = new Dictionary<int, Notification>();
-        public void Notify(int id, Notification notification) => Shown[id] = notification;
+        /// <summary>How many times a notification was posted (each post alerts the user again).</summary>
+        public static int Posts { get; set; }
+        public void Notify(int id, Notification notification) { Shown[id] = notification; Posts++; }
     }
 }
 

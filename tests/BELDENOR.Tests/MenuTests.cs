@@ -105,10 +105,12 @@ namespace BELDENOR.Tests
         public void TheSiteNotificationShowsNearTheSitePointOnly()
         {
             Assert.Contains("started service NotificationService", Android.Content.Context.DeviceLog);
+            StartApp();
             Run(() => Plugin.Geolocator.CrossGeolocator.Device.MoveTo(28.6, 77.2));
             Assert.Empty(Android.App.NotificationManager.Shown);
             Run(() => Plugin.Geolocator.CrossGeolocator.Device.MoveTo(21.79394, 84.05166));
             Assert.Equal("Inservice1", Android.App.NotificationManager.Shown[1].Title);
+            Assert.Equal(1, Android.App.NotificationManager.Posts);
         }
 
         [Fact]

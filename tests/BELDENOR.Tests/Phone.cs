@@ -42,6 +42,7 @@ namespace BELDENOR.Tests
             HeadlessPlatform.Reset();
             while (PopupNavigation.PopupStack.Count > 0) await PopupNavigation.PopAsync();
             Android.App.NotificationManager.Shown.Clear();
+            Android.App.NotificationManager.Posts = 0;
             App.EMPID = App.EMPName = App.EMAIL = App.Role = App.Plant = App.Dept = App.Location = App.Priority = null;
             StartApp();
         }
