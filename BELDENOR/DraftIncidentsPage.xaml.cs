@@ -112,7 +112,7 @@ namespace BELDENOR
 
                     string outputid = result.ToString().Replace("{", "").Replace("}", "").Replace(":", ",").Replace("\"", "").Split(',')[3].Trim();
 
-                    if (outputid != "Submitted")
+                    if (outputid.Contains("BELDENOR"))
                     {
                         using (var dbConnection = new SQLiteConnection(App.Databaselocation))
                         {
@@ -122,13 +122,17 @@ namespace BELDENOR
                         notesListview_Refreshing(sender, e);
                         await DisplayAlert("Drafts", "Draft Raise as Incident & Deleted from List !", "Okay");
                     }
+                    else
+                    {
+                        await DisplayAlert("Failed", outputid, "Okay");
+                    }
 
                 }
 
                 catch (Exception ex)
                 {
 
-                    await DisplayAlert("Failed", "Currept Data Found, Kindly Clean Your Entry!", "Okay");
+                    await DisplayAlert("Failed", ex is ArgumentNullException ? "Currept Data Found, Kindly Clean Your Entry!" : ex.Message, "Okay");
                 }
 
                 await PopupNavigation.PopAllAsync(true);
@@ -147,12 +151,12 @@ namespace BELDENOR
 
             draftview.SaveButtonEventHandler += (sender, obj) =>
             {
-                inputPopup.PageClosedTaskCompletionSource.SetResult((sender as DraftEntryView).DraftEntrylistitems);
+                inputPopup.PageClosedTaskCompletionSource.TrySetResult((sender as DraftEntryView).DraftEntrylistitems);
             };
 
             draftview.CancelButtonEventHandler += (sender, obj) =>
             {
-                inputPopup.PageClosedTaskCompletionSource.SetResult(new Incidents());
+                inputPopup.PageClosedTaskCompletionSource.TrySetResult(new Incidents());
             };
 
             await PopupNavigation.PushAsync(inputPopup);

@@ -101,7 +101,7 @@ namespace BELDENOR
                                                                               App.EMPID, App.EMPName, App.EMAIL,
                                                                               closeView.ValidateEntrylistitems.ACTIONDESC);
 
-                    popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
+                    popup.PageClosedTaskCompletionSource.TrySetResult(new CarrySOFvalidation());
                 }
                 catch
                 {
@@ -118,7 +118,7 @@ namespace BELDENOR
                 var closeView = (INCSafetyCloseView)sender;
                 RestAPI restApi = new RestAPI();
                 restApi.BELDENOR_REOPENED_INCIDENT_DATA(closeView.ValidateEntrylistitems.INCIDENTID, App.EMPID, App.EMPName, App.EMAIL, closeView.ValidateEntrylistitems.ACTIONDESC);
-                popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarrySOFvalidation());
                 await LoadIncidents();
                 return;
             };
@@ -126,7 +126,7 @@ namespace BELDENOR
 
             safetyCloseView.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarrySOFvalidation());
                 await LoadIncidents();
                 return;
             };

@@ -30,13 +30,12 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetIncidentView)sender).SelectionResult.VALUE))
                 {
-                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetIncidentView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetIncidentView)sender).SelectionResult);
                 }
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -72,13 +71,12 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetCauseView)sender).SelectionResult.VALUE))
                 {
-                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetCauseView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetCauseView)sender).SelectionResult);
                 }
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -112,13 +110,12 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetHeaderView)sender).SelectionResult.VALUE))
                 {
-                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetHeaderView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetHeaderView)sender).SelectionResult);
                 }
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -140,17 +137,17 @@ namespace BELDENOR
             var popup = new InputAlertDialogBase<string>(template);
             template.SaveButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 uploadImage_leftside();
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 clickImage_leftside();
             };
             template.NewCancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -172,17 +169,17 @@ namespace BELDENOR
             var popup = new InputAlertDialogBase<string>(template);
             template.SaveButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 uploadImage_rightside();
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 clickImage_rightside();
             };
             template.NewCancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -217,13 +214,12 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetSeverityView)sender).SelectionResult.VALUE))
                 {
-                    //Possible Exception:System.InvalidOperationException: Can't resume the same coroutine twice!
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetSeverityView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetSeverityView)sender).SelectionResult);
                 }
             };
             template.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
             await PopupNavigation.PushAsync(popup);
 
@@ -273,7 +269,7 @@ namespace BELDENOR
             showleftImage.Source = ImageSource.FromStream(() =>
             {
 
-                return File.OpenRead(selectedImageFile.Path);
+                return File.OpenRead(uploadpath);
 
             });
 
@@ -281,7 +277,7 @@ namespace BELDENOR
 
             {
 
-                selectedImageFile.GetStream().CopyTo(memoryStream);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memoryStream);
 
                 var img = memoryStream.ToArray();
 
@@ -335,7 +331,7 @@ namespace BELDENOR
             showrightImage.Source = ImageSource.FromStream(() =>
             {
 
-                return File.OpenRead(selectedImageFile.Path);
+                return File.OpenRead(pickpath);
 
             });
 
@@ -343,7 +339,7 @@ namespace BELDENOR
 
             {
 
-                selectedImageFile.GetStream().CopyTo(memoryStream);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memoryStream);
 
                 var img = memoryStream.ToArray();
 
@@ -474,7 +470,7 @@ namespace BELDENOR
                 {
 
 
-                    if ((livephoto != "YES") || (LATITUDE.ToString() == "") || (LONGITUDE.ToString() == ""))
+                    if ((livephoto != "YES") || string.IsNullOrEmpty(LATITUDE) || string.IsNullOrEmpty(LONGITUDE))
                     {
                         LATITUDE = "7007007";
                         LONGITUDE = "7007007";
@@ -549,7 +545,7 @@ namespace BELDENOR
                 try
                 {
 
-                    if (livephoto != "YES")
+                    if ((livephoto != "YES") || string.IsNullOrEmpty(LATITUDE) || string.IsNullOrEmpty(LONGITUDE))
                     {
                         LATITUDE = "7007007";
                         LONGITUDE = "7007007";
@@ -653,7 +649,7 @@ namespace BELDENOR
 
             using (var memoryStream = new MemoryStream())
             {
-                selectedImageFile.GetStream().CopyTo(memoryStream);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memoryStream);
                 var img = memoryStream.ToArray();
                 leftsideimage = Convert.ToBase64String(img);
                 livephoto = "YES";
@@ -667,8 +663,8 @@ namespace BELDENOR
             });
 
             locator = CrossGeolocator.Current;
-            var position = await locator.GetPositionAsync();
             locator.DesiredAccuracy = 100;
+            var position = await locator.GetPositionAsync();
             LATITUDE = position.Latitude.ToString();
             LONGITUDE = position.Longitude.ToString();
         }

@@ -46,7 +46,7 @@ namespace BELDENOR
             pickpath = selectedImageFile.Path.ToString();
             using (MemoryStream ms = new MemoryStream())
             {
-                selectedImageFile.GetStream().CopyTo(ms);//converting to memory stream
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(ms);//converting to memory stream
                 byte[] bytes = ms.ToArray();
                 string base64String = Convert.ToBase64String(bytes);//Converting to Base64
                 rightsideimage = base64String;
@@ -63,10 +63,10 @@ namespace BELDENOR
 
             locator = CrossGeolocator.Current;
 
+            locator.DesiredAccuracy = 100;
 
             var position = await locator.GetPositionAsync();
 
-            locator.DesiredAccuracy = 100;
             LATITUDE = position.Latitude.ToString();
             LONGITUDE = position.Longitude.ToString();
            

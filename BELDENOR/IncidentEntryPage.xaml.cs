@@ -121,6 +121,7 @@ namespace BELDENOR
         }
         public void InputResultLabel2_Clicked(object sender, EventArgs e)
         {
+            if (e is System.ComponentModel.PropertyChangedEventArgs change && change.PropertyName != "Text") return;
             SelectedAreaLabel.Text = "NONE";
             if (InputResultLabel2.Text == "NONE")
             {
@@ -133,6 +134,7 @@ namespace BELDENOR
         }
         public void SelectedAreaLabel_Clicked(object sender, EventArgs e)
         {
+            if (e is System.ComponentModel.PropertyChangedEventArgs change && change.PropertyName != "Text") return;
             SelectedLocLabel.Text = "NONE";
             if (SelectedAreaLabel.Text == "NONE")
             {
@@ -156,6 +158,7 @@ namespace BELDENOR
         }
         public void SelectedIncidentLabel_Clicked(object sender, EventArgs e)
         {
+            if (e is System.ComponentModel.PropertyChangedEventArgs change && change.PropertyName != "Text") return;
             SelectedCauseLabel.Text = "NONE";
             if (SelectedIncidentLabel.Text == "NONE")
             {
@@ -219,13 +222,13 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetCategoryView)sender).SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetCategoryView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetCategoryView)sender).SelectionResult);
                 }
             };
 
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await PopupNavigation.PushAsync(popup);
@@ -263,13 +266,13 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetPlantsView)sender).SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetPlantsView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetPlantsView)sender).SelectionResult);
                 }
             };
 
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await PopupNavigation.PushAsync(popup);
@@ -303,13 +306,13 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetDeptView)sender).SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetDeptView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetDeptView)sender).SelectionResult);
                 }
             };
 
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await PopupNavigation.PushAsync(popup);
@@ -342,13 +345,13 @@ namespace BELDENOR
             {
                 if (!string.IsNullOrEmpty(((GetLocationView)sender).SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetLocationView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetLocationView)sender).SelectionResult);
                 }
             };
 
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await PopupNavigation.PushAsync(popup);

@@ -88,12 +88,12 @@ namespace BELDENOR
                     App.EMPID.ToString(), App.EMPName.ToString(), App.EMAIL.ToString(),
                     App.Dept.ToString(), App.Location.ToString(), ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONCAUSE,
                     ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONDESC, ((INCActionTakenView)sender).ValidateEntrylistitems.ACTIONIMAGE);
-                popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarrySOFvalidation());
                 await LoadIncidents();
             };
             contentView.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarrySOFvalidation());
                 await LoadIncidents();
             };
             await PopupNavigation.PushAsync(popup);

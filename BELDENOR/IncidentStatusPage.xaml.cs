@@ -112,7 +112,7 @@ namespace BELDENOR
 
             inputDialogContent.CancelButtonEventHandler += (object sender, EventArgs obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult("Ended");
+                popup.PageClosedTaskCompletionSource.TrySetResult("Ended");
                 /* We will unSelect the List by using below code */
                 incidentListview.SelectedItem = null;
                 return;

@@ -92,13 +92,13 @@ namespace BELDENOR
                 restApi.BELDENOR_UPDATING_TARGET_DATE(((INCTargetDateView)sender).ValidateEntrylistitems.INCIDENTID, ((INCTargetDateView)sender).ValidateEntrylistitems.VDATETIME, ((INCTargetDateView)sender).ValidateEntrylistitems.EMPID,
                     ((INCTargetDateView)sender).ValidateEntrylistitems.EMPNAME, ((INCTargetDateView)sender).ValidateEntrylistitems.EMAILID);
 
-                   popup.PageClosedTaskCompletionSource.SetResult(((INCTargetDateView)sender).ValidateEntrylistitems);
+                   popup.PageClosedTaskCompletionSource.TrySetResult(((INCTargetDateView)sender).ValidateEntrylistitems);
                 await LoadIncidents();
             };
 
             multipleDataView.CancelButtonEventHandler += async (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarrySOFvalidation());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarrySOFvalidation());
                 incidentListview.SelectedItem = null;
                 await LoadIncidents();
             };

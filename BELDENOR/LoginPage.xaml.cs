@@ -63,8 +63,6 @@ namespace BELDENOR
                         if (loginStatus == "Welcome")
                         {
                             string employeeId = Username.Text.Trim();
-                            App.IsUserLoggedIn = true;
-                            App.EMPID = employeeId;
                             
                             var empdetails = await GetINCEmployee.GetJsonData(employeeId);
                             App.EMPName = empdetails.Name.ToString();
@@ -76,6 +74,8 @@ namespace BELDENOR
                             App.Location = loginFields[4].Trim();
                             App.Priority = loginFields[5].Trim();
                             App.DBStatus = Convert.ToInt16(loginFields[6].Trim());
+                            App.IsUserLoggedIn = true;
+                            App.EMPID = employeeId;
 
                             Navigation.InsertPageBefore(new HomePage(), this);
                             await Navigation.PopAsync();
@@ -151,13 +151,13 @@ namespace BELDENOR
         public async Task<bool> IsValidation()
         {
             bool res = true;
-            if (Username.Text == null)
+            if (string.IsNullOrEmpty(Username.Text))
             {
                 await DisplayAlert("Error", "Please Enter Employee Id", "Cancel");
                 res = false;
 
             }
-            else if (Password.Text == null)
+            else if (string.IsNullOrEmpty(Password.Text))
             {
                 await DisplayAlert("Error", "Please Enter Password", "Cancel");
                 res = false;

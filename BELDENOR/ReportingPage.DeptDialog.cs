@@ -17,12 +17,12 @@ namespace BELDENOR
 			{
 				if (!string.IsNullOrEmpty(((Assets.CustomViews.GetPlantDeptView)sender).SelectionResult.VALUE))
 				{
-					popup.PageClosedTaskCompletionSource.SetResult(((Assets.CustomViews.GetPlantDeptView)sender).SelectionResult);
+					popup.PageClosedTaskCompletionSource.TrySetResult(((Assets.CustomViews.GetPlantDeptView)sender).SelectionResult);
 				}
 			};
 
 			view.CancelButtonEventHandler += (sender, obj) => {
-				popup.PageClosedTaskCompletionSource.SetResult(new Models.CarryResult());
+				popup.PageClosedTaskCompletionSource.TrySetResult(new Models.CarryResult());
 			};
 
 			await PopupNavigation.PushAsync(popup);

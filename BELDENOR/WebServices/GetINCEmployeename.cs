@@ -14,7 +14,7 @@ namespace BELDENOR.Models
 
             string URL = App.ServiceUrl + "GetINCEmployee/" + empname;
 
-            return new WebClient().DownloadString(URL).Replace("\"", "'");
+            return new WebClient().DownloadString(URL);
 
 
         }

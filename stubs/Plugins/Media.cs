@@ -26,9 +26,10 @@ namespace Plugin.Media.Abstractions
     public sealed class MediaFile : IDisposable
     {
         bool disposed;
-        public MediaFile(string path) { Path = path; }
-        public string Path { get; }
-        public Stream GetStream() => disposed ? throw new ObjectDisposedException(nameof(MediaFile)) : File.OpenRead(Path);
+        readonly string path;
+        public MediaFile(string path) { this.path = path; }
+        public string Path => disposed ? throw new ObjectDisposedException(nameof(MediaFile)) : path;
+        public Stream GetStream() => File.OpenRead(Path);
         public void Dispose() => disposed = true;
     }
 

@@ -21,6 +21,10 @@ namespace BELDENOR.Tests
             Tap("CancelButton");
             Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.PopupStack);
             Assert.Null(Find<ListView>("incidentListview").SelectedItem);
+
+            Environment.SetEnvironmentVariable("BELDENOR_SERVICE_URL", PortalUrl + "/nothing/");
+            PickRow("incidentListview", "Potline / Oil spill on floor");
+            Expect("Not able to retrive Data from Server Now !");
         }
 
         [Fact]
@@ -91,6 +95,10 @@ namespace BELDENOR.Tests
             Tap("stack3");
             OpenTab(2);
             PickRow("incidentListview", "Worker without PPE");
+            Type("Incidentactiondesc", "Verified");
+            Type("Incidentactiondesc", "");
+            Tap("SaveButton");
+            Assert.Equal("Incident Description is not Filled!", Find<Label>("warninglabel").Text);
             Type("Incidentactiondesc", "Verified on site");
             Tap("SaveButton");
             Assert.Empty(Xamarin.Forms.Internals.HeadlessPlatform.PendingAlerts);
@@ -113,6 +121,11 @@ namespace BELDENOR.Tests
             Tap("stack3");
             PickRow("incidentListview", "Potline / Oil spill on floor");
             Run(() => Find<DatePicker>("IncidentDatePicker").Date = DateTime.Today.AddDays(3));
+            Tap("SEARCH EMPLOYEE");
+            Type("TitleLabel", "Souza");
+            Tap("SearchEmployee");
+            Assert.Equal(new[] { "Anil D'Souza" }, Rows("SelectionListView").Select(r => r.Split(" | ")[0]));
+            Tap("CancelButton");
             Tap("SaveButton");
             Assert.True(Find<StackLayout>("warningstack").IsVisible);
             Assert.Equal("Target Date & EMP ID are not validated properly !", Find<Label>("warninglabel").Text);

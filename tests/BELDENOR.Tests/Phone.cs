@@ -44,6 +44,7 @@ namespace BELDENOR.Tests
             Android.App.NotificationManager.Shown.Clear();
             Android.App.NotificationManager.Posts = 0;
             App.EMPID = App.EMPName = App.EMAIL = App.Role = App.Plant = App.Dept = App.Location = App.Priority = null;
+            App.IsUserLoggedIn = false;
             StartApp();
         }
 

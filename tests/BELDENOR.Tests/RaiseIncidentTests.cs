@@ -82,6 +82,10 @@ namespace BELDENOR.Tests
             Choose("OpenSelectableInputAlertDialogButton", "Smelter");
             Choose("OpenAreaListButton", "Potline");
             Choose("OpenSelectableInputAlertDialogButton", "Carbon Plant");
+            Tap("SelectedHeaderbutton");
+            var cancel = Find<Button>("CancelButton");
+            Run(() => { cancel.SendClicked(); cancel.SendClicked(); });
+            Assert.Equal("NONE", Find<Label>("SelectedHeaderlabel").Text);
             Tap("RaiseincidentButton");
             Expect("Select Area Type Before Proceeding!");
             Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.PopupStack);
@@ -127,6 +131,31 @@ namespace BELDENOR.Tests
             var status = (await Portal("GetINCStatus/BELDENOR-0008")).Single();
             Assert.Equal(("Fire", "Hot work", "Smoke from cable tray, seen again"), ((string)status["INC_TYPE"], (string)status["INC_CAUSE"], (string)status["INC_DESC"]));
             Assert.Equal(DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 00:00:01", (string)status["INC_OCCUR_DATETIME"]);
+        }
+
+        [Fact]
+        public void DraftThatIsNotRaisedStaysAndTheReasonIsShown()
+        {
+            OpenRaiseIncident();
+            FillEntry();
+            Tap("DraftincidentButton");
+            Expect("Draft Saved Successfully!");
+            OpenTab(1);
+            PickRow("notesListview", "Smelter");
+            SetTime("IncidentTimePicker", Midnight);
+            Environment.SetEnvironmentVariable("BELDENOR_PORTAL_URL", PortalUrl + "/nothing");
+            Tap("SaveButton");
+            Assert.Contains("404", Alert.Message);
+            Answer(false);
+
+            Environment.SetEnvironmentVariable("BELDENOR_PORTAL_URL", PortalUrl + "/AndroidPutApi/handler1.ashx");
+            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("delete from Location where Id = 1");
+            Run(() => Find<ListView>("notesListview").BeginRefresh());
+            PickRow("notesListview", "Smelter");
+            SetTime("IncidentTimePicker", Midnight);
+            Tap("SaveButton");
+            Expect("Invalid_Location");
+            Assert.Single(Rows("notesListview"));
         }
 
         [Fact]

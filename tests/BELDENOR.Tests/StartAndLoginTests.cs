@@ -43,6 +43,10 @@ namespace BELDENOR.Tests
             Tap("ButtonLogin");
             Expect("Please Enter Employee Id");
             Type("Username", "1001");
+            Type("Username", "");
+            Tap("ButtonLogin");
+            Expect("Please Enter Employee Id");
+            Type("Username", "1001");
             Tap("ButtonLogin");
             Expect("Please Enter Password");
             Assert.IsType<LoginPage>(Navigation.CurrentPage);
@@ -54,6 +58,12 @@ namespace BELDENOR.Tests
             Login("1001", "wrong");
             Expect("Authentication Failed! username/password Invalid");
             Assert.IsType<LoginPage>(Navigation.CurrentPage);
+
+            System.Environment.SetEnvironmentVariable("BELDENOR_SERVICE_URL", PortalUrl + "/nothing/");
+            Login("1001", "pass1001");
+            Expect("Server not responding please try again... ");
+            Assert.Equal((false, null), (App.IsUserLoggedIn, App.EMPID));
+            System.Environment.SetEnvironmentVariable("BELDENOR_SERVICE_URL", PortalUrl + "/JsonWebservice/MyRESTService.svc/");
 
             Login("1001", "pass1001");
             Assert.IsType<HomePage>(Navigation.CurrentPage);

@@ -43,14 +43,14 @@ namespace BELDENOR.Assets.CustomViews
                 var value = (GetLocationView)sender;
                 if (!string.IsNullOrEmpty(value.SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(value.SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(value.SelectionResult);
                 }
 
 
             };
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult ());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult ());
             };
 
             await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync(popup, true);
@@ -83,14 +83,14 @@ namespace BELDENOR.Assets.CustomViews
                 var value = (GetHeaderView)sender;
                 if (!string.IsNullOrEmpty(value.SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(value.SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(value.SelectionResult);
                 }
 
 
             };
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync(popup, true);
@@ -130,14 +130,14 @@ namespace BELDENOR.Assets.CustomViews
                 var value = (GetIncidentView)sender;
                 if (!string.IsNullOrEmpty(value.SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(value.SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(value.SelectionResult);
                 }
 
 
             };
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync(popup, true);
@@ -173,14 +173,14 @@ namespace BELDENOR.Assets.CustomViews
                 var value = (GetCauseView)sender;
                 if (!string.IsNullOrEmpty(value.SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(value.SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(value.SelectionResult);
                 }
 
 
             };
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync(popup, true);
@@ -213,14 +213,14 @@ namespace BELDENOR.Assets.CustomViews
                 var value = (GetSeverityView)sender;
                 if (!string.IsNullOrEmpty(value.SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(value.SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(value.SelectionResult);
                 }
 
 
             };
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync(popup, true);
@@ -253,11 +253,11 @@ namespace BELDENOR.Assets.CustomViews
             uploadpath = selectedImageFile.Path.ToString();
             showleftImage.Source = ImageSource.FromStream(() =>
            {
-               return File.OpenRead(selectedImageFile.Path);
+               return File.OpenRead(uploadpath);
            });
             using (var memoryStream = new MemoryStream())
             {
-                selectedImageFile.GetStream().CopyTo(memoryStream);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memoryStream);
                 var bytes = memoryStream.ToArray();
                 leftsideimage = Convert.ToBase64String(bytes);
                 selectedImageFile.Dispose();
@@ -286,14 +286,14 @@ namespace BELDENOR.Assets.CustomViews
             {
                 return;
             }
-            uploadpath = selectedImageFile.Path.ToString();
+            pickpath = selectedImageFile.Path.ToString();
             showrightImage.Source = ImageSource.FromStream(() =>
             {
-                return File.OpenRead(selectedImageFile.Path);
+                return File.OpenRead(pickpath);
             });
             using (var memoryStream = new MemoryStream())
             {
-                selectedImageFile.GetStream().CopyTo(memoryStream);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memoryStream);
                 var bytes = memoryStream.ToArray();
                 rightsideimage = Convert.ToBase64String(bytes);
                 selectedImageFile.Dispose();

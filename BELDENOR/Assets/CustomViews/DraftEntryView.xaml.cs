@@ -173,6 +173,7 @@ namespace BELDENOR.Assets.CustomViews
 
         public void InputResultLabel2_Clicked(object sender, EventArgs e)
         {
+            if (e is System.ComponentModel.PropertyChangedEventArgs change && change.PropertyName != "Text") return;
             SelectedAreaLabel.Text = "NONE";
             if (InputResultLabel2.Text == "NONE")
             {
@@ -190,6 +191,7 @@ namespace BELDENOR.Assets.CustomViews
 
         public void SelectedAreaLabel_Clicked(object sender, EventArgs e)
         {
+            if (e is System.ComponentModel.PropertyChangedEventArgs change && change.PropertyName != "Text") return;
             SelectedLocLabel.Text = "NONE";
             if (SelectedAreaLabel.Text == "NONE")
             {
@@ -221,6 +223,7 @@ namespace BELDENOR.Assets.CustomViews
 
         public void SelectedIncidentLabel_Clicked(object sender, EventArgs e)
         {
+            if (e is System.ComponentModel.PropertyChangedEventArgs change && change.PropertyName != "Text") return;
             SelectedCauseLabel.Text = "NONE";
             if (SelectedIncidentLabel.Text == "NONE")
             {
@@ -291,12 +294,12 @@ namespace BELDENOR.Assets.CustomViews
             view.SaveButtonEventHandler += (sender, obj) =>
             {
                 if (!string.IsNullOrEmpty((sender as GetCategoryView).SelectionResult.VALUE))
-                    popup.PageClosedTaskCompletionSource.SetResult((sender as GetCategoryView).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult((sender as GetCategoryView).SelectionResult);
             };
 
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await PopupNavigation.PushAsync(popup, true);
@@ -334,12 +337,12 @@ namespace BELDENOR.Assets.CustomViews
             view.SaveButtonEventHandler += (sender, obj) =>
             {
                 if (!string.IsNullOrEmpty((sender as GetPlantsView).SelectionResult.VALUE))
-                    popup.PageClosedTaskCompletionSource.SetResult((sender as GetPlantsView).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult((sender as GetPlantsView).SelectionResult);
             };
 
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await PopupNavigation.PushAsync(popup, true);
@@ -375,12 +378,12 @@ namespace BELDENOR.Assets.CustomViews
             view.SaveButtonEventHandler += (sender, obj) =>
             {
                 if (!string.IsNullOrEmpty((sender as GetDeptView).SelectionResult.VALUE))
-                    popup.PageClosedTaskCompletionSource.SetResult((sender as GetDeptView).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult((sender as GetDeptView).SelectionResult);
             };
 
             view.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult());
             };
 
             await PopupNavigation.PushAsync(popup, true);

@@ -87,7 +87,7 @@ namespace BELDENOR.Assets.CustomViews
         async void SaveButton_Clicked(object sender, EventArgs e)
         {
             await PopupNavigation.PushAsync(new InputAlertDialogBase<string>(new Activityindicator()), true);
-            if (Incidentactualcause.Text != null && Incidentactiondesc.Text != null)
+            if (!string.IsNullOrEmpty(Incidentactualcause.Text) && !string.IsNullOrEmpty(Incidentactiondesc.Text))
             {
                 SaveButtonEventHandler?.Invoke(this, e);
 
@@ -117,19 +117,19 @@ namespace BELDENOR.Assets.CustomViews
 
             getCamGallery.SaveButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 uploadImage_action();
             };
 
             getCamGallery.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 clickImage_action();
             };
 
             getCamGallery.NewCancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
 
             };
 
@@ -164,13 +164,14 @@ namespace BELDENOR.Assets.CustomViews
             {
                 return;
             }
+            string path = selectedImageFile.Path;
             showleftImage.Source = ImageSource.FromStream(() =>
             {
-                return File.OpenRead(selectedImageFile.Path);
+                return File.OpenRead(path);
             });
             using (var memoryStream = new MemoryStream())
             {
-                selectedImageFile.GetStream().CopyTo(memoryStream);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memoryStream);
 
                 //here you have a byte[]
                 var imageBytes = memoryStream.ToArray();
@@ -207,7 +208,7 @@ namespace BELDENOR.Assets.CustomViews
             }
             using (var memoryStream = new MemoryStream())
             {
-                selectedImageFile.GetStream().CopyTo(memoryStream);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memoryStream);
 
                 //here you have a byte[]
                 var imageBytes = memoryStream.ToArray();

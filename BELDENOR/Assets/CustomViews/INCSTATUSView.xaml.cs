@@ -27,6 +27,7 @@ namespace BELDENOR.Assets.CustomViews
             catch (Exception)
             {
                 BindingContext = null;
+                await Application.Current.MainPage.DisplayAlert("Error", "Not able to retrive Data from Server Now !", "Okay");
             }
         }
 

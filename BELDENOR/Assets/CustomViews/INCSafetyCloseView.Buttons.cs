@@ -46,7 +46,7 @@ namespace BELDENOR.Assets.CustomViews
         {
 
             await PopupNavigation.PushAsync(new InputAlertDialogBase<string>(new Activityindicator()), true);
-            if (Incidentactiondesc.Text != null && SelectedIncidentLabel.Text == "NONE")
+            if (!string.IsNullOrEmpty(Incidentactiondesc.Text) && SelectedIncidentLabel.Text == "NONE")
             {
                 using (var connection = new SQLiteConnection(App.Databaselocation, true))
                 {
@@ -64,12 +64,12 @@ namespace BELDENOR.Assets.CustomViews
                 SaveButtonEventHandler?.Invoke(this, e);
                 await PopupNavigation.PopAsync(true);
             }
-            else if (Incidentactiondesc.Text != null && SelectedCauseLabel.Text != "NONE")
+            else if (!string.IsNullOrEmpty(Incidentactiondesc.Text) && SelectedCauseLabel.Text != "NONE")
             {
                 SaveButtonEventHandler?.Invoke(this, e);
                 await PopupNavigation.PopAsync(true);
             }
-            else if (Incidentactiondesc.Text != null && SelectedIncidentLabel.Text != "NONE" && SelectedCauseLabel.Text == "NONE")
+            else if (!string.IsNullOrEmpty(Incidentactiondesc.Text) && SelectedIncidentLabel.Text != "NONE" && SelectedCauseLabel.Text == "NONE")
             {
                 warningstack.IsVisible = true;
                 warninglabel.Text = "Incident TYPE & CAUSE not matched!";
@@ -85,7 +85,7 @@ namespace BELDENOR.Assets.CustomViews
         private async void ReopenButton_Clicked(object sender, EventArgs e)
         {
             await PopupNavigation.PushAsync(new InputAlertDialogBase<string>(new Activityindicator()), true);
-            if (Incidentactiondesc.Text != null)
+            if (!string.IsNullOrEmpty(Incidentactiondesc.Text))
             {
                 ReopenButtonEventHandler?.Invoke(this, e);
                 await PopupNavigation.PopAsync(true);

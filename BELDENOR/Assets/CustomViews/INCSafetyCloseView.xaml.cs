@@ -99,6 +99,7 @@ namespace BELDENOR.Assets.CustomViews
 
         public void SelectedIncidentLabel_Clicked(object sender, System.EventArgs e)
         {
+            if (e is System.ComponentModel.PropertyChangedEventArgs change && change.PropertyName != "Text") return;
             SelectedCauseLabel.Text = "NONE";
 
             if (SelectedIncidentLabel.Text == "NONE")
@@ -161,12 +162,12 @@ namespace BELDENOR.Assets.CustomViews
             {
                 if (!string.IsNullOrEmpty(((GetIncidentView)sender).SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetIncidentView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetIncidentView)sender).SelectionResult);
                 }
             };
             customView.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult { });
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult { });
             };
             await PopupNavigation.PushAsync(popup);
             var result = await popup.PageClosedTask;
@@ -201,12 +202,12 @@ namespace BELDENOR.Assets.CustomViews
                 if (!string.IsNullOrEmpty(((GetCauseView)sender).SelectionResult.VALUE))
 
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetCauseView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetCauseView)sender).SelectionResult);
                 }
             };
             customView.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult { });
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult { });
             };
             await PopupNavigation.PushAsync(popup);
             var result = await popup.PageClosedTask;
@@ -237,12 +238,12 @@ namespace BELDENOR.Assets.CustomViews
             {
                 if (!string.IsNullOrEmpty(((GetSeverityView)sender).SelectionResult.VALUE))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult(((GetSeverityView)sender).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult(((GetSeverityView)sender).SelectionResult);
                 }
             };
             customView.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryResult { });
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryResult { });
             };
             await PopupNavigation.PushAsync(popup);
             var result = await popup.PageClosedTask;
@@ -261,19 +262,19 @@ namespace BELDENOR.Assets.CustomViews
             customView.SaveButtonEventHandler += (sender, obj) =>
             {
 
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 uploadImage_action();
             };
             customView.CancelButtonEventHandler += (sender, obj) =>
             {
 
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
                 clickImage_action();
             };
             customView.NewCancelButtonEventHandler += (sender, obj) =>
             {
 
-                popup.PageClosedTaskCompletionSource.SetResult(((GetCamGallery)sender).SelectionResult);
+                popup.PageClosedTaskCompletionSource.TrySetResult(((GetCamGallery)sender).SelectionResult);
             };
 
 
@@ -312,9 +313,10 @@ namespace BELDENOR.Assets.CustomViews
             }
 
             //Apresenta a imagem na tela
+            string path = selectedImageFile.Path;
             showleftImage.Source = ImageSource.FromStream(() =>
             {
-                return System.IO.File.OpenRead(selectedImageFile.Path);
+                return System.IO.File.OpenRead(path);
             });
 
 
@@ -322,7 +324,7 @@ namespace BELDENOR.Assets.CustomViews
             using (var memory = new System.IO.MemoryStream())
             {
 
-                selectedImageFile.GetStream().CopyTo(memory);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memory);
                 byte[] imageBytes = memory.ToArray();
                 actionimage = Convert.ToBase64String(imageBytes);
                 ValidateEntrylistitems.ACTIONIMAGE = actionimage;
@@ -363,7 +365,7 @@ namespace BELDENOR.Assets.CustomViews
             using (var memory = new System.IO.MemoryStream())
             {
 
-                selectedImageFile.GetStream().CopyTo(memory);
+                using (var stream = selectedImageFile.GetStream()) stream.CopyTo(memory);
                 byte[] imageBytes = memory.ToArray();
 
                 actionimage = Convert.ToBase64String(imageBytes);

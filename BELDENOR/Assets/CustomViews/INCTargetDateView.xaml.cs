@@ -146,13 +146,13 @@ namespace BELDENOR.Assets.CustomViews
             {
                 if (!String.IsNullOrEmpty((sender as GetEmployees).SelectionResult.Name))
                 {
-                    popup.PageClosedTaskCompletionSource.SetResult((sender as GetEmployees).SelectionResult);
+                    popup.PageClosedTaskCompletionSource.TrySetResult((sender as GetEmployees).SelectionResult);
                 }
             };
 
             page.CancelButtonEventHandler += (sender, obj) =>
             {
-                popup.PageClosedTaskCompletionSource.SetResult(new CarryEmployee());
+                popup.PageClosedTaskCompletionSource.TrySetResult(new CarryEmployee());
             };
 
             await PopupNavigation.PushAsync(popup);
