@@ -394,6 +394,7 @@ namespace BELDENOR
                     var draft = new Incidents
                     {
                         //data saving while in drafts button clicked
+                        livephoto = livephoto,
                         draftlat = LATITUDE,
                         draftlong = LONGITUDE,
                         Category = SelectedCategorylabel.Text.ToString(),

@@ -134,10 +134,12 @@ namespace BELDENOR.Tests
         }
 
         [Fact]
-        public void DraftThatIsNotRaisedStaysAndTheReasonIsShown()
+        public async Task DraftThatIsNotRaisedStaysWithTheReasonAndIsRaisedLaterWithItsPhotoAndPosition()
         {
             OpenRaiseIncident();
             FillEntry();
+            Run(() => Plugin.Geolocator.CrossGeolocator.Device.MoveTo(21.7931, 84.0522));
+            Photo("leftsideimagebtn", "Camera");
             Tap("DraftincidentButton");
             Expect("Draft Saved Successfully!");
             OpenTab(1);
@@ -149,13 +151,22 @@ namespace BELDENOR.Tests
             Answer(false);
 
             Environment.SetEnvironmentVariable("BELDENOR_PORTAL_URL", PortalUrl + "/AndroidPutApi/handler1.ashx");
-            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("delete from Location where Id = 1");
+            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("update Location set DeptId = 2 where Id = 1");
             Run(() => Find<ListView>("notesListview").BeginRefresh());
             PickRow("notesListview", "Smelter");
             SetTime("IncidentTimePicker", Midnight);
             Tap("SaveButton");
-            Expect("Invalid_Location");
+            Expect("Location_not_in_dept");
             Assert.Single(Rows("notesListview"));
+
+            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("update Location set DeptId = 1 where Id = 1");
+            Run(() => Find<ListView>("notesListview").BeginRefresh());
+            PickRow("notesListview", "Smelter");
+            SetTime("IncidentTimePicker", Midnight);
+            Tap("SaveButton");
+            Expect("Draft Raise as Incident & Deleted from List !");
+            Assert.StartsWith("iVBOR", (string)(await Portal("GetINCAnyImage/BELDENOR-0008/INC_IMAGE1")).Single()["INC_IMAGE"]);
+            Assert.Equal("21.7931", (string)(await Portal("GetINCCoordinates/1003/ADMIN")).Single(p => (string)p["INC_ID"] == "BELDENOR-0008")["INC_LAT"]);
         }
 
         [Fact]

@@ -91,11 +91,13 @@ namespace BELDENOR.Assets.CustomViews
             if (newdraftentrymodel.LeftsideImage != null)
             {
                 showleftImage.Source = newdraftentrymodel.LeftsideImage;
+                leftsideimage = Convert.ToBase64String(System.IO.File.ReadAllBytes(newdraftentrymodel.LeftsideImage));
             }
 
             if (newdraftentrymodel.RightsideImage != null)
             {
                 showrightImage.Source = newdraftentrymodel.RightsideImage;
+                rightsideimage = Convert.ToBase64String(System.IO.File.ReadAllBytes(newdraftentrymodel.RightsideImage));
             }
 
             if (newdraftentrymodel.Landmark != "Specific Landmark")
@@ -117,6 +119,9 @@ namespace BELDENOR.Assets.CustomViews
             DraftEntrylistitems.Header = newdraftentrymodel.Header;
             DraftEntrylistitems.Severity = newdraftentrymodel.Severity;
             DraftEntrylistitems.Category = newdraftentrymodel.Category;
+            DraftEntrylistitems.livephoto = newdraftentrymodel.livephoto;
+            DraftEntrylistitems.draftlat = newdraftentrymodel.draftlat;
+            DraftEntrylistitems.draftlong = newdraftentrymodel.draftlong;
         }
 
         public void OnIncDateSelected(object sender, EventArgs e)
