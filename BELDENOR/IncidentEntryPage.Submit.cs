@@ -445,6 +445,8 @@ namespace BELDENOR
                     LATITUDE = null;
                     LONGITUDE = null;
                     livephoto = null;
+                    leftsideimage = rightsideimage = NoPhoto;
+                    uploadpath = pickpath = locationid = IncidentTime = null;
 
                 }
             }
@@ -507,6 +509,8 @@ namespace BELDENOR
                         LATITUDE = null;
                         LONGITUDE = null;
                         livephoto = null;
+                        leftsideimage = rightsideimage = NoPhoto;
+                        uploadpath = pickpath = locationid = IncidentTime = null;
                         await PopupNavigation.PopAsync();
                         return;
                     }
@@ -582,6 +586,8 @@ namespace BELDENOR
                         LATITUDE = null;
                         LONGITUDE = null;
                         livephoto = null;
+                        leftsideimage = rightsideimage = NoPhoto;
+                        uploadpath = pickpath = locationid = IncidentTime = null;
                         await PopupNavigation.PopAsync();
                         return;
                     }

@@ -53,6 +53,13 @@ namespace BELDENOR.Tests
             Assert.Equal(("Smelter", "Potline", "Smoke from equipment", 3), ((string)raised["INC_PLANT"], (string)raised["INC_DEPT"], (string)raised["INC_OPEN_HEADER"], (int)raised["INC_SEVERITY"]));
             var pins = await Portal("GetINCCoordinates/1003/ADMIN");
             Assert.Equal("21.7931", (string)pins.Single(p => (string)p["INC_ID"] == "BELDENOR-0008")["INC_LAT"]);
+
+            Tap("RaiseincidentButton");
+            Expect("Select Incident DateTime First!");
+            FillEntry();
+            Tap("RaiseincidentButton");
+            Expect("Request Raised Successfully!");
+            Assert.StartsWith("/9j/", (string)(await Portal("GetINCAnyImage/BELDENOR-0009/INC_IMAGE1")).Single()["INC_IMAGE"]);
         }
 
         [Fact]
