@@ -150,27 +150,26 @@ namespace BELDENOR.Tests
             Tap("DraftincidentButton");
             Expect("Draft Saved Successfully!");
             OpenTab(1);
-            PickRow("notesListview", "Smelter");
-            SetTime("IncidentTimePicker", Midnight);
+            void UploadDraft(int locationDept)
+            {
+                using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("update Location set DeptId = ? where Id = 1", locationDept);
+                Run(() => Find<ListView>("notesListview").BeginRefresh());
+                PickRow("notesListview", "Smelter");
+                SetTime("IncidentTimePicker", Midnight);
+                Tap("SaveButton");
+            }
+
             Environment.SetEnvironmentVariable("BELDENOR_PORTAL_URL", PortalUrl + "/nothing");
-            Tap("SaveButton");
+            UploadDraft(1);
             Assert.Contains("404", Alert.Message);
             Answer(false);
 
             Environment.SetEnvironmentVariable("BELDENOR_PORTAL_URL", PortalUrl + "/AndroidPutApi/handler1.ashx");
-            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("update Location set DeptId = 2 where Id = 1");
-            Run(() => Find<ListView>("notesListview").BeginRefresh());
-            PickRow("notesListview", "Smelter");
-            SetTime("IncidentTimePicker", Midnight);
-            Tap("SaveButton");
+            UploadDraft(2);
             Expect("Location_not_in_dept");
             Assert.Single(Rows("notesListview"));
 
-            using (var portal = new SQLiteConnection(System.IO.Path.Combine(Folder, "portal.db"))) portal.Execute("update Location set DeptId = 1 where Id = 1");
-            Run(() => Find<ListView>("notesListview").BeginRefresh());
-            PickRow("notesListview", "Smelter");
-            SetTime("IncidentTimePicker", Midnight);
-            Tap("SaveButton");
+            UploadDraft(1);
             Expect("Draft Raise as Incident & Deleted from List !");
             Assert.StartsWith("iVBOR", (string)(await Portal("GetINCAnyImage/BELDENOR-0008/INC_IMAGE1")).Single()["INC_IMAGE"]);
             Assert.Equal("21.7931", (string)(await Portal("GetINCCoordinates/1003/ADMIN")).Single(p => (string)p["INC_ID"] == "BELDENOR-0008")["INC_LAT"]);
